@@ -1,0 +1,75 @@
+using System.Collections;
+using UnityEngine;
+
+public class EnemySpear : EnemyBullet
+{
+    public bool stun = false;
+
+    public float stunTime = 1.0f;
+
+    protected override void OnTriggerEnter2D(Collider2D collider2D)
+    {
+        // With onceTrigger each collider is hit only once per flight.
+        if (onceTrigger && triggers.Contains(collider2D))
+        {
+            return;
+        }
+        if (collider2D.tag.Equals("P"))
+        {
+            // A dashing player is not hit and the spear is not consumed.
+            if (PlayerController.Instance.State.IsDashing) return;
+            PlayerController.Instance.TakeDamFromEnemy(damage, true);
+
+            // Coroutine runs on the player so it continues after the spear is pooled.
+            if (stun)
+                PlayerController.Instance.StartCoroutine(
+                    Stun(PlayerController.Instance, stunTime));
+
+            if (disableOnTrigger) Collect();
+        }
+        else if (collider2D.tag.Equals("T"))
+        {
+            DefenseModeController.Instance.CurTower.TakeDam(damage);
+            if (disableOnTrigger) Collect();
+        }
+
+        if (onceTrigger)
+        {
+            triggers.Add(collider2D);
+        }
+    }
+
+    IEnumerator Stun(PlayerController playerController, float time)
+    {
+        float passedTime = 0f;
+
+        playerController.StopAttack();
+        playerController.StopRun();
+        playerController.StopSkill();
+        playerController.StopXXHXSkill();
+
+        var components = playerController.GetComponents<MonoBehaviour>();
+
+        // Turns off every script on the player, including the one running this coroutine's host,
+        // so input and movement stop for the stun.
+        SetEnable(components, false);
+
+        // Counts scaled time, so the stun lasts longer in wall time when time scale is lowered.
+        while (passedTime < time)
+        {
+            passedTime += Time.deltaTime;
+            yield return null;
+        }
+
+        // Re-enables every script, including any that was disabled before the stun.
+        SetEnable(components, true);
+    }
+
+    private void SetEnable(MonoBehaviour[] monoBehaviours, bool enabled)
+    {
+        foreach (var monoBehaviour in monoBehaviours)
+        {
+            monoBehaviour.enabled = enabled;
+        }
+    }
+}

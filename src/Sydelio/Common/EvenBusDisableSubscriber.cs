@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace Sydelio.Common
+{
+    /// <summary>
+    /// Subscribes while enabled and unsubscribes on disable, so a disabled object gets no events.
+    /// </summary>
+    public class EvenBusDisableSubscriber  : EventBusSubscriberBase
+    {
+        void OnEnable()
+        {
+            subscribeCaller?.Invoke(true);
+        }
+
+        void OnDisable()
+        {
+            subscribeCaller?.Invoke(false);
+        }   
+    }
+}

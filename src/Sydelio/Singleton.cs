@@ -1,0 +1,12 @@
+using Sydelio.Common;
+using UnityEngine;
+
+namespace Sydelio
+{
+    /// <summary>
+    /// Name alias for MonoService&lt;T&gt;; it adds no behaviour.
+    /// </summary>
+    public class Singleton<T> : MonoService<T> where T: Component
+    {
+    }
+}
