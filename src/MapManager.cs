@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MapManager : MonoBehaviour
+{
+    public static MapManager Instance;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class NotifyPage : MonoBehaviour
+{
+    public static NotifyPage Instance;
+}

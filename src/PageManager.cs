@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PageManager : MonoBehaviour
+{
+    public static PageManager Instance;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerController : RaycastBase
+{
+    public static PlayerController Instance;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UpgradePage : MonoBehaviour
+{
+    public static UpgradePage Instance;
+}
