@@ -13,7 +13,7 @@ namespace Sydelio.Common
             subscribeCaller?.Invoke(true);
         }
 
-        void Destroy()
+        void OnDestroy()
         {
             subscribeCaller?.Invoke(false);
         }   

@@ -1,7 +1,7 @@
 using Sydelio.Common;
 using UnityEngine;
 
-namespace Sydelio
+namespace Sydelio.Common
 {
     /// <summary>
     /// Name alias for MonoService&lt;T&gt;; it adds no behaviour.

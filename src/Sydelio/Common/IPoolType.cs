@@ -1,0 +1,7 @@
+namespace Sydelio.Common
+{
+    public interface IPoolType
+    {
+        void Recycle2Cache();
+    }
+}

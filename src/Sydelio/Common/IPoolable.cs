@@ -1,0 +1,8 @@
+namespace Sydelio.Common
+{
+    public interface IPoolable
+    {
+        void OnRecycled();
+        bool IsRecycled { get; set; }
+    }
+}
