@@ -1,0 +1,8 @@
+// Stand-in for Unity's TextAnchor (where text sits in its rectangle).
+namespace UnityEngine
+{
+    public enum TextAnchor
+    {
+        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+    }
+}
