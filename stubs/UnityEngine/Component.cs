@@ -1,0 +1,63 @@
+// Stand-in for Unity's Component, Behaviour and MonoBehaviour (coroutines, Invoke).
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject go;
+
+        public GameObject gameObject => go;
+        public Transform transform => go.tf;
+        public override string name { get { return go.name; } set { go.name = value; } }
+        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public bool CompareTag(string t) => go.tag == t;
+
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public Component GetComponent(Type type) => go.GetComponent(type);
+        public T[] GetComponents<T>() => go.GetComponents<T>();
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>(false);
+        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => go.GetComponentInParent<T>(false);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool on = true;
+        internal bool awoken, started, live; // live: OnEnable sent and OnDisable not yet
+
+        public bool enabled
+        {
+            get { return on; }
+            set { if (on == value) return; on = value; Engine.Refresh(this); }
+        }
+        public bool isActiveAndEnabled => on && !destroyed && go.activeInHierarchy;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        /// <summary>Runs the routine up to its first yield now, then each frame after Update, as Unity does.</summary>
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            if (destroyed || !go.activeInHierarchy)
+            {
+                Console.Error.WriteLine("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            return Engine.StartRoutine(this, routine);
+        }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopRoutines(this, routine, null); }
+        public void StopCoroutine(IEnumerator routine) { if (routine != null) Engine.StopRoutines(this, null, routine); }
+        public void StopAllCoroutines() => Engine.StopRoutines(this, null, null);
+
+        /// <summary>Calls the named method after time seconds of game time.</summary>
+        public void Invoke(string methodName, float time) => Engine.Invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.timeD + time });
+        public void CancelInvoke() => Engine.Invokes.RemoveAll(i => i.owner == (object)this);
+        public void CancelInvoke(string methodName) => Engine.Invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
+        public bool IsInvoking(string methodName) => Engine.Invokes.Exists(i => i.owner == (object)this && i.method == methodName);
+    }
+}
