@@ -72,7 +72,7 @@ namespace UnityEngine
                 bool builtIn = t.Assembly == engineAsm && !typeof(MonoBehaviour).IsAssignableFrom(t);
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (f.IsPublic || builtIn || f.IsDefined(typeof(SerializeField), false)) list.Add(f);
                 }
             }
@@ -96,18 +96,20 @@ namespace UnityEngine
             var t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is string || v is decimal) return v;
             if (v is Delegate || depth > 10) { ok = false; return null; }
+            var elem = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+            if (elem != null && typeof(Delegate).IsAssignableFrom(elem)) { ok = false; return null; }
             if (v is Array a)
             {
-                var et = t.GetElementType();
+                var et = elem;
                 var na = Array.CreateInstance(et, a.Length);
-                for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), et, map, depth + 1, out _), i);
+                for (int i = 0; i < a.Length && ok; i++) na.SetValue(CopyValue(a.GetValue(i), et, map, depth + 1, out ok), i);
                 return na;
             }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            if (elem != null)
             {
-                var et = t.GetGenericArguments()[0];
+                var et = elem;
                 var nl = (IList)Activator.CreateInstance(t);
-                foreach (var e in (IList)v) nl.Add(CopyValue(e, et, map, depth + 1, out _));
+                foreach (var e in (IList)v) if (ok) nl.Add(CopyValue(e, et, map, depth + 1, out ok));
                 return nl;
             }
             bool framework = t.Assembly == typeof(object).Assembly || t.Assembly.GetName().Name.StartsWith("System");
