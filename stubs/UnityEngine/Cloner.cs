@@ -31,7 +31,9 @@ namespace UnityEngine
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map, 0);
                 else if (pair.Key is Transform t) ((Transform)pair.Value).CopyLocal(t);
             root.name = srcRoot.name + "(Clone)";
-            if (!(parent is null)) root.tf.SetParent(parent, worldStays);
+            // As in Unity: placed where asked, else where the original is in the world (or at its local place under a parent).
+            if (!placed && (parent is null || worldStays)) { pos = srcRoot.tf.position; rot = srcRoot.tf.rotation; placed = true; }
+            if (!(parent is null)) root.tf.SetParent(parent, false);
             if (placed) { root.tf.position = pos; root.tf.rotation = rot; }
             root.SetActive(srcRoot.activeSelf);
             return map[original];
