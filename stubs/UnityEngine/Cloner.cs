@@ -28,8 +28,10 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             var root = Build(srcRoot, map, false);
             foreach (var pair in map)
-                if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map, 0);
-                else if (pair.Key is Transform t) ((Transform)pair.Value).CopyLocal(t);
+            {
+                if (pair.Key is Transform t) ((Transform)pair.Value).CopyLocal(t);
+                if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map, 0);
+            }
             root.name = srcRoot.name + "(Clone)";
             // As in Unity: placed where asked, else where the original is in the world (or at its local place under a parent).
             if (!placed && (parent is null || worldStays)) { pos = srcRoot.tf.position; rot = srcRoot.tf.rotation; placed = true; }
