@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        /// <summary>Raised each frame after coroutines, before LateUpdate (package stand-ins hook here).</summary>
+        /// <summary>Raised each frame after coroutines, before LateUpdate (package stand-ins hook here); a handler's exception is logged.</summary>
         public static event Action Frame;
         /// <summary>Raised at the end of Reset (stand-ins with static state clear it here).</summary>
         public static event Action Resetting;
@@ -57,7 +57,9 @@ namespace UnityEngine
                 if (!c.done && Ready(c)) Advance(c);
             foreach (var i in Invokes.ToArray())
                 if (i.at <= Time.timeD + 1e-6 && Invokes.Remove(i) && !i.owner.destroyed) Send(i.owner, i.method);
-            Frame?.Invoke();
+            if (Frame != null)
+                foreach (Action h in Frame.GetInvocationList())
+                    try { h(); } catch (Exception e) { LogException(e); }
             foreach (var b in Live.ToArray())
                 if (b.live && b.started) Send(b, "LateUpdate");
             for (int n = 0; n < 10; n++)
