@@ -6,8 +6,6 @@ using UnityEngine;
 
 using UnityEngine.UI;
 
-using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 /// <summary>
 /// Shop catalog asset; each list is one shop tab, and list order is the display and index order.
 /// </summary>

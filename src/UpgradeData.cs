@@ -26,3 +26,10 @@ public class GateInfor
     public int BestScore;
     public int BestCombo;
 }
+/// <summary>
+/// Upgrade progress kept in the save (UserGameData); no member is read yet.
+/// </summary>
+[Serializable]
+public class UpgradeData
+{
+}

@@ -1,0 +1,7 @@
+public enum DamageType
+{
+    Flat,
+    PercentCurHP,
+    PercentMaxHP,
+    Standard
+}

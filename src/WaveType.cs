@@ -1,0 +1,5 @@
+public enum WaveType
+{
+    Normal,
+    Time
+}
