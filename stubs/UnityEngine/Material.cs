@@ -8,6 +8,7 @@ namespace UnityEngine
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
         internal Material() { }
+        public Material(Shader shader) { }
         public Material(Material source) { name = source.name; colors = new Dictionary<string, Color>(source.colors); }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }

@@ -9,6 +9,9 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
+        /// <summary>The material as assigned (after a read of material, this renderer's own copy).</summary>
+        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; instanced = false; } }
+
         /// <summary>This renderer's own material: first read copies the shared one (or makes a default), as in Unity.</summary>
         public Material material
         {
