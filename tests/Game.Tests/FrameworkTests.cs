@@ -61,14 +61,14 @@ namespace Game.Tests
             int byString = 0, byInt = 0;
             Action onString = () => byString++;
             EventBus.Register("fw.bare", onString);
-            EventBus.Dispatch("fw.bare");
+            EventBus.Dispatch("fw.bare", null);
             EventBus.Dispatch("fw.bare", 5);
             EventBus.UnRegister("fw.bare", onString);
-            EventBus.Dispatch("fw.bare");
+            EventBus.Dispatch("fw.bare", null);
             Assert.Equal(2, byString);
             Action onInt = () => byInt++;
             EventBus.Register(9, onInt);
-            EventBus.Dispatch(9);
+            EventBus.Dispatch(9, null);
             Assert.Equal(1, byInt);
         }
 
