@@ -116,7 +116,12 @@ namespace Game.Tests
             EventBuilder.ItemAction("buy", "sword").Send();
             EventBuilder.DailyReward("3").Send();
             EventBuilder.LevelStart().Send();
+            var console = Console.Out;
+            var log = new System.IO.StringWriter();
+            Console.SetOut(log);
             EventBuilder.Create("item").ItemName("").Quantity(1).Send();
+            Console.SetOut(console);
+            Assert.Contains("parameterValue of [item_name] must not be  empty", log.ToString());
 
             Assert.Equal(new[]
             {
