@@ -2,4 +2,10 @@ using UnityEngine;
 
 public class GamePopup : MonoBehaviour
 {
+    [SerializeField] private GameObject ratePopup;
+
+    public void ShowRatePopup()
+    {
+        ratePopup.SetActive(true);
+    }
 }

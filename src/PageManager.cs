@@ -3,4 +3,13 @@ using UnityEngine;
 public class PageManager : MonoBehaviour
 {
     public static PageManager Instance;
+    public GamePopup GamePopup;
+    public ZonePage ZonePage;
+    public UpgradePage UpGradePage;
+    public GameObject NumberCoinObj;
+
+    void Awake()
+    {
+        Instance = this;
+    }
 }
