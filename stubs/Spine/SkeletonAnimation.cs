@@ -34,6 +34,7 @@ namespace Spine.Unity
             }
         }
 
+        /// <summary>Builds the skeleton from skeletonDataAsset on first use.</summary>
         void Initialize()
         {
             if (_state != null) return;
@@ -47,11 +48,6 @@ namespace Spine.Unity
             var animation = skeleton.Data.FindAnimation(_animationName);
             if (animation == null) throw new System.ArgumentException("Animation not found: " + _animationName);
             state.SetAnimation(0, animation, loop);
-        }
-
-        void Awake()
-        {
-            Initialize();
         }
 
         void Update()
