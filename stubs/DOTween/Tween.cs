@@ -44,7 +44,7 @@ namespace DG.Tweening
 
         public Tween SetDelay(float delay) { this.delay = delay; return this; }
         /// <summary>Loops the tween (-1: forever); Restart jumps back to the start, Yoyo plays back.</summary>
-        public Tween SetLoops(int loops, LoopType loopType = LoopType.Restart) { this.loops = loops; this.loopType = loopType; return this; }
+        public Tween SetLoops(int loops, LoopType loopType = LoopType.Restart) { this.loops = loops == 0 ? 1 : loops; this.loopType = loopType; return this; }
         /// <summary>Makes the end value an offset from the start value (only before the tween starts).</summary>
         public Tween SetRelative() { if (!started) relative = true; return this; }
         public Tween OnUpdate(Action action) { onUpdate = action; return this; }
@@ -57,7 +57,7 @@ namespace DG.Tweening
             if (complete)
             {
                 if (!started) { started = true; startup(relative); }
-                Apply(loops < 0 ? 1 : loops * duration);
+                Apply(loops < 0 ? duration : loops * duration);
                 if (onComplete != null) onComplete();
             }
         }
