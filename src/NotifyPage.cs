@@ -4,16 +4,17 @@ using UnityEngine.UI;
 public class NotifyPage : MonoBehaviour
 {
     public static NotifyPage Instance;
-    [SerializeField] private Text txtNotify;
 
-    void Awake()
+    public Text TxtMessage;
+
+    private void Awake()
     {
         Instance = this;
     }
 
     public void ShowNotify(string message)
     {
-        txtNotify.text = message;
-        txtNotify.gameObject.SetActive(true);
+        TxtMessage.text = message;
+        gameObject.SetActive(true);
     }
 }

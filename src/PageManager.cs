@@ -3,6 +3,7 @@ using UnityEngine;
 public class PageManager : MonoBehaviour
 {
     public static PageManager Instance;
+
     public GamePopup GamePopup;
     public ZonePage ZonePage;
     public UpgradePage UpGradePage;
