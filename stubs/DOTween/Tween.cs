@@ -1,6 +1,6 @@
 // Stand-in for DOTween's Tween (DG.Tweening): a value animated over game time on the engine's
 // frame loop, with delay, relative end values, loops (Restart, Yoyo), update/complete callbacks
-// and Kill. Eases OutQuad, as DOTween does by default (jumps and paths run linear).
+// and Kill. Eases OutQuad, as DOTween does by default (jumps run linear).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
