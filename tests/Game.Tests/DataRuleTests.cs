@@ -48,5 +48,15 @@ namespace Game.Tests
             Assert.Equal(new[] { 2, 3, 1 }, new[] { copy.HpLevel, copy.DamLevel, copy.FirerateLevel });
             Assert.True(copy.Unlocked);
         }
+
+        [Fact]
+        public void BasePackDataTimesDefaultToAnOpenWindow()
+        {
+            var pack = new BasePackData();
+            JsonUtility.FromJsonOverwrite("{\"endTime\":\"2030-01-01\"}", pack);
+            Assert.Equal(System.DateTime.MinValue.ToString(), pack.OpenTime);
+            Assert.Equal("2030-01-01", pack.EndTime);
+            Assert.Equal(System.DateTime.MaxValue.ToString(), new BasePackData().EndTime);
+        }
     }
 }
