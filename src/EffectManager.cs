@@ -41,6 +41,13 @@ public class EffectManager : MonoBehaviour {
 	public GameObject Player4XXDBullet;
 	[Space(20)]
 	public GameObject Player5HoldXLoop; 
+	[Header("Boss effects")]
+	public GameObject jumpIn;
+	public GameObject jumpOut;
+	public GameObject miniBoss1Wave;
+	public GameObject miniBoss2BumpLine;
+	public GameObject miniBoss5Tornado;
+	public GameObject miniBoss13Laser;
 	
 	private Transform effect;
 

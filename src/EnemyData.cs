@@ -24,6 +24,7 @@ public class EnemyLevelInfo
 public class EnemyDataInfor
 {
     public float Hp;
+    public float Armor;
     public float Damage1;
     public float Damage2;
     public float DropSoul;

@@ -15,6 +15,28 @@ public class EnemyManager : MonoBehaviour {
     Transform _enemy3Bullet;
     [SerializeField]
     Transform _enemy4Bullet;
+    [SerializeField]
+    Transform _miniBoss3Bullet1;
+    [SerializeField]
+    Transform _miniBoss3Bullet2;
+    [SerializeField]
+    Transform _miniBoss3Bullet3;
+    [SerializeField]
+    Transform _miniBoss5BumpLine;
+    [SerializeField]
+    Transform _miniBoss8Bullet;
+    [SerializeField]
+    Transform _miniBoss9MiniBoom;
+    [SerializeField]
+    Transform _miniBoss9BigBoom;
+    [SerializeField]
+    Transform _miniBoss12BigRocket;
+    [SerializeField]
+    Transform _miniBoss12MiniRocket;
+    [SerializeField]
+    Transform _miniBoss13Weapond;
+    [SerializeField]
+    Transform _miniBoss11Children;
 
     [Header("Enemies Prefab")]
     public List<Transform> Enemies;
@@ -40,6 +62,53 @@ public class EnemyManager : MonoBehaviour {
     public Transform SpawnBullet4() {
 		return BulletSpawner.Spawn(_enemy4Bullet);
 	}
+
+    public Transform SpawnMiniBoss3Bullet1() {
+		return BulletSpawner.Spawn(_miniBoss3Bullet1);
+	}
+
+    public Transform SpawnMiniBoss3Bullet2() {
+		return BulletSpawner.Spawn(_miniBoss3Bullet2);
+	}
+
+    public Transform SpawnMiniBoss3Bullet3() {
+		return BulletSpawner.Spawn(_miniBoss3Bullet3);
+	}
+
+    public Transform SpawnMiniBoss5BumpLine() {
+		return BulletSpawner.Spawn(_miniBoss5BumpLine);
+	}
+
+    public Transform SpawnMiniBoss8Bullet() {
+		return BulletSpawner.Spawn(_miniBoss8Bullet);
+	}
+
+    public Transform SpawnMiniBoss9MiniBoom() {
+		return BulletSpawner.Spawn(_miniBoss9MiniBoom);
+	}
+
+    public Transform SpawnMiniBoss9BigBoom() {
+		return BulletSpawner.Spawn(_miniBoss9BigBoom);
+	}
+
+    public Transform SpawnMiniBoss12BigRocket() {
+		return BulletSpawner.Spawn(_miniBoss12BigRocket);
+	}
+
+    public Transform SpawnMiniBoss12MiniRocket() {
+		return BulletSpawner.Spawn(_miniBoss12MiniRocket);
+	}
+
+    public Transform SpawnMiniBoss13Weapond() {
+		return BulletSpawner.Spawn(_miniBoss13Weapond);
+	}
+
+    /// <summary>
+    /// Mini boss 11's children are enemies, so they come from the enemy pool.
+    /// </summary>
+    public Transform SpawnMiniBoss11Children() {
+        return EnemySpawner.Spawn(_miniBoss11Children);
+    }
 
     /// <summary>
     /// The type is a plain index into Enemies; a value outside the list throws.

@@ -7,6 +7,24 @@ public class GameData : SingletonBind<GameData>
     private SpecialPackData specialPackData;
     private PlayerLevelData playerLevelData;
     private SaveAchievement saveAchievement;
+    private MiniBossData miniBossData;
+    private EnemyData enemyData;
+
+    /// <summary>
+    /// Mini boss stats per type and level, from Data/MiniBossData.json.
+    /// </summary>
+    public MiniBossData MiniBossData
+    {
+        get { return miniBossData ? miniBossData : miniBossData = LoadDataAsset<MiniBossData>("MiniBossData.json"); }
+    }
+
+    /// <summary>
+    /// Enemy stats per level and type, from Data/EnemyData.json.
+    /// </summary>
+    public EnemyData EnemyData
+    {
+        get { return enemyData ? enemyData : enemyData = LoadDataAsset<EnemyData>("EnemyData.json"); }
+    }
 
     public SpecialPackData SpecialPackData
     {

@@ -1,6 +1,5 @@
 using System.Collections;
 using DG.Tweening;
-using Security;
 using UnityEngine;
 
 /// <summary>

@@ -4,6 +4,8 @@ public class PageManager : MonoBehaviour
 {
     public static PageManager Instance;
 
+    public GamePage GamePage;
+
     public GamePopup GamePopup;
     public ZonePage ZonePage;
     public UpgradePage UpGradePage;

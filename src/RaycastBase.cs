@@ -2,4 +2,5 @@ using UnityEngine;
 
 public class RaycastBase : MonoBehaviour
 {
+    public bool IsFacingLeft;
 }

@@ -4,6 +4,13 @@ public class SoundController : MonoBehaviour
 {
     public static SoundController Instance;
     public SoundInfor TapButton;
+    public SoundInfor BoxBreak;
+    public SoundInfor BossDie;
+    public SoundInfor EnemyAppear;
+    public SoundInfor Enemy1Attack;
+    public SoundInfor Enemy2Attack;
+    public SoundInfor Enemy3Attack;
+    public SoundInfor Enemy5Attack;
     [SerializeField] private AudioSource effectSource;
 
     void Awake()
@@ -14,5 +21,10 @@ public class SoundController : MonoBehaviour
     public static void PlaySoundEffect(SoundInfor sound)
     {
         Instance.effectSource.PlayOneShot(sound.Clip, sound.Volume);
+    }
+
+    public static void PlaySoundEffect(AudioClip clip)
+    {
+        Instance.effectSource.PlayOneShot(clip);
     }
 }

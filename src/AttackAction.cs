@@ -1,0 +1,7 @@
+public enum AttackAction
+{
+    None,
+    Attack1,
+    Attack2,
+    Attack3
+}

@@ -1,0 +1,5 @@
+public enum PlayMode
+{
+    Adventure,
+    Story
+}

@@ -1,0 +1,5 @@
+public enum PoolType
+{
+    Effect,
+    PlayerBullet
+}
