@@ -1,0 +1,185 @@
+using System;
+using System.Reflection;
+using PathologicalGames;
+using Spine;
+using Spine.Unity;
+using UnityEngine;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Builds in code what a fight scene holds: game controller, map limits at x -10 and 10 with a
+    /// camera, pages with the HP bars, game data (read from Data/), sounds, the effect and enemy
+    /// pools with placeholder effects, and the player (tag "P", layer PlayerLayer) at the origin.
+    /// </summary>
+    public class CombatScene
+    {
+        public const int PlayerLayer = 8;
+        public const int GroundLayer = 9;
+        /// <summary>Name of the one event every placeholder animation raises halfway through.</summary>
+        public const string AttackEvent = "attack";
+
+        public PlayerController Player;
+        public GamePage GamePage;
+        public EffectManager Effects;
+        public EnemyManager Enemies;
+        public SoundController Sounds;
+        public AudioSource Audio;
+        public Transform Camera;
+
+        public CombatScene()
+        {
+            new GameObject("GameController").AddComponent<GameController>();
+            GameController.Score = 0;
+            GameController.NumberOfEnermyOfWave = 0;
+            GameController.NumEnemiesKilled = 0;
+            GameController.PlayMode = PlayMode.Adventure;
+            GamePage.IsBossUpdate = false;
+            PlayerController.Knowndown = false;
+
+            var map = new GameObject("Map").AddComponent<MapManager>();
+            map.LimitLeft = new GameObject("LimitLeft").transform;
+            map.LimitLeft.position = new Vector3(-10, 0);
+            map.LimitRight = new GameObject("LimitRight").transform;
+            map.LimitRight.position = new Vector3(10, 0);
+            map.ProCam = new GameObject("Camera").AddComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2D>();
+            Camera = map.ProCam.transform;
+            Camera.position = new Vector3(0, 0, -10);
+
+            var pages = new GameObject("Pages").AddComponent<PageManager>();
+            GamePage = pages.GamePage = Child(pages.transform, "GamePage").AddComponent<GamePage>();
+            GamePage.BossHp = Child(GamePage.transform, "BossHp");
+            GamePage.BossHp.SetActive(false);
+            Set(GamePage, "hpProgress", Child(GamePage.transform, "Hp").transform);
+            Set(GamePage, "bossHpProgress", Child(GamePage.BossHp.transform, "Progress").transform);
+
+            new GameObject("GameData").AddComponent<GameData>();
+
+            var sound = new GameObject("Sound");
+            Audio = sound.AddComponent<AudioSource>();
+            Sounds = sound.AddComponent<SoundController>();
+            Set(Sounds, "effectSource", Audio);
+            foreach (var field in typeof(SoundController).GetFields())
+                if (field.FieldType == typeof(SoundInfor))
+                    field.SetValue(Sounds, new SoundInfor { Clip = AudioClip.Create(field.Name, 100, 1, 100, false) });
+
+            var effects = new GameObject("Effects");
+            var effectPool = effects.AddComponent<SpawnPool>();
+            Effects = effects.AddComponent<EffectManager>();
+            Effects.Spawner = effectPool;
+            foreach (var field in typeof(EffectManager).GetFields())
+                if (field.FieldType == typeof(GameObject))
+                    field.SetValue(Effects, Prefab(field.Name));
+
+            var enemies = new GameObject("Enemies");
+            enemies.AddComponent<SpawnPool>();
+            enemies.AddComponent<SpawnPool>();
+            Enemies = enemies.AddComponent<EnemyManager>();
+
+            var player = new GameObject("Player") { tag = GameTag.PlayerTag, layer = PlayerLayer };
+            player.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
+            player.AddComponent<Rigidbody2D>();
+            Player = player.AddComponent<PlayerController>();
+            Player.PlayerMaxHp = 1000;
+            Player.InitPlayerInfor(0);
+        }
+
+        /// <summary>
+        /// An inactive prefab of mini boss T with placeholder art: the skeleton (child "Skeleton",
+        /// with a MeshRenderer) holds Idle, Run, Attack_01..03, Knockdown and the extra animations,
+        /// each animLength long with AttackEvent at half. The boss has tag "B" (no body collider: the
+        /// stand-in has no layer matrix to keep it out of its own triggers), aims at the player's
+        /// layer and stands on the ground layer.
+        /// </summary>
+        public static T BuildBoss<T>(MiniBossType type, float animLength = 1f, params string[] extraAnimations) where T : MiniBossController
+        {
+            var root = Prefab(typeof(T).Name);
+            root.tag = GameTag.BossTag;
+            var boss = root.AddComponent<T>();
+            boss.MiniBossType = type;
+            boss.PlayerCheck = 1 << PlayerLayer;
+            boss.GroundCheck = 1 << GroundLayer;
+            var data = new SkeletonData();
+            foreach (var name in new[] { "Idle", "Run", "Attack_01", "Attack_02", "Attack_03", "Knockdown" })
+                data.Animations.Add(new Spine.Animation(name, animLength, new Spine.Event(animLength / 2, new EventData(AttackEvent))));
+            foreach (var name in extraAnimations)
+                data.Animations.Add(new Spine.Animation(name, animLength, new Spine.Event(animLength / 2, new EventData(AttackEvent))));
+            var asset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+            asset.SetData(data);
+            var skeleton = Child(root.transform, "Skeleton");
+            skeleton.AddComponent<MeshRenderer>();
+            var ani = skeleton.AddComponent<SkeletonAnimation>();
+            ani.skeletonDataAsset = asset;
+            root.GetComponent<EnemyAnimation>().Ani = ani;
+            return boss;
+        }
+
+        /// <summary>
+        /// An inactive child of the boss with a trigger box (size, at local x) that passes its hits to
+        /// the boss as triggerIndex.
+        /// </summary>
+        public static GameObject AttackTrigger(BossController boss, int triggerIndex, float x, Vector2 size)
+        {
+            var trigger = Child(boss.transform, "Trigger" + triggerIndex);
+            trigger.transform.localPosition = new Vector3(x, 0);
+            var box = trigger.AddComponent<BoxCollider2D>();
+            box.isTrigger = true;
+            box.size = size;
+            var forward = trigger.AddComponent<BossCollisionTrigger>();
+            Set(forward, "_triggerIndex", triggerIndex);
+            Set(forward, "Controller", boss);
+            trigger.SetActive(false);
+            return trigger;
+        }
+
+        /// <summary>An inactive prefab (kept out of play) holding the given components.</summary>
+        public static GameObject Prefab(string name, params Type[] components)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            foreach (var type in components)
+                go.AddComponent(type);
+            return go;
+        }
+
+        /// <summary>An inactive projectile prefab of type T with a trigger circle of radius 0.25.</summary>
+        public static T Projectile<T>(float damage) where T : EnemyBullet
+        {
+            var go = Prefab(typeof(T).Name);
+            go.AddComponent<CircleCollider2D>().radius = 0.25f;
+            go.GetComponent<CircleCollider2D>().isTrigger = true;
+            var bullet = go.AddComponent<T>();
+            bullet.damage = damage;
+            return bullet;
+        }
+
+        public T Spawn<T>(Component prefab, Vector3 position) where T : Component
+        {
+            var t = Enemies.EnemySpawner.Spawn(prefab.transform);
+            t.position = position;
+            return t.GetComponent<T>();
+        }
+
+        public static GameObject Child(Transform parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        /// <summary>Sets a field by name, private or inherited (the inspector's part).</summary>
+        public static void Set(object target, string field, object value)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var f = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null)
+                {
+                    f.SetValue(target, value);
+                    return;
+                }
+            }
+            throw new ArgumentException(field);
+        }
+    }
+}
