@@ -82,6 +82,92 @@ namespace Game.Tests
             Assert.Contains(scene.Sounds.BossDie.Clip, scene.Audio.PlayedClips);
         }
 
+        Transform SpawnBullet(EnemyBullet prefab, Vector3 position, Vector3 velocity)
+        {
+            var t = scene.Enemies.BulletSpawner.Spawn(prefab.transform);
+            t.position = position;
+            t.GetComponent<EnemyBullet>().Velocity = velocity;
+            return t;
+        }
+
+        static GameObject Box(string name, Vector3 position, Vector2 size, int layer)
+        {
+            var go = new GameObject(name) { layer = layer };
+            go.transform.position = position;
+            go.AddComponent<BoxCollider2D>().size = size;
+            return go;
+        }
+
+        [Fact]
+        public void EnemyProjectilesFlyHitAndGoBackToTheirPools()
+        {
+            var player = scene.Player;
+            // A bullet flies by its velocity into the player, hurts once and is collected.
+            var bullet = SpawnBullet(CombatScene.Projectile<EnemyBullet>(15), new Vector3(-5, 0), new Vector3(10, 0));
+            Engine.Run(0.2f);
+            Assert.Equal(-3, bullet.position.x, 1);
+            Engine.Run(0.5f);
+            Assert.Equal(985, player.PlayerHp);
+            Assert.False(scene.Enemies.BulletSpawner.IsSpawned(bullet));
+
+            // A bomb explodes after its delay; the clip's end event returns it to the pool.
+            var boom = SpawnBullet(CombatScene.Projectile<EnemyBoom>(0), new Vector3(0, 20), Vector3.zero).GetComponent<EnemyBoom>();
+            var animator = boom.GetComponent<Animator>();
+            boom.StartBumpBump();
+            Engine.Run(0.9f);
+            Assert.True(animator.GetBool(Animator.StringToHash("StartDestroy")));
+            Assert.False(boom.IsDestroying);
+            Engine.Run(0.2f);
+            Assert.True(boom.IsDestroying);
+            Assert.True(animator.GetBool(Animator.StringToHash("EndDestroy")));
+            Assert.True(boom.gameObject.activeSelf);
+            boom.EndDestroyEvent();
+            Assert.False(boom.gameObject.activeSelf);
+
+            // A rocket homes on its target and is collected on touching the ground, with one blast.
+            Box("Ground", new Vector3(0, -11), new Vector2(40, 2), CombatScene.GroundLayer);
+            var rocketPrefab = CombatScene.Projectile<EnemyRocket>(0);
+            CombatScene.Set(rocketPrefab, "groundLayer", (LayerMask)(1 << CombatScene.GroundLayer));
+            CombatScene.Set(rocketPrefab, "effectPrefab", CombatScene.Prefab("Blast"));
+            var rocket = SpawnBullet(rocketPrefab, new Vector3(-8, -5), Vector3.zero).GetComponent<EnemyRocket>();
+            rocket.Speed = 6;
+            var target = new GameObject("Target").transform;
+            target.position = new Vector3(-3, -10);
+            rocket.Follow(target, Vector3.right);
+            Engine.Run(0.3f);
+            Assert.True(rocket.transform.position.y < -5);
+            Engine.Run(2);
+            Assert.True(rocket.Collected);
+            Assert.False(rocket.gameObject.activeSelf);
+            rocket.Collect();
+            Assert.Single(System.Array.FindAll(Object.FindObjectsOfType<Transform>(), t => t.name == "Blast(Clone)"));
+
+            // A reflex bullet bounces off the masked walls, and is collected on its last contact.
+            Box("WallRight", new Vector3(3, 10), new Vector2(1, 4), CombatScene.GroundLayer);
+            Box("WallLeft", new Vector3(-3, 10), new Vector2(1, 4), CombatScene.GroundLayer);
+            var reflexPrefab = CombatScene.Projectile<EnemyBulletReflex>(0);
+            CombatScene.Set(reflexPrefab, "layerMask", (LayerMask)(1 << CombatScene.GroundLayer));
+            var reflex = SpawnBullet(reflexPrefab, new Vector3(0, 10), new Vector3(10, 0)).GetComponent<EnemyBulletReflex>();
+            Engine.Run(0.3f);
+            Assert.True(reflex.Velocity.x < 0);
+            Engine.Run(0.5f);
+            Assert.True(reflex.Velocity.x > 0);
+            Engine.Run(0.5f);
+            Assert.False(reflex.gameObject.activeSelf);
+
+            // An effect dealing damage over time hurts by its rate while it overlaps the player.
+            var fire = CombatScene.Projectile<EffectAsBullet>(10);
+            CombatScene.Set(fire, "damageOverTime", true);
+            fire.onceTrigger = false;
+            fire.disableOnTrigger = false;
+            var effect = scene.Effects.Spawner.Spawn(fire.gameObject);
+            Engine.Run(1);
+            Assert.Equal(975, player.PlayerHp, 0);
+            effect.position = new Vector3(0, 30);
+            Engine.Run(1);
+            Assert.Equal(975, player.PlayerHp, 0);
+        }
+
         static float Sum(List<float> values)
         {
             float sum = 0;
