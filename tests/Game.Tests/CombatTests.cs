@@ -168,6 +168,39 @@ namespace Game.Tests
             Assert.Equal(975, player.PlayerHp, 0);
         }
 
+        [Fact]
+        public void SpearSkipsADashingPlayerStunsThePlayerAndHitsTheTower()
+        {
+            var player = scene.Player;
+            var spear = CombatScene.Projectile<EnemySpear>(20);
+            spear.stun = true;
+            spear.stunTime = 0.5f;
+
+            player.State.IsDashing = true;
+            var first = SpawnBullet(spear, new Vector3(-3, 0), new Vector3(10, 0));
+            Engine.Run(0.6f);
+            Assert.Equal(1000, player.PlayerHp);
+            Assert.True(first.position.x > 1);
+            Assert.True(scene.Enemies.BulletSpawner.IsSpawned(first));
+
+            player.State.IsDashing = false;
+            var second = SpawnBullet(spear, new Vector3(-3, 0), new Vector3(10, 0));
+            Engine.Run(0.3f);
+            Assert.Equal(980, player.PlayerHp);
+            Assert.False(scene.Enemies.BulletSpawner.IsSpawned(second));
+            Assert.False(player.enabled);
+            Engine.Run(0.5f);
+            Assert.True(player.enabled);
+
+            var tower = new GameObject("Tower") { tag = GameTag.TowerTag };
+            tower.transform.position = new Vector3(0, 10);
+            tower.AddComponent<BoxCollider2D>();
+            new GameObject("Defense").AddComponent<DefenseModeController>().CurTower = tower.AddComponent<TowerController>();
+            SpawnBullet(spear, new Vector3(-3, 10), new Vector3(10, 0));
+            Engine.Run(0.5f);
+            Assert.Equal(80, DefenseModeController.Instance.CurTower.Hp);
+        }
+
         static float Sum(List<float> values)
         {
             float sum = 0;
