@@ -21,6 +21,7 @@ public class BaseObj : MonoBehaviour
         // Break only while live, so the effect and sound play once per enable.
         if (this.IsLive)
         {
+            this.IsLive = false;
             this.OnBreak();
             // Deactivate after OnBreak so the subclass can still read this object's position.
             this.gameObject.SetActive(false);

@@ -201,6 +201,133 @@ namespace Game.Tests
             Assert.Equal(80, DefenseModeController.Instance.CurTower.Hp);
         }
 
+        static Transform Clone(string name)
+        {
+            return System.Array.Find(Object.FindObjectsOfType<Transform>(), t => t.name == name + "(Clone)");
+        }
+
+        [Fact]
+        public void AppearEffectsAndPooledEffectsDespawnAfterTheirLiveTime()
+        {
+            scene.Effects.SpawnAppearEffectEnemy(EnemyType.Enemy4, new Vector3(1, 2));
+            scene.Effects.SpawnAppearEffectEnemy(EnemyType.Enemy2, new Vector3(3, 4));
+            Assert.Equal(new Vector3(1, 2), Clone("SpawnEnemy2").position);
+            Assert.Equal(new Vector3(3, 4), Clone("SpawnEnemy1").position);
+
+            var bullets = new GameObject("PlayerBullets").AddComponent<PlayerBulletManager>();
+            bullets.Spawner = bullets.gameObject.AddComponent<PathologicalGames.SpawnPool>();
+            var effect = CombatScene.Prefab("Effect", typeof(EffectPool)).GetComponent<EffectPool>();
+            CombatScene.Set(effect, "LiveTime", 0.5f);
+            CombatScene.Set(effect, "IsSetParent", true);
+            var bullet = CombatScene.Prefab("Bullet", typeof(EffectPool)).GetComponent<EffectPool>();
+            bullet.PoolType = PoolType.PlayerBullet;
+            CombatScene.Set(bullet, "LiveTime", 0.5f);
+            var e = scene.Effects.Spawner.Spawn(effect.gameObject);
+            var b = bullets.Spawner.Spawn(bullet.gameObject);
+            Engine.Run(0.4f);
+            Assert.Equal(scene.Effects.transform, e.parent);
+            Assert.True(e.gameObject.activeSelf && b.gameObject.activeSelf);
+            Engine.Run(0.2f);
+            Assert.False(scene.Effects.Spawner.IsSpawned(e));
+            Assert.False(bullets.Spawner.IsSpawned(b));
+            // A respawned effect lives its full time again.
+            Assert.Same(e, scene.Effects.Spawner.Spawn(effect.gameObject));
+            Engine.Run(0.4f);
+            Assert.True(scene.Effects.Spawner.IsSpawned(e));
+        }
+
+        [Fact]
+        public void PropsBreakOnceCheckPointsRecordTheRespawnAndTreesShowNearThePlayer()
+        {
+            foreach (var prop in new BaseObj[] { new GameObject("Box").AddComponent<BoxObj>(), new GameObject("Barrel").AddComponent<BarrelObj>() })
+            {
+                prop.transform.position = new Vector3(4, 0);
+                prop.OnHit();
+                prop.OnHit();
+                Assert.False(prop.gameObject.activeSelf);
+            }
+            Assert.Equal(2, System.Array.FindAll(Object.FindObjectsOfType<Transform>(), t => t.name == "BreakBoxEffect(Clone)" && t.position.x == 4).Length);
+            Assert.Equal(2, scene.Audio.PlayedClips.FindAll(c => c == scene.Sounds.BoxBreak.Clip).Count);
+
+            var point = new GameObject("CheckPoint");
+            point.transform.position = new Vector3(3, 0);
+            var animator = point.AddComponent<Animator>();
+            point.AddComponent<BoxCollider2D>().isTrigger = true;
+            var checkPoint = point.AddComponent<CheckPoint>();
+            Engine.Step(0.1f);
+            Assert.Equal("Normal", animator.CurrentState);
+            scene.Player.transform.position = new Vector3(3, 0);
+            Engine.Step(0.1f);
+            Assert.True(checkPoint.IsActive);
+            Assert.Equal("Active", animator.CurrentState);
+            Assert.Equal(new Vector3(3, 0), scene.Player.DefaultPos);
+            scene.Player.SetCheckPointPosition(Vector3.zero);
+            scene.Player.transform.position = Vector3.zero;
+            Engine.Step(0.1f);
+            scene.Player.transform.position = new Vector3(3, 0);
+            Engine.Step(0.1f);
+            Assert.Equal(Vector3.zero, scene.Player.DefaultPos);
+
+            var tree = new GameObject("Tree");
+            tree.SetActive(false);
+            var present = CombatScene.Child(tree.transform, "Present");
+            tree.AddComponent<CayThongNoel>();
+            tree.transform.position = new Vector3(20, 5);
+            tree.SetActive(true);
+            Engine.Run(0.5f);
+            Assert.False(present.activeSelf);
+            scene.Player.transform.position = new Vector3(6.5f, 0);
+            Engine.Step(0.1f);
+            Assert.True(present.activeSelf);
+        }
+
+        [Fact]
+        public void TriggersPassTheirHitsToTheirControllers()
+        {
+            var player = scene.Player;
+            var boss = scene.Spawn<MiniBoss1Controller>(MiniBoss1Prefab(), new Vector3(6, 0));
+            // The collision trigger passes hits only in its first 0.1 s, then turns itself off.
+            var trigger = boss.TriggerAttack1;
+            trigger.SetActive(true);
+            Engine.Run(0.2f);
+            Assert.False(trigger.activeSelf);
+            boss.transform.position = new Vector3(-1, 0);
+            Engine.Run(0.2f);
+            Assert.Equal(1000, player.PlayerHp);
+            trigger.SetActive(true);
+            Engine.Step(0.1f);
+            Assert.Equal(990, player.PlayerHp);
+            Engine.Run(0.2f);
+            Assert.False(trigger.activeSelf);
+
+            // The check collider passes every entry; the boss body hurts what is on the player's layer.
+            var body = CombatScene.Child(boss.transform, "Body");
+            var box = body.AddComponent<BoxCollider2D>();
+            box.isTrigger = true;
+            box.size = new Vector2(2, 2);
+            body.AddComponent<BossCheckCollition>().Controller = boss;
+            Engine.Step(0.1f);
+            Assert.Equal(980, player.PlayerHp);
+            Box("Wall", new Vector3(-1, 10), Vector2.one, CombatScene.GroundLayer);
+            boss.transform.position = new Vector3(-1, 10);
+            Engine.Step(0.1f);
+            Assert.Equal(980, player.PlayerHp);
+
+            // Enemy 10's attack triggers pass only the player, with their index.
+            var enemy = CombatScene.Prefab("Enemy10", typeof(Enemy10Controller)).GetComponent<Enemy10Controller>();
+            enemy.EType = EnemyType.Enemy10;
+            var attack = CombatScene.Child(enemy.transform, "Attack");
+            attack.AddComponent<BoxCollider2D>().isTrigger = true;
+            var relay = attack.AddComponent<Enemy10AttackTrigger>();
+            relay.Controller = enemy;
+            relay.TriggerIndex = 1;
+            scene.Spawn<Enemy10Controller>(enemy, new Vector3(-1, 10));
+            Engine.Step(0.1f);
+            scene.Spawn<Enemy10Controller>(enemy, Vector3.zero);
+            Engine.Step(0.1f);
+            Assert.Equal(965, player.PlayerHp);
+        }
+
         static float Sum(List<float> values)
         {
             float sum = 0;
