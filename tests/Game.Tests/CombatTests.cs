@@ -328,6 +328,46 @@ namespace Game.Tests
             Assert.Equal(965, player.PlayerHp);
         }
 
+        [Fact]
+        public void StatsComeFromTheDataEnemiesDieOnceAndThePlayerDiesAtZero()
+        {
+            var prefab = CombatScene.Prefab("Enemy3", typeof(Enemy10Controller)).GetComponent<Enemy10Controller>();
+            prefab.EType = EnemyType.Enemy3;
+            var enemy = scene.Spawn<Enemy10Controller>(prefab, Vector3.zero);
+            enemy.BuildStat(statLevel: 0, statScale: 1.5f);
+            Assert.Equal(150, enemy.MaxHP);
+            GameController.NumberOfEnermyOfWave = 1;
+            enemy.HitDam(100, false);
+            Assert.Equal(50, enemy.CurrentHp);
+            enemy.HitDam(100, false);
+            enemy.HitDam(100, false);
+            enemy.KillEnemy();
+            Assert.False(enemy.IsLive);
+            Assert.Equal(0, GameController.NumberOfEnermyOfWave);
+            Assert.Equal(1, GameController.NumEnemiesKilled);
+
+            var boss = scene.Spawn<MiniBoss1Controller>(MiniBoss1Prefab(), new Vector3(6, 0));
+            boss.CurrentHp = 1;
+            boss.BuildStat(0, 0.5f);
+            Assert.Equal(200, boss.CurrentHp);
+            Assert.Equal(7.5f, boss.Damage3);
+            Assert.Equal(75, boss.Score);
+
+            var player = scene.Player;
+            PlayerController.Knowndown = true;
+            player.TakeDam(100, false, false);
+            Assert.False(player.State.IsKnowndown);
+            player.TakeDamFromEnemy(100);
+            Assert.True(player.State.IsKnowndown);
+            Assert.False(PlayerController.Knowndown);
+            player.TakeDamFromEnemy(2000);
+            Assert.Equal(0, player.PlayerHp);
+            Assert.False(player.IsLive);
+            player.AddFullHp(true);
+            Assert.Equal(1000, player.PlayerHp);
+            Assert.NotNull(Clone("HoiMau"));
+        }
+
         static float Sum(List<float> values)
         {
             float sum = 0;
