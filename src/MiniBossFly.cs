@@ -8,7 +8,7 @@ public class MiniBossFly : FlyBase
     /// <summary>
     /// Distance kept from each map limit.
     /// </summary>
-    public float LimitOffset = 0.5f;
+    private const float LimitOffset = 0.5f;
     /// <summary>
     /// When false Update leaves the position alone.
     /// </summary>

@@ -17,7 +17,7 @@ public class MiniBossMove : MonoBehaviour
     /// <summary>
     /// Distance kept from each map limit.
     /// </summary>
-    public float LimitOffset = 0.5f;
+    private const float LimitOffset = 0.5f;
     public bool IsFacingLeft;
     public bool CanMoveLeft = true;
     public bool CanMoveRight = true;
