@@ -366,6 +366,14 @@ namespace Game.Tests
             player.AddFullHp(true);
             Assert.Equal(1000, player.PlayerHp);
             Assert.NotNull(Clone("HoiMau"));
+
+            // A camera shake moves the camera about, then leaves it where it was.
+            GameController.Instance.ShakeCameraBig();
+            Engine.Step(0.1f);
+            GameController.Instance.ShakeCameraSmall();
+            Assert.NotEqual(new Vector3(0, 0, -10), scene.Camera.position);
+            Engine.Run(0.5f);
+            Assert.Equal(new Vector3(0, 0, -10), scene.Camera.position);
         }
 
         static float Sum(List<float> values)
