@@ -2,4 +2,8 @@ using UnityEngine;
 
 public class GamePopup : MonoBehaviour
 {
+    public void SetComplete()
+    {
+        gameObject.SetActive(true);
+    }
 }
