@@ -61,14 +61,14 @@ namespace Game.Tests
             int byString = 0, byInt = 0;
             Action onString = () => byString++;
             EventBus.Register("fw.bare", onString);
-            EventBus.Dispatch("fw.bare");
+            EventBus.Dispatch("fw.bare", null);
             EventBus.Dispatch("fw.bare", 5);
             EventBus.UnRegister("fw.bare", onString);
-            EventBus.Dispatch("fw.bare");
+            EventBus.Dispatch("fw.bare", null);
             Assert.Equal(2, byString);
             Action onInt = () => byInt++;
             EventBus.Register(9, onInt);
-            EventBus.Dispatch(9);
+            EventBus.Dispatch(9, null);
             Assert.Equal(1, byInt);
         }
 
@@ -116,7 +116,12 @@ namespace Game.Tests
             EventBuilder.ItemAction("buy", "sword").Send();
             EventBuilder.DailyReward("3").Send();
             EventBuilder.LevelStart().Send();
+            var console = Console.Out;
+            var log = new System.IO.StringWriter();
+            Console.SetOut(log);
             EventBuilder.Create("item").ItemName("").Quantity(1).Send();
+            Console.SetOut(console);
+            Assert.Contains("parameterValue of [item_name] must not be  empty", log.ToString());
 
             Assert.Equal(new[]
             {
