@@ -5,7 +5,6 @@ using Sydelio.Common;
 using Com.LuisPedroFonseca.ProCamera2D;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// Drives one adventure run: chapter, level and wave state, level loading, wave spawning and the
@@ -436,7 +435,7 @@ public class AdventureModeController : Sydelio.Common.Singleton<AdventureModeCon
         if (isMiniBossWave)
         {
             
-            MiniBossType[] miniBossTypes = data.GetMiniBossesToSpawn(CurrentChapter, CurrentLevel, CurrentWave);
+            IEnumerable<MiniBossType> miniBossTypes = data.GetMiniBossesToSpawn(CurrentChapter, CurrentLevel, CurrentWave);
             foreach (MiniBossType miniBossType in miniBossTypes)
             {
                 yield return StartCoroutine(Spawn(miniBossType));
@@ -448,7 +447,7 @@ public class AdventureModeController : Sydelio.Common.Singleton<AdventureModeCon
         bool startRight = UnityEngine.Random.Range(0f, 1f) >= 0.5f;
         int randomIndex = 0;
         //Spawn enemy thường
-        EnemyType[] enemyTypes = data.GetEnemiesToSpawn(CurrentChapter, CurrentLevel, CurrentWave);
+        IEnumerable<EnemyType> enemyTypes = data.GetEnemiesToSpawn(CurrentChapter, CurrentLevel, CurrentWave);
         foreach (EnemyType enemyType in enemyTypes)
         {
             yield return StartCoroutine(Spawn(enemyType, (randomIndex % 2 == 0) ? startRight : !startRight));

@@ -2,4 +2,30 @@ using UnityEngine;
 
 public class GamePopup : MonoBehaviour
 {
+    [SerializeField] private GameObject completePopup;
+
+    /// <summary>
+    /// Keeps the run's score as the best score when it beats the saved one.
+    /// </summary>
+    public static void CheckBestScore()
+    {
+        if (GameController.Score > PlayerPrefs.GetInt("BestScore"))
+        {
+            PlayerPrefs.SetInt("BestScore", GameController.Score);
+        }
+    }
+
+    /// <summary>
+    /// Shows the complete popup at the end of a chapter.
+    /// </summary>
+    public void SetComplete()
+    {
+        CheckBestScore();
+        completePopup.SetActive(true);
+    }
+
+    public void Hide()
+    {
+        completePopup.SetActive(false);
+    }
 }

@@ -2,4 +2,50 @@ using UnityEngine;
 
 public static class PrefData
 {
+    /// <summary>
+    /// Set when the player quit a chapter mid-run with progress to resume.
+    /// </summary>
+    public static bool GetQuitAdventureWhenPlaying(int chapter)
+    {
+        return PlayerPrefs.GetInt("QuitAdventureWhenPlaying" + chapter) == 1;
+    }
+
+    public static void SetQuitAdventureWhenPlaying(int chapter, bool value)
+    {
+        PlayerPrefs.SetInt("QuitAdventureWhenPlaying" + chapter, value ? 1 : 0);
+    }
+
+    /// <summary>
+    /// The level to resume the chapter at.
+    /// </summary>
+    public static int GetQuitAdventureLevel(int chapter)
+    {
+        return PlayerPrefs.GetInt("QuitAdventureLevel" + chapter);
+    }
+
+    public static void SetQuitAdventureLevel(int chapter, int level)
+    {
+        PlayerPrefs.SetInt("QuitAdventureLevel" + chapter, level);
+    }
+
+    public static float PlayerHPRemainingInAdventureMode
+    {
+        get { return PlayerPrefs.GetFloat("PlayerHPRemainingInAdventureMode"); }
+        set { PlayerPrefs.SetFloat("PlayerHPRemainingInAdventureMode", value); }
+    }
+
+    public static int NumberReviveLeftInAdventureMode
+    {
+        get { return PlayerPrefs.GetInt("NumberReviveLeftInAdventureMode"); }
+        set { PlayerPrefs.SetInt("NumberReviveLeftInAdventureMode", value); }
+    }
+
+    /// <summary>
+    /// Index of the last chapter opened; chapter 0 is open from the start.
+    /// </summary>
+    public static int ChapterUnlockedInAdventureMode
+    {
+        get { return PlayerPrefs.GetInt("ChapterUnlockedInAdventureMode"); }
+        set { PlayerPrefs.SetInt("ChapterUnlockedInAdventureMode", value); }
+    }
 }
