@@ -27,5 +27,10 @@ public class GamePopup : MonoBehaviour
     public void Hide()
     {
         completePopup.SetActive(false);
+    [SerializeField] private GameObject ratePopup;
+
+    public void ShowRatePopup()
+    {
+        ratePopup.SetActive(true);
     }
 }
