@@ -27,6 +27,8 @@ public class GamePopup : MonoBehaviour
     public void Hide()
     {
         completePopup.SetActive(false);
+    }
+
     [SerializeField] private GameObject ratePopup;
 
     public void ShowRatePopup()
