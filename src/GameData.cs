@@ -80,6 +80,17 @@ public class GameData : SingletonBind<GameData>
         return new PlayerData(index);
     }
 
+    private PlayerData currentPlayer;
+
+    /// <summary>
+    /// The hero in play: the first hero, owned from the start, until another is chosen.
+    /// </summary>
+    public PlayerData CurrentPlayer
+    {
+        get { return currentPlayer ?? (currentPlayer = GetOwnedPlayer(0)); }
+        set { currentPlayer = value; }
+    }
+
     /// <summary>
     /// Loads a data asset from the JSON file shipped under Data/ next to the game.
     /// </summary>

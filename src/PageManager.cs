@@ -8,6 +8,7 @@ public class PageManager : MonoBehaviour
     public ZonePage ZonePage;
     public UpgradePage UpGradePage;
     public GameObject NumberCoinObj;
+    public BeforeFightPage BeforeFight;
 
     void Awake()
     {
