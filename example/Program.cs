@@ -1,9 +1,26 @@
-// The start: does the host's (Unity's) part for the adventure scene and plays the game.
+// The start: does the host's (Unity's) part for the adventure scene and plays chapter 1 on the
+// game's own code through the frame loop, as the player would.
+using UnityEngine;
+
 public static class Program
 {
     public static int Main()
     {
-        System.Console.WriteLine("The adventure scene is not built yet (see README).");
-        return 0;
+        Engine.Reset();
+        var scene = AdventureScene.Build();
+        var adventure = scene.Controller;
+        adventure.SetChapter(0);
+        adventure.StartAdventureMode();
+        int levelReached = 1;
+        while (!scene.CompletePopup.activeSelf && scene.Player.IsLive && Time.time < 600)
+        {
+            scene.Play(0.5f);
+            levelReached = Mathf.Max(levelReached, adventure.CurrentLevel + 1);
+        }
+        bool complete = scene.CompletePopup.activeSelf;
+        System.Console.WriteLine("Chapter {0} {1}: level reached {2}, score {3}, player HP {4}/{5}, {6:0} s",
+            adventure.CurrentChapter + 1, complete ? "complete" : "not complete", levelReached,
+            GameController.Score, scene.Player.PlayerHp, scene.Player.PlayerMaxHp, Time.time);
+        return complete ? 0 : 1;
     }
 }
