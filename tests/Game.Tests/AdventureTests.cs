@@ -1,0 +1,166 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Chapter 1 of the shipped data in the example's scene: level 1 holds a normal wave
+    /// and an 8 s timed wave, level 2 a normal wave and a mini boss 1 wave.</summary>
+    public class AdventureTests : EngineTest
+    {
+        private readonly AdventureScene scene = AdventureScene.Build();
+        private AdventureModeController Adventure => scene.Controller;
+
+        private void Start()
+        {
+            Adventure.SetChapter(0);
+            Adventure.StartAdventureMode();
+        }
+
+        /// <summary>Plays (as the example's player) until the condition holds; fails past the limit.</summary>
+        private void PlayUntil(Func<bool> done, bool attack = true, float limit = 30)
+        {
+            for (float end = Time.time + limit; !done(); scene.Play(1 / 60f, attack))
+                Assert.True(Time.time < end, "timed out");
+        }
+
+        /// <summary>Sets the save a mid-run quit leaves, so the next start resumes at level 2.</summary>
+        private static void SaveAtLevel2(float hp)
+        {
+            PrefData.SetQuitAdventureWhenPlaying(0, true);
+            PrefData.SetQuitAdventureLevel(0, 1);
+            PrefData.PlayerHPRemainingInAdventureMode = hp;
+        }
+
+        [Fact]
+        public void StartingAChapterPlacesThePlayerAndSetsBoundsGatesAndLimitsFromTheSceneInfo()
+        {
+            Start();
+            var bounds = MapManager.Instance.ProCamBounds;
+            Assert.Equal(new Vector3(-6, 1), scene.Player.transform.position);
+            Assert.Equal(new Vector3(-6, 1), scene.Player.DefaultPos);
+            Assert.Equal(new[] { -9f, 9f, 5f, -3f }, new[] { bounds.LeftBoundary, bounds.RightBoundary, bounds.TopBoundary, bounds.BottomBoundary });
+            Assert.Equal(-8.5f, PlayerController.LimitLeftPos);
+            Assert.Equal(8.5f, PlayerController.LimitRightPos);
+            Assert.Equal(new Vector3(-9, 0), scene.Gate1.transform.position);
+            Assert.Equal(new Vector3(9, 0), scene.Gate2.transform.position);
+            Assert.True(scene.Gate1.gameObject.activeSelf && scene.Player.IsLive);
+            Assert.Equal(3, PrefData.NumberReviveLeftInAdventureMode);
+        }
+
+        [Fact]
+        public void Level1RunsItsNormalAndTimedWavesThenThePortalLoadsLevel2()
+        {
+            Start();
+            // Walking into the start trigger begins level 1 with its banner.
+            PlayUntil(() => scene.Content.gameObject.activeSelf, false, 2);
+            Assert.Equal("Level 1", scene.Content.text);
+            // The normal wave lasts while its enemies live.
+            PlayUntil(() => GameController.NumberOfEnermyOfWave > 0, false);
+            Assert.Equal("Wave 1", scene.Content.text);
+            scene.Play(3, false);
+            int wave1 = GameController.NumberOfEnermyOfWave;
+            Assert.Equal(0, Adventure.CurrentWave);
+            Assert.InRange(wave1, 2, 3);
+            PlayUntil(() => Adventure.CurrentWave == 1);
+            Assert.Equal(wave1, GameController.NumEnemiesKilled);
+
+            // The timed wave shows mm:ss, respawns when cleared and lasts its 8 s.
+            PlayUntil(() => scene.Timer.gameObject.activeSelf);
+            Assert.Equal("Wave 2", scene.Content.text);
+            Assert.Equal("00:08", scene.Timer.text);
+            float started = Time.time;
+            PlayUntil(() => scene.Timer.text == "00:00");
+            Assert.InRange(Time.time - started, 7.9f, 8.5f);
+            Assert.True(GameController.NumEnemiesKilled - wave1 > 2, "the cleared wave was spawned again");
+
+            // After the last wave the portal drops to the ground; standing in it loads level 2.
+            PlayUntil(() => scene.Teleporter.gameObject.activeSelf, false);
+            Assert.Equal(new Vector3(6, 0), scene.Teleporter.transform.position);
+            PlayUntil(() => Adventure.CurrentLevel == 1, false, 4);
+            Assert.True(scene.Loading.activeSelf);
+            Assert.False(scene.Teleporter.gameObject.activeSelf);
+            Assert.Equal(new Vector3(34, 1), scene.Player.transform.position);
+            Assert.Equal(31f, MapManager.Instance.ProCamBounds.LeftBoundary);
+        }
+
+        [Fact]
+        public void TheMiniBossWaveRunsTheIntroAndFightHealsThePlayerAndTheLastLevelCompletesTheChapter()
+        {
+            SaveAtLevel2(100);
+            Start();
+            PlayUntil(() => scene.BeforeFight.gameObject.activeSelf);
+            Assert.Equal(new[] { 29f, 51f }, new[] { MapManager.Instance.ProCamBounds.LeftBoundary, MapManager.Instance.ProCamBounds.RightBoundary });
+            Assert.NotNull(scene.PlayerIcon.sprite);
+            Assert.NotNull(scene.BossIcon.sprite);
+            // The boss spawns behind the intro, then the intro ends and the fight starts.
+            PlayUntil(() => UnityEngine.Object.FindObjectOfType<MiniBoss1Controller>() != null, false);
+            var boss = UnityEngine.Object.FindObjectOfType<MiniBoss1Controller>();
+            Assert.True(scene.BeforeFight.gameObject.activeSelf);
+            PlayUntil(() => !scene.BeforeFight.gameObject.activeSelf, false);
+            scene.Player.TakeDam(20, false);
+            PlayUntil(() => !boss.IsLive);
+            Assert.True(scene.Player.PlayerHp < 100);
+            PlayUntil(() => scene.Player.PlayerHp == 100, true, 15);
+
+            PlayUntil(() => scene.CompletePopup.activeSelf);
+            Assert.Equal(1, PrefData.ChapterUnlockedInAdventureMode);
+            Assert.False(scene.Teleporter.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void DestroyingTheControllerMidRunSavesLevelAndHpAndTheNextStartResumesThere()
+        {
+            SaveAtLevel2(70);
+            Start();
+            Assert.Equal(1, Adventure.CurrentLevel);
+            Assert.Equal(70, scene.Player.PlayerHp);
+            Assert.False(PrefData.GetQuitAdventureWhenPlaying(0));
+            scene.Player.TakeDam(25, false);
+            UnityEngine.Object.Destroy(Adventure.gameObject);
+            Engine.Step(1 / 60f);
+            Assert.True(PrefData.GetQuitAdventureWhenPlaying(0));
+            Assert.Equal(1, PrefData.GetQuitAdventureLevel(0));
+            Assert.Equal(45, PrefData.PlayerHPRemainingInAdventureMode);
+
+            // A quit in level 1 leaves nothing to resume.
+            Engine.Reset();
+            var first = AdventureScene.Build();
+            first.Controller.SetChapter(0);
+            first.Controller.StartAdventureMode();
+            PrefData.SetQuitAdventureWhenPlaying(0, true);
+            UnityEngine.Object.Destroy(first.Controller.gameObject);
+            Engine.Step(1 / 60f);
+            Assert.False(PrefData.GetQuitAdventureWhenPlaying(0));
+        }
+
+        [Fact]
+        public void ReplayRestartsAtLevel1WithFullHpAndContinueSpendsARevive()
+        {
+            SaveAtLevel2(40);
+            Start();
+            scene.Play(1);
+            Adventure.ReplayAdvetureMode();
+            Assert.Equal(0, Adventure.CurrentLevel);
+            Assert.Equal(100, scene.Player.PlayerHp);
+            Assert.Equal(new Vector3(-6, 1), scene.Player.transform.position);
+            PlayUntil(() => scene.Content.text == "Level 1", false, 2);
+
+            scene.Player.transform.position = new Vector3(5, 1);
+            Adventure.ContinueAdvetureMode();
+            Assert.Equal(2, PrefData.NumberReviveLeftInAdventureMode);
+            Assert.Equal(new Vector3(-6, 1), scene.Player.transform.position);
+        }
+
+        [Fact]
+        public void AnOutOfRangeChapterIsIgnored()
+        {
+            Adventure.SetChapter(1, 0);
+            Adventure.SetChapter(2);
+            Adventure.SetChapter(-1);
+            Assert.Equal(1, Adventure.CurrentChapter);
+            Assert.Equal(0, Adventure.CurrentLevel);
+        }
+    }
+}
