@@ -47,6 +47,8 @@ public static class PrefData
     {
         get { return PlayerPrefs.GetInt("ChapterUnlockedInAdventureMode"); }
         set { PlayerPrefs.SetInt("ChapterUnlockedInAdventureMode", value); }
+    }
+
     public static int GetSoul()
     {
         return PlayerPrefs.GetInt("Soul");
