@@ -9,8 +9,15 @@ namespace Game.Tests
     /// and an 8 s timed wave, level 2 a normal wave and a mini boss 1 wave.</summary>
     public class AdventureTests : EngineTest
     {
-        private readonly AdventureScene scene = AdventureScene.Build();
+        private readonly AdventureScene scene;
         private AdventureModeController Adventure => scene.Controller;
+
+        public AdventureTests()
+        {
+            scene = AdventureScene.Build();
+            // The game's static counters, fresh as in a new process.
+            GameController.NumberOfEnermyOfWave = GameController.NumEnemiesKilled = GameController.Score = 0;
+        }
 
         private void Start()
         {
@@ -82,7 +89,7 @@ namespace Game.Tests
             Assert.True(scene.Loading.activeSelf);
             Assert.False(scene.Teleporter.gameObject.activeSelf);
             Assert.Equal(new Vector3(34, 1), scene.Player.transform.position);
-            Assert.Equal(31f, MapManager.Instance.ProCamBounds.LeftBoundary);
+            Assert.Equal(new Vector3(40, 0), Adventure.transform.position);
         }
 
         [Fact]
