@@ -34,5 +34,8 @@ public class GamePopup : MonoBehaviour
     public void ShowRatePopup()
     {
         ratePopup.SetActive(true);
+    public void SetComplete()
+    {
+        gameObject.SetActive(true);
     }
 }
