@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class GamePopup : MonoBehaviour
 {
-    [SerializeField] private GameObject completePopup;
-
     /// <summary>
     /// Keeps the run's score as the best score when it beats the saved one.
     /// </summary>
@@ -21,12 +19,12 @@ public class GamePopup : MonoBehaviour
     public void SetComplete()
     {
         CheckBestScore();
-        completePopup.SetActive(true);
+        gameObject.SetActive(true);
     }
 
     public void Hide()
     {
-        completePopup.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     [SerializeField] private GameObject ratePopup;
@@ -34,8 +32,5 @@ public class GamePopup : MonoBehaviour
     public void ShowRatePopup()
     {
         ratePopup.SetActive(true);
-    public void SetComplete()
-    {
-        gameObject.SetActive(true);
     }
 }
