@@ -5,28 +5,6 @@ using UnityEngine;
 public class GamePage : MonoBehaviour
 {
     /// <summary>
-    /// Fills the player's HP bar from percent up to full in duration seconds after delay, then
-    /// calls onComplete.
-    /// </summary>
-    public void ResetHpBar(float percent, Action onComplete, float duration, float delay)
-    {
-        UpdateHpWithoutDelay(percent);
-        StartCoroutine(FillHpBar(percent, onComplete, duration, delay));
-    }
-
-    private IEnumerator FillHpBar(float percent, Action onComplete, float duration, float delay)
-    {
-        yield return new WaitForSeconds(delay);
-        for (float t = 0; t < duration; t += Time.deltaTime)
-        {
-            UpdateHpWithoutDelay(Mathf.Lerp(percent, 1, t / duration));
-            yield return null;
-        }
-        UpdateHpWithoutDelay(1);
-        if (onComplete != null)
-        {
-            onComplete();
-        }
     /// True while a boss fight is on: the boss bar follows the boss's health.
     /// </summary>
     public static bool IsBossUpdate;
@@ -53,5 +31,30 @@ public class GamePage : MonoBehaviour
         var scale = progress.localScale;
         scale.x = percent;
         progress.localScale = scale;
+    }
+
+    /// <summary>
+    /// Fills the player's HP bar from percent up to full in duration seconds after delay, then
+    /// calls onComplete.
+    /// </summary>
+    public void ResetHpBar(float percent, Action onComplete, float duration, float delay)
+    {
+        UpdateHpWithoutDelay(percent);
+        StartCoroutine(FillHpBar(percent, onComplete, duration, delay));
+    }
+
+    private IEnumerator FillHpBar(float percent, Action onComplete, float duration, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        for (float t = 0; t < duration; t += Time.deltaTime)
+        {
+            UpdateHpWithoutDelay(Mathf.Lerp(percent, 1, t / duration));
+            yield return null;
+        }
+        UpdateHpWithoutDelay(1);
+        if (onComplete != null)
+        {
+            onComplete();
+        }
     }
 }
