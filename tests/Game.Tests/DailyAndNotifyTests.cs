@@ -132,8 +132,7 @@ namespace Game.Tests
         {
             var objs = new List<GameObject>();
             for (int i = 0; i < 7; i++) objs.Add(Obj(true));
-            PageManager.Instance = Obj(true).AddComponent<PageManager>();
-            PageManager.Instance.GamePopup = Obj(false).AddComponent<GamePopup>();
+            Obj(true).AddComponent<PageManager>().GamePopup = Obj(false).AddComponent<GamePopup>();
             Intro4Controll intro = Add<Intro4Controll>(c => c.ListGameObject = objs);
             System.Func<string> shown = () => string.Concat(objs.ConvertAll(o => o.activeSelf ? "1" : "0"));
 
