@@ -1,7 +1,6 @@
 using System.Collections;
 using Spine;
 using Spine.Unity;
-using UniRx;
 using UnityEngine;
 using Random = System.Random;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Spine;
 using Spine.Unity;
-using UniRx;
 using UnityEngine;
 using Random = System.Random;
 
