@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using Spine;
+using Spine.Unity.Modules;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Mini bosses 2 to 7: each fight end to end, then the rules a boss has of its own.</summary>
+    public class MiniBoss2To7Tests : EngineTest
+    {
+        readonly CombatScene scene;
+        readonly List<float> losses = new List<float>();
+
+        public MiniBoss2To7Tests()
+        {
+            scene = new CombatScene();
+        }
+
+        // ---- prefabs: placeholder art with the children the fields name ----
+
+        MiniBoss2Controller Boss2()
+        {
+            var boss = CombatScene.BuildBoss<MiniBoss2Controller>(MiniBossType.MiniBoss2);
+            CombatScene.Set(boss, "skeletonGhost", boss.gameObject.AddComponent<SkeletonGhost>());
+            CombatScene.Set(boss, "attack3EffectPos", CombatScene.Child(boss.transform, "EffectPos").transform);
+            boss.attackEvent = CombatScene.AttackEvent;
+            boss.TriggerAttack1 = CombatScene.AttackTrigger(boss, 0, 1, new Vector2(2, 2));
+            boss.TriggerAttack2 = CombatScene.AttackTrigger(boss, 1, 0, new Vector2(4, 2));
+            boss.TriggerAttack3 = CombatScene.AttackTrigger(boss, 2, 0, new Vector2(3, 2));
+            return boss;
+        }
+
+        MiniBoss3Controller Boss3()
+        {
+            var boss = CombatScene.BuildBoss<MiniBoss3Controller>(MiniBossType.MiniBoss3);
+            boss.skeletonAnimation = boss.GetComponent<EnemyAnimation>().Ani;
+            var data = boss.skeletonAnimation.skeletonDataAsset.GetSkeletonData(false);
+            data.Bones.Add(new BoneData("head"));
+            data.TransformConstraints.Add(new TransformConstraintData("adsd", data.Bones[0]));
+            boss.HeadGun = CombatScene.Child(boss.transform, "HeadGun").transform;
+            CombatScene.Set(boss, "laser2", CombatScene.Child(boss.transform, "Laser2").AddComponent<LineRenderer>());
+            CombatScene.Set(boss, "laser3", CombatScene.Child(boss.transform, "Laser3").AddComponent<LineRenderer>());
+            for (int i = 1; i <= 3; i++)
+                CombatScene.Set(scene.Enemies, "_miniBoss3Bullet" + i, Bullet(10).transform);
+            return boss;
+        }
+
+        MiniBoss4Controller Boss4()
+        {
+            var boss = CombatScene.BuildBoss<MiniBoss4Controller>(MiniBossType.MiniBoss4);
+            boss.skeletonAnimation = boss.GetComponent<EnemyAnimation>().Ani;
+            boss.GetComponent<MiniBossFly>().MoveSpeed = 2;
+            // The gun's right points back from where it fires (see LockAttackDirection).
+            boss.HeadGun = CombatScene.Child(boss.transform, "HeadGun").transform;
+            boss.HeadGun.localEulerAngles = new Vector3(0, 0, 180);
+            for (int i = 1; i <= 3; i++)
+                CombatScene.Set(boss, "laser" + i, CombatScene.Child(boss.transform, "Laser" + i).AddComponent<LineRenderer>());
+            return boss;
+        }
+
+        MiniBoss5Controller Boss5()
+        {
+            var boss = CombatScene.BuildBoss<MiniBoss5Controller>(MiniBossType.MiniBoss5);
+            EventPerClip(boss);
+            CombatScene.Set(boss, "atk1Event", "Attack_01");
+            CombatScene.Set(boss, "atk3Event", "Attack_03");
+            CombatScene.Set(boss, "atk1Trigger", CombatScene.AttackTrigger(boss, 0, 2.5f, new Vector2(4, 2)));
+            CombatScene.Set(boss, "atk3Trigger", CombatScene.AttackTrigger(boss, 2, 2.5f, new Vector2(4, 2)));
+            boss.attack2SpawnPos = boss.attack3SpawnPos = CombatScene.Child(boss.transform, "SpawnPos").transform;
+            boss.attack3SpawnPos.localPosition = new Vector3(1, 0);
+            scene.Effects.miniBoss5Tornado = Bullet(6).gameObject;
+            var line = Bullet(0);
+            line.GetComponent<CircleCollider2D>().radius = 0.75f;
+            CombatScene.Set(line, "liveTime", 0.4f);
+            CombatScene.Set(scene.Enemies, "_miniBoss5BumpLine", line.transform);
+            return boss;
+        }
+
+        MiniBoss6Controller Boss6()
+        {
+            var boss = CombatScene.BuildBoss<MiniBoss6Controller>(MiniBossType.MiniBoss6, 1f, "JumpIn", "JumpOut");
+            EventPerClip(boss);
+            CombatScene.Set(boss, "skeletonGhost", boss.gameObject.AddComponent<SkeletonGhost>());
+            CombatScene.Set(boss, "jumpIn", "JumpIn");
+            CombatScene.Set(boss, "jumpOut", "JumpOut");
+            for (int i = 1; i <= 3; i++)
+                CombatScene.Set(boss, "atk" + i + "Event", "Attack_0" + i);
+            CombatScene.Set(boss, "shield", CombatScene.Child(boss.transform, "Shield"));
+            boss.TriggerAttack1 = CombatScene.AttackTrigger(boss, 0, 1, new Vector2(2, 2));
+            boss.TriggerAttack3 = CombatScene.AttackTrigger(boss, 2, 0, new Vector2(2, 2));
+            // The summoned enemy (spawnEnemyType Enemy1, index 0 of the enemy prefabs).
+            scene.Enemies.Enemies = new List<Transform> { CombatScene.Prefab("Enemy1", typeof(Enemy)).transform };
+            return boss;
+        }
+
+        MiniBoss7Controller Boss7()
+        {
+            var boss = CombatScene.BuildBoss<MiniBoss7Controller>(MiniBossType.MiniBoss7);
+            EventPerClip(boss);
+            for (int i = 1; i <= 3; i++)
+                CombatScene.Set(boss, "atk" + i + "Event", "Attack_0" + i);
+            boss.TriggerAttack1 = CombatScene.AttackTrigger(boss, 0, 1, new Vector2(2, 2));
+            boss.TriggerAttack2 = CombatScene.AttackTrigger(boss, 1, 1, new Vector2(2, 2));
+            boss.attack2SpawnPos = boss.attack3SpawnPos = CombatScene.Child(boss.transform, "SpawnPos").transform;
+            scene.Effects.miniBoss1Wave = Bullet(8).gameObject;
+            return boss;
+        }
+
+        static EnemyBullet Bullet(float speed)
+        {
+            var bullet = CombatScene.Projectile<EnemyBullet>(0);
+            bullet.Speed = speed;
+            return bullet;
+        }
+
+        /// <summary>For the bosses that tell events by name: each clip's event is named after the clip.</summary>
+        static void EventPerClip(MiniBossController boss)
+        {
+            var clips = boss.GetComponent<EnemyAnimation>().Ani.skeletonDataAsset.GetSkeletonData(false).Animations;
+            for (int i = 0; i < clips.Count; i++)
+                clips[i] = new Spine.Animation(clips[i].Name, clips[i].Duration, new Spine.Event(clips[i].Duration / 2, new EventData(clips[i].Name)));
+        }
+
+        // ---- the fight ----
+
+        /// <summary>Spawns the boss with its level-0 stats and starts it: it can't be hurt until it attacks.</summary>
+        T Begin<T>(T prefab, float x, float y, float maxHp) where T : MiniBossController
+        {
+            var boss = scene.Spawn<T>(prefab, new Vector3(x, y));
+            GameController.NumberOfEnermyOfWave = 1;
+            Assert.Equal(maxHp, boss.MaxHP);
+            boss.StartBoss(0.5f, 0.5f);
+            Engine.Run(3.9f);
+            boss.HitDam(100, false);
+            Assert.Equal(maxHp, boss.CurrentHp);
+            Assert.True(scene.GamePage.BossHp.activeSelf);
+            Engine.Run(0.2f);
+            Assert.True(boss.CanHitDam);
+            return boss;
+        }
+
+        /// <summary>Steps frames until done or the time is up, recording each loss of the player's HP.</summary>
+        void RunUntil(Func<bool> done, float seconds)
+        {
+            for (float t = 0; t < seconds && !done(); t += 1f / 60)
+            {
+                float hp = scene.Player.PlayerHp;
+                Engine.Step(1f / 60);
+                if (scene.Player.PlayerHp < hp)
+                    losses.Add(hp - scene.Player.PlayerHp);
+            }
+        }
+
+        void HurtsThePlayer(params float[] damages)
+        {
+            RunUntil(() => losses.Count > 0, 20);
+            Assert.Contains(losses[0], damages);
+        }
+
+        /// <summary>Hits the boss until it dies; after its knockdown it is removed with +100 score.</summary>
+        void DiesFromHits(MiniBossController boss, int waveLeft = 0)
+        {
+            RunUntil(() => { boss.HitDam(boss.MaxHP / 4, false); return !boss.IsLive; }, 10);
+            Assert.Equal(0, boss.CurrentHp);
+            Assert.Equal(0, GameController.Score);
+            Engine.Run(2.1f);
+            Assert.Equal(100, GameController.Score);
+            Assert.Equal(waveLeft, GameController.NumberOfEnermyOfWave);
+            Assert.Equal(1, GameController.NumEnemiesKilled);
+            Assert.False(GamePage.IsBossUpdate);
+            Assert.False(scene.GamePage.BossHp.activeSelf);
+            Assert.False(boss.gameObject.activeSelf);
+            Assert.False(scene.Enemies.EnemySpawner.IsSpawned(boss.transform));
+        }
+
+        [Fact]
+        public void MiniBoss2FightHurtsThePlayerThenDies()
+        {
+            var boss = Begin(Boss2(), 6, 0, 500);
+            HurtsThePlayer(12, 14);
+            DiesFromHits(boss);
+            Assert.Equal("Knockdown", boss.AniControl.Ani.AnimationName);
+        }
+
+        [Fact]
+        public void MiniBoss3FightHurtsThePlayerThenDies()
+        {
+            var boss = Begin(Boss3(), 6, 0, 600);
+            HurtsThePlayer(14, 16);
+            DiesFromHits(boss);
+        }
+
+        [Fact]
+        public void MiniBoss4FightHurtsThePlayerThenDies()
+        {
+            var boss = Begin(Boss4(), 6, 3, 700);
+            RunUntil(() => losses.Count > 0, 20);
+            // Attack 1's laser hits once for Damage3; the sweep burns Damage2 a second.
+            Assert.True(losses[0] == 21 || losses[0] < 18 * 0.1f, losses[0].ToString());
+            DiesFromHits(boss);
+        }
+
+        [Fact]
+        public void MiniBoss5FightHurtsThePlayerThenDies()
+        {
+            var boss = Begin(Boss5(), 6, 0, 800);
+            HurtsThePlayer(18, 20);
+            DiesFromHits(boss);
+        }
+
+        [Fact]
+        public void MiniBoss6FightHurtsThePlayerSummonsHelpersThenDies()
+        {
+            var boss = Begin(Boss6(), 6, 0, 900);
+            // Attack 1 (teleport and strike) and attack 2 (two helpers join the wave) both come
+            // within three draws of the bag.
+            RunUntil(() => losses.Count > 0 && GameController.NumberOfEnermyOfWave == 3, 30);
+            Assert.Equal(20, losses[0]);
+            Assert.Equal(3, GameController.NumberOfEnermyOfWave);
+            DiesFromHits(boss, 2);
+        }
+
+        [Fact]
+        public void MiniBoss7FightHurtsThePlayerThenDies()
+        {
+            var boss = Begin(Boss7(), 6, 0, 1000);
+            HurtsThePlayer(22, 24);
+            DiesFromHits(boss);
+        }
+    }
+}
