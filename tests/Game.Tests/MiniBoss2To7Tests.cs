@@ -180,6 +180,9 @@ namespace Game.Tests
         {
             var boss = Begin(Boss2(), 6, 0, 500);
             HurtsThePlayer(12, 14);
+            // The dash (Damage2) knocks the player down.
+            RunUntil(() => losses.Contains(14), 20);
+            Assert.True(scene.Player.State.IsKnowndown);
             DiesFromHits(boss);
             Assert.Equal("Knockdown", boss.AniControl.Ani.AnimationName);
         }
@@ -189,6 +192,9 @@ namespace Game.Tests
         {
             var boss = Begin(Boss3(), 6, 0, 600);
             HurtsThePlayer(14, 16);
+            // Attack 1 is a volley of two bullets from the head gun, Damage1 each.
+            RunUntil(() => losses.FindAll(l => l == 14).Count == 2, 20);
+            Assert.Equal(2, losses.FindAll(l => l == 14).Count);
             DiesFromHits(boss);
         }
 
@@ -228,6 +234,55 @@ namespace Game.Tests
             var boss = Begin(Boss7(), 6, 0, 1000);
             HurtsThePlayer(22, 24);
             DiesFromHits(boss);
+        }
+
+        [Fact]
+        public void MiniBoss2BlocksHitsFromBehindAndShovesThePlayerOff()
+        {
+            var boss = Begin(Boss2(), 3, 0, 500);
+            boss.HitDam(50, true);
+            Assert.Equal(450, boss.CurrentHp);
+
+            scene.Player.transform.position = new Vector3(5, 0);
+            scene.Player.IsFacingLeft = true;
+            scene.Player.State.IsAttacking = true;
+            boss.HitDam(50, true);
+            Assert.Equal(450, boss.CurrentHp);
+            Assert.Equal(scene.Player.PlayerMaxHp, scene.Player.PlayerHp);
+            Assert.False(scene.Player.State.IsAttacking);
+            Assert.True(scene.Player.State.IsTakeHit);
+            Assert.Equal(new Vector2(200 * Time.fixedDeltaTime, 0), scene.Player.Rigid.velocity);
+        }
+
+        [Fact]
+        public void MiniBoss3BacksAwayOnlyAfterTakingAHit()
+        {
+            var boss = Begin(Boss3(), 6, 0, 600);
+            RunUntil(() => boss.AniControl.Ani.AnimationName.StartsWith("Attack"), 10);
+            RunUntil(() => boss.AniControl.Ani.AnimationName == "Idle", 5);
+            Engine.Run(1);
+            Assert.Equal(6, boss.transform.position.x);
+
+            RunUntil(() => boss.AniControl.Ani.AnimationName.StartsWith("Attack"), 10);
+            boss.HitDam(60, false);
+            RunUntil(() => boss.transform.position.x > 8, 3);
+            Assert.True(boss.transform.position.x > 8);
+        }
+
+        [Fact]
+        public void MiniBoss5SlamSendsARowOfBumpLinesHittingHarderFartherOut()
+        {
+            var boss = scene.Spawn<MiniBoss5Controller>(Boss5(), new Vector3(6.5f, 0));
+            Engine.Step(1f / 60);
+            boss.UpdateFacing();
+            // Attack_03 played as the animator would: its event opens the trigger, shakes the
+            // camera and starts the row (lines at 5.5, 4, 2.5, 1 and -0.5, 0.5 s apart).
+            boss.AniControl.Ani.AnimationName = "Attack_03";
+            Engine.Run(0.6f);
+            Assert.NotEqual(new Vector3(0, 0, -10), scene.Camera.position);
+            RunUntil(() => false, 2.5f);
+            Assert.Equal(new[] { 4 * boss.Damage3, 5 * boss.Damage3 }, losses);
+            Assert.Equal(new Vector3(0, 0, -10), scene.Camera.position);
         }
     }
 }
