@@ -226,6 +226,17 @@ namespace Game.Tests
             Assert.Equal(20, losses[0]);
             Assert.Equal(3, GameController.NumberOfEnermyOfWave);
             DiesFromHits(boss, 2);
+            // The helpers are Enemy1s from the enemy pool; the wave ends when they die too.
+            var helpers = UnityEngine.Object.FindObjectsOfType<Enemy>();
+            Assert.Equal(2, helpers.Length);
+            foreach (var helper in helpers)
+            {
+                Assert.Equal(EnemyType.Enemy1, helper.EType);
+                Assert.True(scene.Enemies.EnemySpawner.IsSpawned(helper.transform));
+                Assert.InRange(helper.transform.position.x, -9, 9);
+                helper.KillEnemy();
+            }
+            Assert.Equal(0, GameController.NumberOfEnermyOfWave);
         }
 
         [Fact]
