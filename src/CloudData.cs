@@ -17,8 +17,6 @@ public class CloudData : SingletonFreeAlive<CloudData>
         // A second request is refused while one is running.
         if (_isLoading) return;
         NotifyPage.Instance.ShowNotify("Processing...");
-        // Nothing shown here clears _isLoading, so after the first call later calls return at
-        // once.
         _isLoading = true;
         StartCoroutine(BackupData());
     }
@@ -33,11 +31,13 @@ public class CloudData : SingletonFreeAlive<CloudData>
 
     private IEnumerator BackupData()
     {
+        _isLoading = false;
         yield break;
     }
 
     private IEnumerator RestoreData()
     {
+        _isLoading = false;
         yield break;
     }
 }

@@ -139,8 +139,8 @@ public class MiniBoss2Controller : MiniBossController {
     public override void HitDam(float dam, bool backDam) {
         if (IsLive) {
             // Hits land only from the side the boss is facing toward.
-            if ((motor.IsFacingLeft && GameController.PlayerTrans.position.x >= transform.position.x)
-                || (!motor.IsFacingLeft && GameController.PlayerTrans.position.x <= transform.position.x)) {
+            if ((motor.IsFacingLeft && GameController.PlayerTrans.position.x <= transform.position.x)
+                || (!motor.IsFacingLeft && GameController.PlayerTrans.position.x >= transform.position.x)) {
                 EnemyHitDamAnimation();
                 base.HitDam(dam, backDam);
                 EffectManager.Instance.Spawner.Spawn(EffectManager.Instance.EnemyTakeHit).transform.position = transform.position;

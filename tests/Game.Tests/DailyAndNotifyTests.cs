@@ -155,7 +155,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CloudDataShowsProcessingAndRunsOnce()
+        public void CloudDataShowsProcessingForEachRequest()
         {
             NotifyPage notify = Obj(true).AddComponent<NotifyPage>();
             notify.TxtMessage = Obj(true).AddComponent<Text>();
@@ -164,17 +164,10 @@ namespace Game.Tests
             CloudData.Instance.SaveUserGameData();
             Assert.True(notify.gameObject.activeSelf);
             Assert.Equal("Processing...", notify.TxtMessage.text);
+            // The backup has ended, so the next request runs too.
             notify.gameObject.SetActive(false);
-            CloudData.Instance.SaveUserGameData();
-            Assert.False(notify.gameObject.activeSelf);
-
-            CloudData other = Obj(true).AddComponent<CloudData>();
-            other.LoadUserGameData();
+            CloudData.Instance.LoadUserGameData();
             Assert.True(notify.gameObject.activeSelf);
-            notify.gameObject.SetActive(false);
-            other.LoadUserGameData();
-            Engine.Step(1 / 60f);
-            Assert.False(notify.gameObject.activeSelf);
         }
 
         [Fact]

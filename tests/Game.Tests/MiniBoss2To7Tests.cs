@@ -160,9 +160,9 @@ namespace Game.Tests
         }
 
         /// <summary>Hits the boss until it dies; after its knockdown it is removed with +100 score.</summary>
-        void DiesFromHits(MiniBossController boss, int waveLeft = 0, System.Action beforeHit = null)
+        void DiesFromHits(MiniBossController boss, int waveLeft = 0)
         {
-            RunUntil(() => { beforeHit?.Invoke(); boss.HitDam(boss.MaxHP / 4, false); return !boss.IsLive; }, 10);
+            RunUntil(() => { boss.HitDam(boss.MaxHP / 4, false); return !boss.IsLive; }, 10);
             Assert.Equal(0, boss.CurrentHp);
             Assert.Equal(0, GameController.Score);
             Engine.Run(2.1f);
@@ -183,9 +183,7 @@ namespace Game.Tests
             // The dash (Damage2) knocks the player down.
             RunUntil(() => losses.Contains(14), 20);
             Assert.True(scene.Player.State.IsKnowndown);
-            // Its hits land only from behind.
-            var motor = boss.GetComponent<MiniBossMove>();
-            DiesFromHits(boss, 0, () => scene.Player.transform.position = boss.transform.position + (motor.IsFacingLeft ? Vector3.right : Vector3.left));
+            DiesFromHits(boss);
             Assert.Equal("Knockdown", boss.AniControl.Ani.AnimationName);
         }
 
@@ -250,21 +248,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MiniBoss2BlocksHitsFromTheFrontAndShovesThePlayerOff()
+        public void MiniBoss2BlocksHitsFromBehindAndShovesThePlayerOff()
         {
             var boss = Begin(Boss2(), 3, 0, 500);
+            boss.HitDam(50, true);
+            Assert.Equal(450, boss.CurrentHp);
+
+            scene.Player.transform.position = new Vector3(5, 0);
             scene.Player.IsFacingLeft = true;
             scene.Player.State.IsAttacking = true;
             boss.HitDam(50, true);
-            Assert.Equal(500, boss.CurrentHp);
+            Assert.Equal(450, boss.CurrentHp);
             Assert.Equal(scene.Player.PlayerMaxHp, scene.Player.PlayerHp);
             Assert.False(scene.Player.State.IsAttacking);
             Assert.True(scene.Player.State.IsTakeHit);
             Assert.Equal(new Vector2(200 * Time.fixedDeltaTime, 0), scene.Player.Rigid.velocity);
-
-            scene.Player.transform.position = new Vector3(5, 0);
-            boss.HitDam(50, true);
-            Assert.Equal(450, boss.CurrentHp);
         }
 
         [Fact]
