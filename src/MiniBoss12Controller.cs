@@ -4,7 +4,6 @@ using DG.Tweening;
 using Spine;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.Serialization;
 using Random = UnityEngine.Random;
 
 [RequireComponent(typeof(MiniBossMove))]

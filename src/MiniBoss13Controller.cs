@@ -2,7 +2,6 @@ using UnityEngine;
 using Spine;
 using System.Collections;
 using Spine.Unity;
-using BasePool;
 
 [RequireComponent(typeof(MiniBossFly))]
 public class MiniBoss13Controller : MiniBossController
