@@ -225,7 +225,7 @@ public class MiniBoss14Controller : MiniBossController {
         Vector3 startPos = transform.position;
         // The end point is attack3Range past the target on the far side in the facing direction,
         // so the boss finishes the dash behind the player.
-        Vector3 endPos = TargetTrans.position + (motor.IsFacingLeft ? Vector3.right : Vector3.left) * attack3Range;
+        Vector3 endPos = TargetTrans.position + (motor.IsFacingLeft ? Vector3.left : Vector3.right) * attack3Range;
         // The 0.5 margin stops the dash end point from landing on the map's limits.
         endPos.x =
             Mathf.Clamp(
