@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using Spine.Unity;
+using Spine.Unity.Modules;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Mini bosses 8 to 11 and mini boss 11's children: each fight end to end, then their own rules.</summary>
+    public class MiniBoss8To11Tests : EngineTest
+    {
+        readonly CombatScene scene;
+        readonly List<float> losses = new List<float>();
+        static System.IO.StringWriter DebugOut = new System.IO.StringWriter();
+        static MiniBoss8To11Tests() { Console.SetOut(DebugOut); }
+
+        public MiniBoss8To11Tests()
+        {
+            scene = new CombatScene();
+        }
+
+        /// <summary>Keeps the placeholder event only on the named clips (the others carry none).</summary>
+        static void EventsOn(MiniBossController boss, params string[] clips)
+        {
+            foreach (var clip in boss.GetComponent<EnemyAnimation>().Ani.skeletonDataAsset.GetSkeletonData(false).Animations)
+                if (Array.IndexOf(clips, clip.Name) < 0)
+                    clip.Events.Clear();
+        }
+
+        static Transform Point(Transform parent, string name, float x)
+        {
+            var t = CombatScene.Child(parent, name).transform;
+            t.localPosition = new Vector3(x, 0);
+            return t;
+        }
+
+        MiniBoss8Controller Boss8()
+        {
+            var boss = CombatScene.BuildBoss<MiniBoss8Controller>(MiniBossType.MiniBoss8, 0.5f, "ThrowStart", "ThrowEnd");
+            EventsOn(boss, "ThrowStart");
+            CombatScene.Set(boss, "boomerangSpeed", 20f);
+            CombatScene.Set(boss, "startAtkAnim", "ThrowStart");
+            CombatScene.Set(boss, "endAtkAnim", "ThrowEnd");
+            CombatScene.Set(boss, "secondBoomerang", CombatScene.Child(boss.transform, "SecondBoomerang"));
+            CombatScene.Set(boss, "atkPos", Point(boss.transform, "AtkPos", 1));
+            var copy = CombatScene.Child(boss.transform, "Copy").AddComponent<MiniBossAnimation>();
+            copy.Ani = CombatScene.Child(copy.transform, "Skeleton").AddComponent<SkeletonAnimation>();
+            copy.Ani.skeletonDataAsset = boss.GetComponent<EnemyAnimation>().Ani.skeletonDataAsset;
+            CombatScene.Set(boss, "myCopy", copy);
+            CombatScene.Set(boss, "atkPosCopy", Point(copy.transform, "AtkPos", 1));
+            var boomerang = CombatScene.Projectile<EnemyBullet>(0);
+            boomerang.disableOnTrigger = false;
+            CombatScene.Set(scene.Enemies, "_miniBoss8Bullet", boomerang.transform);
+            return boss;
+        }
+
+        /// <summary>Spawns the boss with its level-0 stats and starts it: it can't be hurt until it attacks.</summary>
+        T Begin<T>(T prefab, float x, float y, float maxHp) where T : MiniBossController
+        {
+            var boss = scene.Spawn<T>(prefab, new Vector3(x, y));
+            GameController.NumberOfEnermyOfWave = 1;
+            Assert.Equal(maxHp, boss.MaxHP);
+            boss.StartBoss(0.5f, 0.5f);
+            Engine.Run(3.9f);
+            Assert.True(scene.GamePage.BossHp.activeSelf, "A" + Time.time);
+            boss.HitDam(100, false);
+            Assert.Equal(maxHp, boss.CurrentHp);
+            Engine.Run(0.2f);
+            Assert.True(boss.CanHitDam && scene.GamePage.BossHp.activeSelf, DebugOut.ToString() + boss.CanHitDam + scene.GamePage.BossHp.activeSelf + Time.time + boss.gameObject.activeSelf + boss.IsLive);
+            return boss;
+        }
+
+        /// <summary>Steps frames until done or the time is up, recording each loss of the player's HP.</summary>
+        void RunUntil(Func<bool> done, float seconds)
+        {
+            for (float t = 0; t < seconds && !done(); t += 1f / 60)
+            {
+                float hp = scene.Player.PlayerHp;
+                Engine.Step(1f / 60);
+                if (scene.Player.PlayerHp < hp)
+                    losses.Add(hp - scene.Player.PlayerHp);
+            }
+        }
+
+        /// <summary>Hits the boss until it dies; after its knockdown time it is removed with +100 score.</summary>
+        void DiesFromHits(MiniBossController boss)
+        {
+            int wave = GameController.NumberOfEnermyOfWave;
+            RunUntil(() => { boss.HitDam(boss.MaxHP / 4, false); return !boss.IsLive; }, 10);
+            Assert.Equal(0, boss.CurrentHp);
+            Engine.Run(1.9f);
+            Assert.Equal(0, GameController.Score);
+            Engine.Run(0.2f);
+            Assert.Equal(100, GameController.Score);
+            Assert.Equal(wave - 1, GameController.NumberOfEnermyOfWave);
+            Assert.Equal(1, GameController.NumEnemiesKilled);
+            Assert.False(GamePage.IsBossUpdate || scene.GamePage.BossHp.activeSelf);
+            Assert.False(scene.Enemies.EnemySpawner.IsSpawned(boss.transform));
+            Assert.Contains(scene.Sounds.BossDie.Clip, scene.Audio.PlayedClips);
+        }
+
+        [Fact]
+        public void MiniBoss8ThrowsBoomerangsFromItselfAndAMirroredCopyThenDies()
+        {
+            var boss = Begin(Boss8(), 6, 0, 1100);
+            var copy = boss.transform.Find("Copy");
+            float copyX = float.NaN, bossX = 0;
+            // Attack 1 and attack 2 both come within three draws of the bag.
+            RunUntil(() =>
+            {
+                if (copy.gameObject.activeSelf) { copyX = copy.position.x; bossX = boss.transform.position.x; }
+                return losses.Count >= 3;
+            }, 20);
+            // One boomerang hurts by Damage1; attack 2's two boomerangs reach the player together.
+            Assert.Contains(24f, losses);
+            Assert.Contains(48f, losses);
+            // The copy stood mirrored across the player, and went back under the boss once its boomerang returned.
+            Assert.Equal(Mathf.Clamp(-bossX, -9.5f, 9.5f), copyX, 3);
+            RunUntil(() => !copy.gameObject.activeSelf, 3);
+            Assert.Equal(boss.transform, copy.parent);
+            DiesFromHits(boss);
+        }
+
+        static Transform Clone(string name)
+        {
+            return Array.Find(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name + "(Clone)");
+        }
+    }
+}
