@@ -55,6 +55,39 @@ namespace Game.Tests
             return boss;
         }
 
+        MiniBoss9Controller Boss9()
+        {
+            var boss = CombatScene.BuildBoss<MiniBoss9Controller>(MiniBossType.MiniBoss9, 0.5f, "Jump", "ExplodeStart", "ExplodeEnd");
+            CombatScene.Set(boss, "attack", "Attack_01");
+            CombatScene.Set(boss, "jump", "Jump");
+            CombatScene.Set(boss, "explodeStart", "ExplodeStart");
+            CombatScene.Set(boss, "explodeEnd", "ExplodeEnd");
+            var blast = CombatScene.Projectile<EnemyBullet>(0);
+            blast.GetComponent<CircleCollider2D>().radius = 1.5f;
+            CombatScene.Set(boss, "dieEffect", blast.gameObject);
+            boss.boomSpawnPos = Point(boss.transform, "BoomPos", 0);
+            CombatScene.Set(scene.Enemies, "_miniBoss9MiniBoom", CombatScene.Projectile<EnemyBoom>(0).transform);
+            CombatScene.Set(scene.Enemies, "_miniBoss9BigBoom", CombatScene.Projectile<EnemyBoom>(0).transform);
+            return boss;
+        }
+
+        MiniBoss10Controller Boss10()
+        {
+            var boss = CombatScene.BuildBoss<MiniBoss10Controller>(MiniBossType.MiniBoss10, 0.5f, "JumpUp", "JumpDown");
+            CombatScene.Set(boss, "skeletonGhost", boss.gameObject.AddComponent<SkeletonGhost>());
+            CombatScene.Set(boss, "jumpUp", "JumpUp");
+            CombatScene.Set(boss, "jumpDown", "JumpDown");
+            CombatScene.AttackTrigger(boss, 0, 1, new Vector2(4, 2));
+            return boss;
+        }
+
+        /// <summary>The art's part: each clip's event opens the hit box's window.</summary>
+        static void EventOpensHitBox(MiniBossController boss)
+        {
+            var hitBox = boss.transform.Find("Trigger0").gameObject;
+            boss.AniControl.Ani.state.Event += (entry, e) => hitBox.SetActive(true);
+        }
+
         /// <summary>Spawns the boss with its level-0 stats and starts it: it can't be hurt until it attacks.</summary>
         T Begin<T>(T prefab, float x, float y, float maxHp) where T : MiniBossController
         {
@@ -119,6 +152,34 @@ namespace Game.Tests
             Assert.Equal(Mathf.Clamp(-bossX, -9.5f, 9.5f), copyX, 3);
             RunUntil(() => !copy.gameObject.activeSelf, 3);
             Assert.Equal(boss.transform, copy.parent);
+            DiesFromHits(boss);
+        }
+
+        [Fact]
+        public void MiniBoss9LobsBombsAheadThenDies()
+        {
+            var boss = Begin(Boss9(), 3.5f, 0, 1200);
+            RunUntil(() => losses.Count > 0, 10);
+            Assert.Contains(losses[0], new[] { 26f, 28f });
+            DiesFromHits(boss);
+        }
+
+        [Fact]
+        public void MiniBoss10DashesStrikesAndCannotBeHitWhileDashingThenDies()
+        {
+            var boss = Begin(Boss10(), 6, 0, 1300);
+            EventOpensHitBox(boss);
+            var ghost = boss.GetComponent<SkeletonGhost>();
+            bool dashed = false;
+            // Attack 1 (the dash, with its ghost trail) comes within three draws of the bag.
+            RunUntil(() =>
+            {
+                if (ghost.ghostingEnabled) { dashed = true; Assert.False(boss.CanHitDam); }
+                return dashed && !ghost.ghostingEnabled && losses.Count > 0;
+            }, 20);
+            Assert.Contains(28f, losses);
+            Assert.All(losses, loss => Assert.Contains(loss, new[] { 28f, 30f }));
+            Assert.True(boss.CanHitDam);
             DiesFromHits(boss);
         }
 
