@@ -10,6 +10,7 @@ public class PageManager : MonoBehaviour
     public ZonePage ZonePage;
     public UpgradePage UpGradePage;
     public GameObject NumberCoinObj;
+    public BeforeFightPage BeforeFight;
 
     void Awake()
     {
