@@ -88,6 +88,60 @@ namespace Game.Tests
             boss.AniControl.Ani.state.Event += (entry, e) => hitBox.SetActive(true);
         }
 
+        /// <summary>The adventure's chapter data gives enemy 11 (mini boss 11 and its children) a hover band 2 to 3 above it.</summary>
+        static void HeightBand()
+        {
+            var adventure = CombatScene.Prefab("Adventure").AddComponent<AdventureModeController>();
+            var data = ScriptableObject.CreateInstance<AdventureChapterData>();
+            data.Settings = new[] { new AdventureChapterData.EnemySetting { enemyType = EnemyType.Enemy11, heightLimit = new Vector2(2, 3) } };
+            CombatScene.Set(adventure, "data", data);
+            CombatScene.Set(adventure, "boxTrigger", adventure.gameObject.AddComponent<ColliderTriggerEnter>());
+            CombatScene.Set(adventure, "teleporter", CombatScene.Prefab("Portal", typeof(Teleporter)).GetComponent<Teleporter>());
+            adventure.gameObject.SetActive(true);
+        }
+
+        static GameObject LoopHitBox(Enemy owner)
+        {
+            var box = CombatScene.Child(owner.transform, "LoopHitBox");
+            box.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+            box.GetComponent<BoxCollider2D>().isTrigger = true;
+            box.AddComponent<LoopHitBoxRelay>().Owner = owner;
+            return box;
+        }
+
+        MiniBoss11ChildrenController Child11()
+        {
+            var go = CombatScene.Prefab("MiniBoss11Child");
+            var data = new Spine.SkeletonData();
+            foreach (var clip in new[] { "Idle", "Attack_01", "AttackLoop", "Fly" })
+                data.Animations.Add(new Spine.Animation(clip, 0.5f));
+            var anim = go.AddComponent<MiniBossAnimation>();
+            anim.Ani = CombatScene.Child(go.transform, "Skeleton").AddComponent<SkeletonAnimation>();
+            anim.Ani.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+            anim.Ani.skeletonDataAsset.SetData(data);
+            var child = go.AddComponent<MiniBoss11ChildrenController>();
+            child.EType = EnemyType.Enemy11;
+            child.HpbarPosition = Vector3.up;
+            child.GetComponent<MiniBossFly>().MoveSpeed = 6;
+            CombatScene.Set(child, "miniBossAnimation", anim);
+            CombatScene.Set(child, "attackLoop", "AttackLoop");
+            CombatScene.Set(child, "moveFly", "Fly");
+            CombatScene.Set(child, "attackLoopTrigger", LoopHitBox(child));
+            CombatScene.Set(scene.Enemies, "_miniBoss11Children", go.transform);
+            return child;
+        }
+
+        MiniBoss11Controller Boss11()
+        {
+            var boss = CombatScene.BuildBoss<MiniBoss11Controller>(MiniBossType.MiniBoss11, 0.5f, "AttackLoop", "Fly");
+            boss.GetComponent<MiniBossFly>().MoveSpeed = 6;
+            CombatScene.Set(boss, "attackLoop", "AttackLoop");
+            CombatScene.Set(boss, "moveFly", "Fly");
+            CombatScene.Set(boss, "attackLoopTrigger", LoopHitBox(boss));
+            Child11();
+            return boss;
+        }
+
         /// <summary>Spawns the boss with its level-0 stats and starts it: it can't be hurt until it attacks.</summary>
         T Begin<T>(T prefab, float x, float y, float maxHp) where T : MiniBossController
         {
@@ -183,9 +237,72 @@ namespace Game.Tests
             DiesFromHits(boss);
         }
 
+        [Fact]
+        public void MiniBoss11SlamsOrSummonsBurningThePlayerPerSecondThenDies()
+        {
+            HeightBand();
+            var boss = Begin(Boss11(), 6, 2.5f, 1400);
+            RunUntil(() => losses.Count > 0, 15);
+            // The loop hit box burns Damage1 (its own slam) or Damage2 (a child's) a second of contact.
+            Assert.Contains(Math.Round(losses[0] * 60), new[] { 30.0, 32.0, 64.0 });
+            DiesFromHits(boss);
+        }
+
+        [Fact]
+        public void MiniBoss11ChildHoversSlamsBurnsShowsItsDamageAndGoesBackToThePool()
+        {
+            HeightBand();
+            var items = new GameObject("Items").AddComponent<ItemManager>();
+            items.Spawner = items.gameObject.AddComponent<PathologicalGames.SpawnPool>();
+            items.HpUp = CombatScene.Prefab("HpUp");
+            CombatScene.Child(items.HpUp.transform, "Text").AddComponent<TMPro.TextMeshProUGUI>();
+            Child11();
+            GameController.NumberOfEnermyOfWave = 1;
+            var child = scene.Enemies.SpawnMiniBoss11Children().GetComponent<MiniBoss11ChildrenController>();
+            child.transform.position = new Vector3(6, 0);
+            child.damage = 32;
+            Assert.Equal(260, child.MaxHP);
+            // It first rises into its hover band.
+            Engine.Run(0.6f);
+            Assert.InRange(child.transform.position.y, 1.8f, 3.2f);
+            var hitBox = child.transform.Find("LoopHitBox").gameObject;
+            RunUntil(() => losses.Count > 0, 10);
+            Assert.Equal(32f / 60, losses[0], 3);
+            RunUntil(() => !hitBox.activeSelf, 2);
+            float burnt = 0;
+            losses.ForEach(loss => burnt += loss);
+            Assert.InRange(burnt, 31.9f, 33.1f);
+
+            child.HitDam(100);
+            var number = Clone("HpUp");
+            Assert.Equal("-100", number.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+            Assert.Equal(child.transform.position + Vector3.up, number.position);
+            Assert.True(Clone("EnemyTakeHit").gameObject.activeSelf);
+            child.HitDam(100);
+            child.HitDam(100);
+            Assert.False(child.gameObject.activeSelf || scene.Enemies.EnemySpawner.IsSpawned(child.transform));
+            Assert.Equal(0, GameController.NumberOfEnermyOfWave);
+            Assert.Equal(1, GameController.NumEnemiesKilled);
+            Assert.Equal(0, GameController.Score);
+        }
+
         static Transform Clone(string name)
         {
             return Array.Find(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name + "(Clone)");
+        }
+    }
+
+    /// <summary>The prefab's loop hit box: passes each frame the player is inside to its enemy as trigger -1.</summary>
+    public class LoopHitBoxRelay : MonoBehaviour
+    {
+        public Enemy Owner;
+
+        void OnTriggerEnter2D(Collider2D other) { OnTriggerStay2D(other); }
+
+        void OnTriggerStay2D(Collider2D other)
+        {
+            if (other.CompareTag(GameTag.PlayerTag))
+                Owner.TriggerEnter(-1, transform);
         }
     }
 }
