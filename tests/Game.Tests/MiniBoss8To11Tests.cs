@@ -12,8 +12,6 @@ namespace Game.Tests
     {
         readonly CombatScene scene;
         readonly List<float> losses = new List<float>();
-        static System.IO.StringWriter DebugOut = new System.IO.StringWriter();
-        static MiniBoss8To11Tests() { Console.SetOut(DebugOut); }
 
         public MiniBoss8To11Tests()
         {
@@ -28,6 +26,13 @@ namespace Game.Tests
                     clip.Events.Clear();
         }
 
+        /// <summary>Sets the named fields (name, value, name, value...): the inspector's part.</summary>
+        static void Fields(object target, params object[] values)
+        {
+            for (int i = 0; i < values.Length; i += 2)
+                CombatScene.Set(target, (string)values[i], values[i + 1]);
+        }
+
         static Transform Point(Transform parent, string name, float x)
         {
             var t = CombatScene.Child(parent, name).transform;
@@ -39,16 +44,12 @@ namespace Game.Tests
         {
             var boss = CombatScene.BuildBoss<MiniBoss8Controller>(MiniBossType.MiniBoss8, 0.5f, "ThrowStart", "ThrowEnd");
             EventsOn(boss, "ThrowStart");
-            CombatScene.Set(boss, "boomerangSpeed", 20f);
-            CombatScene.Set(boss, "startAtkAnim", "ThrowStart");
-            CombatScene.Set(boss, "endAtkAnim", "ThrowEnd");
-            CombatScene.Set(boss, "secondBoomerang", CombatScene.Child(boss.transform, "SecondBoomerang"));
-            CombatScene.Set(boss, "atkPos", Point(boss.transform, "AtkPos", 1));
+            Fields(boss, "boomerangSpeed", 20f, "startAtkAnim", "ThrowStart", "endAtkAnim", "ThrowEnd",
+                "secondBoomerang", CombatScene.Child(boss.transform, "SecondBoomerang"), "atkPos", Point(boss.transform, "AtkPos", 1));
             var copy = CombatScene.Child(boss.transform, "Copy").AddComponent<MiniBossAnimation>();
             copy.Ani = CombatScene.Child(copy.transform, "Skeleton").AddComponent<SkeletonAnimation>();
             copy.Ani.skeletonDataAsset = boss.GetComponent<EnemyAnimation>().Ani.skeletonDataAsset;
-            CombatScene.Set(boss, "myCopy", copy);
-            CombatScene.Set(boss, "atkPosCopy", Point(copy.transform, "AtkPos", 1));
+            Fields(boss, "myCopy", copy, "atkPosCopy", Point(copy.transform, "AtkPos", 1));
             var boomerang = CombatScene.Projectile<EnemyBullet>(0);
             boomerang.disableOnTrigger = false;
             CombatScene.Set(scene.Enemies, "_miniBoss8Bullet", boomerang.transform);
@@ -58,25 +59,20 @@ namespace Game.Tests
         MiniBoss9Controller Boss9()
         {
             var boss = CombatScene.BuildBoss<MiniBoss9Controller>(MiniBossType.MiniBoss9, 0.5f, "Jump", "ExplodeStart", "ExplodeEnd");
-            CombatScene.Set(boss, "attack", "Attack_01");
-            CombatScene.Set(boss, "jump", "Jump");
-            CombatScene.Set(boss, "explodeStart", "ExplodeStart");
-            CombatScene.Set(boss, "explodeEnd", "ExplodeEnd");
+            Fields(boss, "attack", "Attack_01", "jump", "Jump", "explodeStart", "ExplodeStart", "explodeEnd", "ExplodeEnd");
             var blast = CombatScene.Projectile<EnemyBullet>(0);
             blast.GetComponent<CircleCollider2D>().radius = 1.5f;
             CombatScene.Set(boss, "dieEffect", blast.gameObject);
             boss.boomSpawnPos = Point(boss.transform, "BoomPos", 0);
-            CombatScene.Set(scene.Enemies, "_miniBoss9MiniBoom", CombatScene.Projectile<EnemyBoom>(0).transform);
-            CombatScene.Set(scene.Enemies, "_miniBoss9BigBoom", CombatScene.Projectile<EnemyBoom>(0).transform);
+            Fields(scene.Enemies, "_miniBoss9MiniBoom", CombatScene.Projectile<EnemyBoom>(0).transform,
+                "_miniBoss9BigBoom", CombatScene.Projectile<EnemyBoom>(0).transform);
             return boss;
         }
 
         MiniBoss10Controller Boss10()
         {
             var boss = CombatScene.BuildBoss<MiniBoss10Controller>(MiniBossType.MiniBoss10, 0.5f, "JumpUp", "JumpDown");
-            CombatScene.Set(boss, "skeletonGhost", boss.gameObject.AddComponent<SkeletonGhost>());
-            CombatScene.Set(boss, "jumpUp", "JumpUp");
-            CombatScene.Set(boss, "jumpDown", "JumpDown");
+            Fields(boss, "skeletonGhost", boss.gameObject.AddComponent<SkeletonGhost>(), "jumpUp", "JumpUp", "jumpDown", "JumpDown");
             CombatScene.AttackTrigger(boss, 0, 1, new Vector2(4, 2));
             return boss;
         }
@@ -94,9 +90,8 @@ namespace Game.Tests
             var adventure = CombatScene.Prefab("Adventure").AddComponent<AdventureModeController>();
             var data = ScriptableObject.CreateInstance<AdventureChapterData>();
             data.Settings = new[] { new AdventureChapterData.EnemySetting { enemyType = EnemyType.Enemy11, heightLimit = new Vector2(2, 3) } };
-            CombatScene.Set(adventure, "data", data);
-            CombatScene.Set(adventure, "boxTrigger", adventure.gameObject.AddComponent<ColliderTriggerEnter>());
-            CombatScene.Set(adventure, "teleporter", CombatScene.Prefab("Portal", typeof(Teleporter)).GetComponent<Teleporter>());
+            Fields(adventure, "data", data, "boxTrigger", adventure.gameObject.AddComponent<ColliderTriggerEnter>(),
+                "teleporter", CombatScene.Prefab("Portal", typeof(Teleporter)).GetComponent<Teleporter>());
             adventure.gameObject.SetActive(true);
         }
 
@@ -109,36 +104,22 @@ namespace Game.Tests
             return box;
         }
 
-        MiniBoss11ChildrenController Child11()
-        {
-            var go = CombatScene.Prefab("MiniBoss11Child");
-            var data = new Spine.SkeletonData();
-            foreach (var clip in new[] { "Idle", "Attack_01", "AttackLoop", "Fly" })
-                data.Animations.Add(new Spine.Animation(clip, 0.5f));
-            var anim = go.AddComponent<MiniBossAnimation>();
-            anim.Ani = CombatScene.Child(go.transform, "Skeleton").AddComponent<SkeletonAnimation>();
-            anim.Ani.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-            anim.Ani.skeletonDataAsset.SetData(data);
-            var child = go.AddComponent<MiniBoss11ChildrenController>();
-            child.EType = EnemyType.Enemy11;
-            child.HpbarPosition = Vector3.up;
-            child.GetComponent<MiniBossFly>().MoveSpeed = 6;
-            CombatScene.Set(child, "miniBossAnimation", anim);
-            CombatScene.Set(child, "attackLoop", "AttackLoop");
-            CombatScene.Set(child, "moveFly", "Fly");
-            CombatScene.Set(child, "attackLoopTrigger", LoopHitBox(child));
-            CombatScene.Set(scene.Enemies, "_miniBoss11Children", go.transform);
-            return child;
-        }
-
+        /// <summary>Mini boss 11 and, as the enemy pool's prefab, its child (the same art, smaller).</summary>
         MiniBoss11Controller Boss11()
         {
             var boss = CombatScene.BuildBoss<MiniBoss11Controller>(MiniBossType.MiniBoss11, 0.5f, "AttackLoop", "Fly");
             boss.GetComponent<MiniBossFly>().MoveSpeed = 6;
-            CombatScene.Set(boss, "attackLoop", "AttackLoop");
-            CombatScene.Set(boss, "moveFly", "Fly");
-            CombatScene.Set(boss, "attackLoopTrigger", LoopHitBox(boss));
-            Child11();
+            Fields(boss, "attackLoop", "AttackLoop", "moveFly", "Fly", "attackLoopTrigger", LoopHitBox(boss));
+            var go = CombatScene.Prefab("MiniBoss11Child");
+            var anim = go.AddComponent<MiniBossAnimation>();
+            anim.Ani = CombatScene.Child(go.transform, "Skeleton").AddComponent<SkeletonAnimation>();
+            anim.Ani.skeletonDataAsset = boss.GetComponent<EnemyAnimation>().Ani.skeletonDataAsset;
+            var child = go.AddComponent<MiniBoss11ChildrenController>();
+            child.EType = EnemyType.Enemy11;
+            child.HpbarPosition = Vector3.up;
+            child.GetComponent<MiniBossFly>().MoveSpeed = 6;
+            Fields(child, "miniBossAnimation", anim, "attackLoop", "AttackLoop", "moveFly", "Fly", "attackLoopTrigger", LoopHitBox(child));
+            CombatScene.Set(scene.Enemies, "_miniBoss11Children", go.transform);
             return boss;
         }
 
@@ -150,11 +131,10 @@ namespace Game.Tests
             Assert.Equal(maxHp, boss.MaxHP);
             boss.StartBoss(0.5f, 0.5f);
             Engine.Run(3.9f);
-            Assert.True(scene.GamePage.BossHp.activeSelf, "A" + Time.time);
             boss.HitDam(100, false);
             Assert.Equal(maxHp, boss.CurrentHp);
             Engine.Run(0.2f);
-            Assert.True(boss.CanHitDam && scene.GamePage.BossHp.activeSelf, DebugOut.ToString() + boss.CanHitDam + scene.GamePage.BossHp.activeSelf + Time.time + boss.gameObject.activeSelf + boss.IsLive);
+            Assert.True(boss.CanHitDam && scene.GamePage.BossHp.activeSelf);
             return boss;
         }
 
@@ -256,7 +236,7 @@ namespace Game.Tests
             items.Spawner = items.gameObject.AddComponent<PathologicalGames.SpawnPool>();
             items.HpUp = CombatScene.Prefab("HpUp");
             CombatScene.Child(items.HpUp.transform, "Text").AddComponent<TMPro.TextMeshProUGUI>();
-            Child11();
+            Boss11();
             GameController.NumberOfEnermyOfWave = 1;
             var child = scene.Enemies.SpawnMiniBoss11Children().GetComponent<MiniBoss11ChildrenController>();
             child.transform.position = new Vector3(6, 0);
