@@ -199,6 +199,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MiniBoss9BelowHalfHealthBlowsItselfUpWithThePlayersWholeHealth()
+        {
+            var boss = Begin(Boss9(), 6, 0, 1200);
+            boss.HitDam(700, false);
+            // Attack 3 comes within five draws of the bag: the blast's damage is the player's HP, and
+            // the boss leaves the wave as a kill, without the score of a defeat.
+            RunUntil(() => !scene.Player.IsLive, 30);
+            Assert.False(boss.gameObject.activeSelf);
+            Assert.Equal(0, GameController.NumberOfEnermyOfWave);
+            Assert.Equal(1, GameController.NumEnemiesKilled);
+            Assert.Equal(0, GameController.Score);
+            Assert.False(scene.Enemies.EnemySpawner.IsSpawned(boss.transform));
+        }
+
+        [Fact]
         public void MiniBoss10DashesStrikesAndCannotBeHitWhileDashingThenDies()
         {
             var boss = Begin(Boss10(), 6, 0, 1300);
