@@ -59,7 +59,7 @@ public class MiniBoss11ChildrenController : Enemy
     {
         base.Start();
 
-        var len1 = GameHelper.GetAnimationLeng(miniBossAnimation.Ani, "Attack_01");
+        var len1 = attack1Length = GameHelper.GetAnimationLeng(miniBossAnimation.Ani, "Attack_01");
         waitAttackDelay = new WaitForSeconds(len1 * 0.5f);
         waitAttackEnd = new WaitForSeconds(len1 * 0.5f);
         waitAttackLoop = new WaitForSeconds(attackLoopDuration);
@@ -183,7 +183,7 @@ public class MiniBoss11ChildrenController : Enemy
         miniBossAnimation.SetAttack1State();
         yield return waitAttackDelay;
 
-        // attack1Length is never set, so this tween has zero duration and snaps to the height.
+        // The drop starts halfway through the clip and lasts 15% of it.
         transform.DOMoveY(attackPos.y, attack1Length * 0.15f);
         yield return waitAttackEnd;
         miniBossAnimation.Ani.loop = true;

@@ -261,7 +261,15 @@ namespace Game.Tests
             Engine.Run(0.6f);
             Assert.InRange(child.transform.position.y, 1.8f, 3.2f);
             var hitBox = child.transform.Find("LoopHitBox").gameObject;
-            RunUntil(() => losses.Count > 0, 10);
+            int dropping = 0;
+            RunUntil(() =>
+            {
+                float y = child.transform.position.y;
+                if (y > 0.01f && y < 1.8f) dropping++;
+                return losses.Count > 0;
+            }, 10);
+            // The slam drops over 15% of the attack clip, then the loop hit box burns Damage2 a second.
+            Assert.True(dropping > 1);
             Assert.Equal(32f / 60, losses[0], 3);
             RunUntil(() => !hitBox.activeSelf, 2);
             float burnt = 0;
