@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -98,7 +97,9 @@ namespace Game.Tests
             SaveAtLevel2(100);
             Start();
             PlayUntil(() => scene.BeforeFight.gameObject.activeSelf);
+            // The mini boss wave takes the mini boss scene info: wider bounds, zoomed out.
             Assert.Equal(new[] { 29f, 51f }, new[] { MapManager.Instance.ProCamBounds.LeftBoundary, MapManager.Instance.ProCamBounds.RightBoundary });
+            Assert.Equal(0.9f, MapManager.Instance.ProCam.Zoom);
             Assert.NotNull(scene.PlayerIcon.sprite);
             Assert.NotNull(scene.BossIcon.sprite);
             // The boss spawns behind the intro, then the intro ends and the fight starts.
