@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args) { throw NotAndroid(className); }
         protected AndroidJavaObject() { }
 
         internal static Exception NotAndroid(string className)

@@ -5,17 +5,6 @@ namespace UnityEngine
     {
         [SerializeField] float m_OrthographicSize = 5f;
 
-        /// <summary>The first enabled camera tagged "MainCamera", as in Unity.</summary>
-        public static Camera main
-        {
-            get
-            {
-                foreach (var c in FindObjectsOfType<Camera>())
-                    if (c.isActiveAndEnabled && c.CompareTag("MainCamera")) return c;
-                return null;
-            }
-        }
-
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
 
         /// <summary>Screen pixels to world; z is the distance in front of the camera.</summary>

@@ -13,7 +13,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
         static readonly Assembly engineAsm = typeof(Object).Assembly;
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3 pos, Quaternion rot, bool placed = false)
+        internal static Object Clone(Object original, Transform parent, bool worldStays)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;
@@ -33,10 +33,10 @@ namespace UnityEngine
                 if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map, 0);
             }
             root.name = srcRoot.name + "(Clone)";
-            // As in Unity: placed where asked, else where the original is in the world (or at its local place under a parent).
-            if (!placed && (parent is null || worldStays)) { pos = srcRoot.tf.position; rot = srcRoot.tf.rotation; placed = true; }
+            // As in Unity: where the original is in the world (or at its local place under a parent).
+            Vector3 pos = srcRoot.tf.position; Quaternion rot = srcRoot.tf.rotation;
             if (!(parent is null)) root.tf.SetParent(parent, false);
-            if (placed) { root.tf.position = pos; root.tf.rotation = rot; }
+            if (parent is null || worldStays) { root.tf.position = pos; root.tf.rotation = rot; }
             root.SetActive(srcRoot.activeSelf);
             return map[original];
         }

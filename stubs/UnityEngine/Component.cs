@@ -1,4 +1,4 @@
-// Stand-in for Unity's Component, Behaviour and MonoBehaviour (coroutines, Invoke).
+// Stand-in for Unity's Component, Behaviour and MonoBehaviour (coroutines).
 using System;
 using System.Collections;
 
@@ -15,13 +15,8 @@ namespace UnityEngine
         public bool CompareTag(string t) => go.tag == t;
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>(false);
     }
 
     public class Behaviour : Component
@@ -34,7 +29,6 @@ namespace UnityEngine
             get { return on; }
             set { if (on == value) return; on = value; Engine.Refresh(this); }
         }
-        public bool isActiveAndEnabled => on && !destroyed && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -50,14 +44,6 @@ namespace UnityEngine
             }
             return Engine.StartRoutine(this, routine);
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopRoutines(this, routine, null); }
-        public void StopCoroutine(IEnumerator routine) { if (routine != null) Engine.StopRoutines(this, null, routine); }
-        public void StopAllCoroutines() => Engine.StopRoutines(this, null, null);
-
-        /// <summary>Calls the named method after time seconds of game time.</summary>
-        public void Invoke(string methodName, float time) => Engine.Invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.timeD + time });
-        public void CancelInvoke() => Engine.Invokes.RemoveAll(i => i.owner == (object)this);
-        public void CancelInvoke(string methodName) => Engine.Invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.Invokes.Exists(i => i.owner == (object)this && i.method == methodName);
+        public void StopAllCoroutines() => Engine.StopRoutines(this);
     }
 }

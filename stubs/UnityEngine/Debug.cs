@@ -11,6 +11,5 @@ namespace UnityEngine
         public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-        public static void LogException(Exception exception) { LogError(exception); }
     }
 }

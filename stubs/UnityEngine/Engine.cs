@@ -1,5 +1,5 @@
 // Not Unity API: the host-facing loop that stands in for the Unity player (Reset, Step, Run), with the
-// lifecycle messages, coroutines, invokes and destroys it drives.
+// lifecycle messages, coroutines and destroys it drives.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,8 +20,6 @@ namespace UnityEngine
         internal static readonly List<Rigidbody2D> Bodies = new List<Rigidbody2D>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
-        internal struct Invocation { public MonoBehaviour owner; public string method; public double at; }
-        internal static readonly List<Invocation> Invokes = new List<Invocation>();
 
         /// <summary>Drops every object without messages, sets Time to 0, reseeds Random, then raises Resetting.</summary>
         public static void Reset()
@@ -32,20 +30,18 @@ namespace UnityEngine
                 foreach (var c in go.components) c.destroyed = true;
             }
             Objects.Clear(); Live.Clear(); Colliders.Clear(); Bodies.Clear();
-            routines.Clear(); destroys.Clear(); Invokes.Clear();
+            routines.Clear(); destroys.Clear();
             Physics2D.Reset();
             Time.Reset();
             Random.InitState(0);
             Resetting?.Invoke();
         }
 
-        /// <summary>One frame: Time, Start, 2D physics, Update, coroutines and invokes, Frame, LateUpdate, destroys.</summary>
+        /// <summary>One frame: Time, Start, 2D physics, Update, coroutines, Frame, LateUpdate, destroys.</summary>
         public static void Step(float dt)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
-            Time.unscaledTimeD += dt;
-            Time.deltaTime = dt * Time.timeScale;
+            Time.deltaTime = dt;
             Time.timeD += Time.deltaTime;
 
             foreach (var b in Live.ToArray())
@@ -55,8 +51,6 @@ namespace UnityEngine
                 if (b.live && b.started) Send(b, "Update");
             foreach (var c in routines.ToArray())
                 if (!c.done && Ready(c)) Advance(c);
-            foreach (var i in Invokes.ToArray())
-                if (i.at <= Time.timeD + 1e-6 && Invokes.Remove(i) && !i.owner.destroyed) Send(i.owner, i.method);
             if (Frame != null)
                 foreach (Action h in Frame.GetInvocationList())
                     try { h(); } catch (Exception e) { LogException(e); }
@@ -180,21 +174,19 @@ namespace UnityEngine
             if (c is Behaviour b) { b.live = false; Live.Remove(b); }
             if (c is Collider2D col) Colliders.Remove(col);
             if (c is Rigidbody2D rb) Bodies.Remove(rb);
-            Invokes.RemoveAll(i => i.owner == (object)c);
         }
 
         // ---- coroutines ----
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e)
         {
-            var c = new Coroutine { owner = owner, root = e };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(e);
             routines.Add(c);
             Advance(c);
             return c;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, Coroutine which, IEnumerator root) =>
-            routines.RemoveAll(r => StopIf(r, r.owner == (object)owner && (which == null || r == which) && (root == null || r.root == root)));
+        internal static void StopRoutines(MonoBehaviour owner) => routines.RemoveAll(r => StopIf(r, r.owner == (object)owner));
         static bool StopIf(Coroutine r, bool stop) { if (stop) r.done = true; return stop; }
 
         static bool Ready(Coroutine c)

@@ -6,11 +6,6 @@ namespace UnityEngine
         [SerializeField] Vector3[] m_Positions = { Vector3.zero, new Vector3(0, 0, 1) };
         [SerializeField] float m_WidthMultiplier = 1f;
 
-        public int positionCount
-        {
-            get { return m_Positions.Length; }
-            set { System.Array.Resize(ref m_Positions, value); }
-        }
         public float widthMultiplier { get { return m_WidthMultiplier; } set { m_WidthMultiplier = value; } }
 
         public Vector3 GetPosition(int index) { return m_Positions[index]; }

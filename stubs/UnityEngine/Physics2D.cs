@@ -7,17 +7,13 @@ namespace UnityEngine
 {
     public static class Physics2D
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = -1;
-        public static bool queriesHitTriggers = true;
-
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        internal static void Reset() { touching.Clear(); queriesHitTriggers = true; }
+        internal static void Reset() { touching.Clear(); }
 
         /// <summary>Nearest hit along the ray among enabled colliders of active objects in the mask;
         /// a ray starting inside a collider hits it at distance 0, as in Unity.</summary>
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             var best = new RaycastHit2D();
             var dir = direction.normalized;
@@ -25,14 +21,13 @@ namespace UnityEngine
             float bestD = distance;
             foreach (var c in Engine.Colliders)
             {
-                if (!c.Live || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !queriesHitTriggers)) continue;
+                if (!c.Live || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 if (c.Ray(origin, dir, out float d, out Vector2 n) && d <= bestD && (best.collider == null || d < best.distance))
                 {
                     best = new RaycastHit2D { collider = c, distance = d, point = origin + dir * d, normal = n };
                     bestD = d;
                 }
             }
-            if (best.collider != null) best.fraction = float.IsInfinity(distance) ? 0 : best.distance / distance;
             return best;
         }
 
@@ -40,7 +35,7 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             foreach (var rb in Engine.Bodies.ToArray())
-                if (rb.gameObject.activeInHierarchy && rb.bodyType != RigidbodyType2D.Static)
+                if (rb.gameObject.activeInHierarchy)
                     rb.transform.position += (Vector3)(rb.velocity * dt);
 
             var now = new HashSet<(Collider2D, Collider2D)>();
@@ -85,10 +80,6 @@ namespace UnityEngine
         public Vector2 point { get; set; }
         public Vector2 normal { get; set; }
         public float distance { get; set; }
-        public float fraction { get; set; }
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public abstract class Collider2D : Behaviour
@@ -104,10 +95,8 @@ namespace UnityEngine
         /// <summary>Half extents of the axis-aligned box around the shape.</summary>
         internal abstract Vector2 Half { get; }
 
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-        public Bounds bounds => new Bounds(Center, Half * 2);
         public bool OverlapPoint(Vector2 point) => Contains(point);
-        public bool IsTouchingLayers(int layerMask = Physics2D.AllLayers) => Physics2D.IsTouching(this, layerMask);
+        public bool IsTouchingLayers(int layerMask) => Physics2D.IsTouching(this, layerMask);
 
         internal abstract bool Contains(Vector2 p);
         internal bool Overlaps(Collider2D o)
@@ -183,39 +172,12 @@ namespace UnityEngine
         internal override bool Contains(Vector2 p) => (p - Center).sqrMagnitude <= Radius * Radius;
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum ForceMode2D { Force, Impulse }
-
     /// <summary>Moves its object by velocity each frame; AddForce changes the velocity. No gravity is simulated.</summary>
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public float gravityScale = 1f;
-        public float mass = 1f;
-        public RigidbodyType2D bodyType;
-        public bool isKinematic
-        {
-            get { return bodyType == RigidbodyType2D.Kinematic; }
-            set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
-        public Vector2 position { get { return transform.position; } set { transform.position = value; } }
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (bodyType != RigidbodyType2D.Dynamic) return;
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.fixedDeltaTime / mass;
-        }
-        public void MovePosition(Vector2 p) => transform.position = p;
-    }
-
-    public struct Bounds
-    {
-        public Vector3 center, size;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents => size * 0.5f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
-        public bool Contains(Vector3 p) =>
-            Math.Abs(p.x - center.x) <= extents.x && Math.Abs(p.y - center.y) <= extents.y && Math.Abs(p.z - center.z) <= extents.z;
+        /// <summary>A force over one physics step (mass 1).</summary>
+        public void AddForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
     }
 }

@@ -10,14 +10,5 @@ namespace UnityEngine
         public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
         /// <summary>Int range: max exclusive (returns min when max &lt;= min), as in Unity.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float value => (float)rng.NextDouble();
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-            }
-        }
     }
 }

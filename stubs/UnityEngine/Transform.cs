@@ -39,12 +39,6 @@ namespace UnityEngine
             get { return rotation * Vector3.right; }
             set { rotation = Quaternion.Euler(0, 0, Mathf.Atan2(value.y, value.x) * Mathf.Rad2Deg); }
         }
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.Euler(0, 0, Mathf.Atan2(value.y, value.x) * Mathf.Rad2Deg - 90f); }
-        }
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -63,11 +57,8 @@ namespace UnityEngine
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(Vector3 translation, Space relativeTo) =>
             position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        public void Rotate(Vector3 eulers) => localRot = localRot * Quaternion.Euler(eulers);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public Transform parent { get { return parentTf; } set { SetParent(value, true); } }
-        public Transform root => parentTf is null ? this : parentTf.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
@@ -103,7 +94,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public bool IsChildOf(Transform p) { for (var t = this; !(t is null); t = t.parentTf) if (t == p) return true; return false; }
 
         /// <summary>Takes the place of the Transform it replaces (AddComponent of a RectTransform).</summary>
         internal void TakeOver(Transform old)
