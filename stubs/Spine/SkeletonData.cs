@@ -60,12 +60,11 @@ namespace Spine
 
     public class BoneData
     {
-        public string Name { get; private set; }
         public float X, Y;
 
+        /// <summary>The name is the art's (a placeholder here: nothing looks bones up by name).</summary>
         public BoneData(string name, float x = 0, float y = 0)
         {
-            Name = name;
             X = x;
             Y = y;
         }

@@ -1,10 +1,8 @@
-// Stand-in for Unity's legacy Animation component: no clips, so a played animation just counts as playing.
+// Stand-in for Unity's legacy Animation component: it has no clips, so Play has nothing to move.
 namespace UnityEngine
 {
     public class Animation : Behaviour
     {
-        [field: System.NonSerialized] public bool isPlaying { get; private set; }
-
-        public bool Play() { isPlaying = true; return true; }
+        public void Play() { }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input: the host sets keys, clicks and the mouse position.
+// Stand-in for Unity's Input: the host sets keys and clicks.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,11 +11,8 @@ namespace UnityEngine
         static Input()
         {
             Engine.Frame += buttonsDown.Clear;
-            Engine.Resetting += () => { keys.Clear(); buttonsDown.Clear(); mousePosition = Vector3.zero; };
+            Engine.Resetting += () => { keys.Clear(); buttonsDown.Clear(); };
         }
-
-        /// <summary>Settable by the host (in Unity the pointer sets it).</summary>
-        public static Vector3 mousePosition { get; set; }
 
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return buttonsDown.Contains(button); }

@@ -3,6 +3,8 @@ namespace UnityEngine
 {
     public enum TextAnchor
     {
-        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+        UpperLeft = 0,
+        UpperCenter = 1,
+        LowerRight = 8
     }
 }
