@@ -8,9 +8,6 @@ namespace Spine
     {
         public Animation Animation { get; internal set; }
         public bool Loop { get; internal set; }
-        /// <summary>Seconds played since the animation was set (not wrapped by loops).</summary>
-        public float TrackTime { get; internal set; }
-        public bool IsComplete { get { return !Loop && TrackTime >= Animation.Duration; } }
     }
 
     public class AnimationState
@@ -39,7 +36,6 @@ namespace Spine
             if (current == null) return;
             var entry = current;
             float duration = entry.Animation.Duration;
-            entry.TrackTime += delta;
             float from = started ? pos : -1; // events at time 0 fire on the first update
             float to = pos + delta;
             started = true;

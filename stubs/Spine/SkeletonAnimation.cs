@@ -20,7 +20,7 @@ namespace Spine.Unity
 
         /// <summary>
         /// Setting a name starts that animation from its start with the current loop flag, unless
-        /// it is already playing with that flag and not yet finished.
+        /// it is already the current one with that flag (a finished one is not replayed).
         /// </summary>
         public string AnimationName
         {
@@ -28,7 +28,7 @@ namespace Spine.Unity
             set
             {
                 var entry = state.GetCurrent(0);
-                if (entry != null && entry.Animation.Name == value && entry.Loop == loop && !entry.IsComplete) return;
+                if (entry != null && entry.Animation.Name == value && entry.Loop == loop) return;
                 _animationName = value;
                 Play();
             }
