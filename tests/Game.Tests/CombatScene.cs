@@ -1,12 +1,93 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using PathologicalGames;
 using Spine;
 using Spine.Unity;
 using UnityEngine;
+using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>Base of the fight tests: a fresh CombatScene and the steps of a boss fight.</summary>
+    public abstract class FightTest : EngineTest
+    {
+        protected readonly CombatScene scene;
+        /// <summary>Each loss of the player's HP that RunUntil saw.</summary>
+        protected readonly List<float> losses = new List<float>();
+
+        protected FightTest()
+        {
+            scene = new CombatScene();
+        }
+
+        /// <summary>Spawns the boss with its level-0 stats and starts it: it can't be hurt until it attacks.</summary>
+        protected T Begin<T>(T prefab, float x, float y, float maxHp) where T : MiniBossController
+        {
+            var boss = scene.Spawn<T>(prefab, new Vector3(x, y));
+            GameController.NumberOfEnermyOfWave = 1;
+            Assert.Equal(maxHp, boss.MaxHP);
+            boss.StartBoss(0.5f, 0.5f);
+            Engine.Run(3.9f);
+            boss.HitDam(100, false);
+            Assert.Equal(maxHp, boss.CurrentHp);
+            Assert.True(scene.GamePage.BossHp.activeSelf);
+            Engine.Run(0.2f);
+            Assert.True(boss.CanHitDam);
+            return boss;
+        }
+
+        /// <summary>Steps frames until done or the time is up, recording each loss of the player's HP; returns done().</summary>
+        protected bool RunUntil(Func<bool> done, float seconds)
+        {
+            for (float t = 0; t < seconds && !done(); t += 1f / 60)
+            {
+                float hp = scene.Player.PlayerHp;
+                Engine.Step(1f / 60);
+                if (scene.Player.PlayerHp < hp)
+                    losses.Add(hp - scene.Player.PlayerHp);
+            }
+            return done();
+        }
+
+        /// <summary>The first loss of the player's HP is one of the given damages.</summary>
+        protected void HurtsThePlayer(params float[] damages)
+        {
+            RunUntil(() => losses.Count > 0, 20);
+            Assert.Contains(losses[0], damages);
+        }
+
+        /// <summary>
+        /// Hits the boss until it dies (showing lastAnimation, if given); after its 2 s knockdown it is
+        /// removed with +100 score, the wave counter, kill count and boss bar updated.
+        /// </summary>
+        protected void DiesFromHits(MiniBossController boss, string lastAnimation = null)
+        {
+            int wave = GameController.NumberOfEnermyOfWave;
+            RunUntil(() => { boss.HitDam(boss.MaxHP / 4, false); return !boss.IsLive; }, 10);
+            Assert.Equal(0, boss.CurrentHp);
+            if (lastAnimation != null)
+                Assert.Equal(lastAnimation, boss.AniControl.Ani.AnimationName);
+            Engine.Run(1.9f);
+            Assert.Equal(0, GameController.Score);
+            Engine.Run(0.2f);
+            Assert.Equal(100, GameController.Score);
+            Assert.Equal(wave - 1, GameController.NumberOfEnermyOfWave);
+            Assert.Equal(1, GameController.NumEnemiesKilled);
+            Assert.False(GamePage.IsBossUpdate);
+            Assert.False(scene.GamePage.BossHp.activeSelf);
+            Assert.False(boss.gameObject.activeSelf);
+            Assert.False(scene.Enemies.EnemySpawner.IsSpawned(boss.transform));
+            Assert.Contains(scene.Sounds.BossDie.Clip, scene.Audio.PlayedClips);
+        }
+
+        /// <summary>The first clone of the named prefab in play.</summary>
+        protected static Transform Clone(string name)
+        {
+            return Array.Find(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name + "(Clone)");
+        }
+    }
+
     /// <summary>
     /// Builds in code what a fight scene holds: game controller, map limits at x -10 and 10 with a
     /// camera, pages with the HP bars, game data (read from Data/), sounds, the effect and enemy

@@ -4,15 +4,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class CombatTests : EngineTest
+    public class CombatTests : FightTest
     {
-        readonly CombatScene scene;
-
-        public CombatTests()
-        {
-            scene = new CombatScene();
-        }
-
         /// <summary>Mini boss 1 with its melee and blink triggers, wave spawn point and wave.</summary>
         MiniBoss1Controller MiniBoss1Prefab()
         {
@@ -46,40 +39,15 @@ namespace Game.Tests
             boss.HitDam(50, false);
             Assert.Equal(400, boss.CurrentHp);
 
-            // Fighting: record each loss of the player's HP (melee 10, waves 12).
-            var losses = new List<float>();
-            float hp = scene.Player.PlayerHp;
-            for (int i = 0; i < 60 * 40; i++)
-            {
-                Engine.Step(1f / 60);
-                if (scene.Player.PlayerHp < hp)
-                    losses.Add(hp - scene.Player.PlayerHp);
-                hp = scene.Player.PlayerHp;
-            }
+            // Fighting: melee hits 10, waves 12.
+            RunUntil(() => false, 40);
             Assert.Contains(10f, losses);
             Assert.Contains(12f, losses);
-            Assert.Equal(scene.Player.PlayerMaxHp - hp, Sum(losses));
+            Assert.Equal(scene.Player.PlayerMaxHp - scene.Player.PlayerHp, Sum(losses));
             Assert.True(boss.IsLive);
 
             // Hit until dead: half health brings the third attack in; death knocks the boss down.
-            while (boss.IsLive)
-            {
-                boss.HitDam(60, false);
-                Engine.Step(1f / 60);
-            }
-            Assert.Equal(0, boss.CurrentHp);
-            Assert.Equal("Knockdown", boss.AniControl.Ani.AnimationName);
-            Assert.Equal(0, GameController.Score);
-
-            Engine.Run(2.1f);
-            Assert.Equal(100, GameController.Score);
-            Assert.Equal(0, GameController.NumberOfEnermyOfWave);
-            Assert.Equal(1, GameController.NumEnemiesKilled);
-            Assert.False(GamePage.IsBossUpdate);
-            Assert.False(scene.GamePage.BossHp.activeSelf);
-            Assert.False(boss.gameObject.activeSelf);
-            Assert.False(scene.Enemies.EnemySpawner.IsSpawned(boss.transform));
-            Assert.Contains(scene.Sounds.BossDie.Clip, scene.Audio.PlayedClips);
+            DiesFromHits(boss, "Knockdown");
         }
 
         Transform SpawnBullet(EnemyBullet prefab, Vector3 position, Vector3 velocity)
@@ -199,11 +167,6 @@ namespace Game.Tests
             SpawnBullet(spear, new Vector3(-3, 10), new Vector3(10, 0));
             Engine.Run(0.5f);
             Assert.Equal(80, DefenseModeController.Instance.CurTower.Hp);
-        }
-
-        static Transform Clone(string name)
-        {
-            return System.Array.Find(Object.FindObjectsOfType<Transform>(), t => t.name == name + "(Clone)");
         }
 
         [Fact]

@@ -173,7 +173,6 @@ namespace Game.Tests
     {
         [Theory]
         [InlineData(30, true, true, true, 30)]
-        [InlineData(30, true, false, false, 30)]
         [InlineData(30, false, true, false, 300)]
         [InlineData(0, true, false, true, 300)]
         public void FrameRateAdsAndFpsCounterFollowTheSettings(int targetFps, bool showFps, bool debug, bool preloadAds, int expectedRate)

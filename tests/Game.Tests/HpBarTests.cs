@@ -1,6 +1,5 @@
 using UnityEngine;
 using Xunit;
-using static Game.Tests.WidgetTests;
 
 namespace Game.Tests
 {
@@ -13,8 +12,8 @@ namespace Game.Tests
             var bar = go.AddComponent<T>();
             progress = new GameObject("Progress").transform;
             delay = new GameObject("Delay").transform;
-            Wire(bar, "_progressTrans", progress);
-            Wire(bar, "_progressTransDelay", delay);
+            CombatScene.Set(bar, "_progressTrans", progress);
+            CombatScene.Set(bar, "_progressTransDelay", delay);
             return bar;
         }
 

@@ -5,15 +5,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class MiniBoss12To14Tests : EngineTest
+    public class MiniBoss12To14Tests : FightTest
     {
-        readonly CombatScene scene;
-
-        public MiniBoss12To14Tests()
-        {
-            scene = new CombatScene();
-        }
-
         /// <summary>Pins the next draw of a mini boss's shared attack bag (a random pick).</summary>
         static void Pin<T>(string bag, T value)
         {
@@ -32,34 +25,9 @@ namespace Game.Tests
             data.Animations[data.Animations.FindIndex(a => a.Name == name)] = new Spine.Animation(name, 1, new Spine.Event(at, new Spine.EventData(evt)));
         }
 
-        static void RunUntil(Func<bool> done)
-        {
-            for (int i = 0; i < 600 && !done(); i++)
-                Engine.Step(1f / 60);
-            Assert.True(done());
-        }
-
         T[] Bullets<T>() where T : Component
         {
             return Array.FindAll(UnityEngine.Object.FindObjectsOfType<T>(), b => scene.Enemies.BulletSpawner.IsSpawned(b.transform));
-        }
-
-        /// <summary>Hits the boss till it dies; 2 s later it is removed with the score, wave counter and boss bar updated.</summary>
-        void HitUntilRemoved(MiniBossController boss, string lastAnimation)
-        {
-            while (boss.IsLive)
-            {
-                boss.HitDam(100, false);
-                Engine.Step(1f / 60);
-            }
-            Assert.Equal(lastAnimation, boss.AniControl.Ani.AnimationName);
-            Assert.Equal(0, GameController.Score);
-            Engine.Run(2.1f);
-            Assert.Equal(100, GameController.Score);
-            Assert.Equal(0, GameController.NumberOfEnermyOfWave);
-            Assert.Equal(1, GameController.NumEnemiesKilled);
-            Assert.False(scene.GamePage.BossHp.activeSelf);
-            Assert.False(scene.Enemies.EnemySpawner.IsSpawned(boss.transform));
         }
 
         MiniBoss12Controller Boss12()
@@ -95,7 +63,7 @@ namespace Game.Tests
             Assert.Empty(Bullets<EnemyRocket>());
             Assert.Equal(966, scene.Player.PlayerHp);
             Assert.Contains(scene.Sounds.Enemy3Attack.Clip, scene.Audio.PlayedClips);
-            HitUntilRemoved(boss, "Knockdown");
+            DiesFromHits(boss, "Knockdown");
         }
 
         [Fact]
@@ -105,10 +73,10 @@ namespace Game.Tests
             Pin("idleMove", false);
             Pin("attack123", 3);
             boss.StartBoss(0, 0);
-            RunUntil(() => boss.CanHitDam);
+            Assert.True(RunUntil(() => boss.CanHitDam, 10));
             boss.HitDam(800, false);
             // Idle 1 s, then the clip's event fans the rockets out from low to high, one unit a rocket.
-            RunUntil(() => Bullets<EnemyRocket>().Length == 5);
+            Assert.True(RunUntil(() => Bullets<EnemyRocket>().Length == 5, 10));
             var rockets = Bullets<EnemyRocket>();
             Array.Sort(rockets, (a, b) => a.transform.right.y.CompareTo(b.transform.right.y));
             for (int i = 0; i < 5; i++)
@@ -149,7 +117,7 @@ namespace Game.Tests
             Pin("attack12", 2);
             boss.StartBoss(0, 0);
             Engine.Run(5);
-            var laser = Array.Find(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "miniBoss13Laser(Clone)");
+            var laser = Clone("miniBoss13Laser");
             Assert.Equal(new Vector3(0, 10), laser.position);
             scene.Player.transform.position = new Vector3(-2, 0);
             Engine.Run(1.6f);
@@ -162,7 +130,7 @@ namespace Game.Tests
             Assert.False(scene.Player.enabled);
             Engine.Run(1);
             Assert.True(scene.Player.enabled);
-            HitUntilRemoved(boss, "Knockdown");
+            DiesFromHits(boss, "Knockdown");
         }
 
         [Fact]
@@ -204,7 +172,7 @@ namespace Game.Tests
             Assert.Equal(800, boss.CurrentHp);
 
             // Attack 2: walks into range and slams; it takes no hits and the slam shakes the camera.
-            RunUntil(() => boss.AniControl.Ani.AnimationName == "Attack_02");
+            Assert.True(RunUntil(() => boss.AniControl.Ani.AnimationName == "Attack_02", 10));
             Assert.True(boss.transform.position.x <= 1.5f);
             boss.HitDam(100, false);
             Assert.Equal(800, boss.CurrentHp);
@@ -212,13 +180,13 @@ namespace Game.Tests
             Assert.NotEqual(new Vector3(0, 0, -10), scene.Camera.position);
 
             // Below half: attack 3 dashes attack3Range past the player, and its trigger knocks it down.
-            RunUntil(() => boss.AniControl.Ani.AnimationName == "Attack_03");
+            Assert.True(RunUntil(() => boss.AniControl.Ani.AnimationName == "Attack_03", 10));
             Engine.Run(0.6f);
             Assert.InRange(boss.transform.position.x, -3.5f, -3f);
             Assert.Equal(1000 - 41, scene.Player.PlayerHp);
             Assert.True(scene.Player.State.IsKnowndown);
             Assert.False(PlayerController.KnockdownToLeft);
-            HitUntilRemoved(boss, "Idle");
+            DiesFromHits(boss, "Idle");
         }
     }
 }

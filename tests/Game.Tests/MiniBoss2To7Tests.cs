@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Spine;
 using Spine.Unity.Modules;
@@ -8,16 +7,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Mini bosses 2 to 7: each fight end to end, then the rules a boss has of its own.</summary>
-    public class MiniBoss2To7Tests : EngineTest
+    public class MiniBoss2To7Tests : FightTest
     {
-        readonly CombatScene scene;
-        readonly List<float> losses = new List<float>();
-
-        public MiniBoss2To7Tests()
-        {
-            scene = new CombatScene();
-        }
-
         // ---- prefabs: placeholder art with the children the fields name ----
 
         MiniBoss2Controller Boss2()
@@ -123,58 +114,6 @@ namespace Game.Tests
                 clips[i] = new Spine.Animation(clips[i].Name, clips[i].Duration, new Spine.Event(clips[i].Duration / 2, new EventData(clips[i].Name)));
         }
 
-        // ---- the fight ----
-
-        /// <summary>Spawns the boss with its level-0 stats and starts it: it can't be hurt until it attacks.</summary>
-        T Begin<T>(T prefab, float x, float y, float maxHp) where T : MiniBossController
-        {
-            var boss = scene.Spawn<T>(prefab, new Vector3(x, y));
-            GameController.NumberOfEnermyOfWave = 1;
-            Assert.Equal(maxHp, boss.MaxHP);
-            boss.StartBoss(0.5f, 0.5f);
-            Engine.Run(3.9f);
-            boss.HitDam(100, false);
-            Assert.Equal(maxHp, boss.CurrentHp);
-            Assert.True(scene.GamePage.BossHp.activeSelf);
-            Engine.Run(0.2f);
-            Assert.True(boss.CanHitDam);
-            return boss;
-        }
-
-        /// <summary>Steps frames until done or the time is up, recording each loss of the player's HP.</summary>
-        void RunUntil(Func<bool> done, float seconds)
-        {
-            for (float t = 0; t < seconds && !done(); t += 1f / 60)
-            {
-                float hp = scene.Player.PlayerHp;
-                Engine.Step(1f / 60);
-                if (scene.Player.PlayerHp < hp)
-                    losses.Add(hp - scene.Player.PlayerHp);
-            }
-        }
-
-        void HurtsThePlayer(params float[] damages)
-        {
-            RunUntil(() => losses.Count > 0, 20);
-            Assert.Contains(losses[0], damages);
-        }
-
-        /// <summary>Hits the boss until it dies; after its knockdown it is removed with +100 score.</summary>
-        void DiesFromHits(MiniBossController boss, int waveLeft = 0)
-        {
-            RunUntil(() => { boss.HitDam(boss.MaxHP / 4, false); return !boss.IsLive; }, 10);
-            Assert.Equal(0, boss.CurrentHp);
-            Assert.Equal(0, GameController.Score);
-            Engine.Run(2.1f);
-            Assert.Equal(100, GameController.Score);
-            Assert.Equal(waveLeft, GameController.NumberOfEnermyOfWave);
-            Assert.Equal(1, GameController.NumEnemiesKilled);
-            Assert.False(GamePage.IsBossUpdate);
-            Assert.False(scene.GamePage.BossHp.activeSelf);
-            Assert.False(boss.gameObject.activeSelf);
-            Assert.False(scene.Enemies.EnemySpawner.IsSpawned(boss.transform));
-        }
-
         [Fact]
         public void MiniBoss2FightHurtsThePlayerThenDies()
         {
@@ -225,7 +164,7 @@ namespace Game.Tests
             RunUntil(() => losses.Count > 0 && GameController.NumberOfEnermyOfWave == 3, 30);
             Assert.Equal(20, losses[0]);
             Assert.Equal(3, GameController.NumberOfEnermyOfWave);
-            DiesFromHits(boss, 2);
+            DiesFromHits(boss);
             // The helpers are Enemy1s from the enemy pool; the wave ends when they die too.
             var helpers = UnityEngine.Object.FindObjectsOfType<Enemy>();
             Assert.Equal(2, helpers.Length);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Spine.Unity;
 using Spine.Unity.Modules;
 using UnityEngine;
@@ -8,16 +7,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Mini bosses 8 to 11 and mini boss 11's children: each fight end to end, then their own rules.</summary>
-    public class MiniBoss8To11Tests : EngineTest
+    public class MiniBoss8To11Tests : FightTest
     {
-        readonly CombatScene scene;
-        readonly List<float> losses = new List<float>();
-
-        public MiniBoss8To11Tests()
-        {
-            scene = new CombatScene();
-        }
-
         /// <summary>Keeps the placeholder event only on the named clips (the others carry none).</summary>
         static void EventsOn(MiniBossController boss, params string[] clips)
         {
@@ -123,50 +114,6 @@ namespace Game.Tests
             return boss;
         }
 
-        /// <summary>Spawns the boss with its level-0 stats and starts it: it can't be hurt until it attacks.</summary>
-        T Begin<T>(T prefab, float x, float y, float maxHp) where T : MiniBossController
-        {
-            var boss = scene.Spawn<T>(prefab, new Vector3(x, y));
-            GameController.NumberOfEnermyOfWave = 1;
-            Assert.Equal(maxHp, boss.MaxHP);
-            boss.StartBoss(0.5f, 0.5f);
-            Engine.Run(3.9f);
-            boss.HitDam(100, false);
-            Assert.Equal(maxHp, boss.CurrentHp);
-            Engine.Run(0.2f);
-            Assert.True(boss.CanHitDam && scene.GamePage.BossHp.activeSelf);
-            return boss;
-        }
-
-        /// <summary>Steps frames until done or the time is up, recording each loss of the player's HP.</summary>
-        void RunUntil(Func<bool> done, float seconds)
-        {
-            for (float t = 0; t < seconds && !done(); t += 1f / 60)
-            {
-                float hp = scene.Player.PlayerHp;
-                Engine.Step(1f / 60);
-                if (scene.Player.PlayerHp < hp)
-                    losses.Add(hp - scene.Player.PlayerHp);
-            }
-        }
-
-        /// <summary>Hits the boss until it dies; after its knockdown time it is removed with +100 score.</summary>
-        void DiesFromHits(MiniBossController boss)
-        {
-            int wave = GameController.NumberOfEnermyOfWave;
-            RunUntil(() => { boss.HitDam(boss.MaxHP / 4, false); return !boss.IsLive; }, 10);
-            Assert.Equal(0, boss.CurrentHp);
-            Engine.Run(1.9f);
-            Assert.Equal(0, GameController.Score);
-            Engine.Run(0.2f);
-            Assert.Equal(100, GameController.Score);
-            Assert.Equal(wave - 1, GameController.NumberOfEnermyOfWave);
-            Assert.Equal(1, GameController.NumEnemiesKilled);
-            Assert.False(GamePage.IsBossUpdate || scene.GamePage.BossHp.activeSelf);
-            Assert.False(scene.Enemies.EnemySpawner.IsSpawned(boss.transform));
-            Assert.Contains(scene.Sounds.BossDie.Clip, scene.Audio.PlayedClips);
-        }
-
         [Fact]
         public void MiniBoss8ThrowsBoomerangsFromItselfAndAMirroredCopyThenDies()
         {
@@ -193,8 +140,7 @@ namespace Game.Tests
         public void MiniBoss9LobsBombsAheadThenDies()
         {
             var boss = Begin(Boss9(), 3.5f, 0, 1200);
-            RunUntil(() => losses.Count > 0, 10);
-            Assert.Contains(losses[0], new[] { 26f, 28f });
+            HurtsThePlayer(26, 28);
             DiesFromHits(boss);
         }
 
@@ -287,11 +233,6 @@ namespace Game.Tests
             Assert.Equal(0, GameController.NumberOfEnermyOfWave);
             Assert.Equal(1, GameController.NumEnemiesKilled);
             Assert.Equal(0, GameController.Score);
-        }
-
-        static Transform Clone(string name)
-        {
-            return Array.Find(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name + "(Clone)");
         }
     }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Com.LuisPedroFonseca.ProCamera2D;
 using CreativeSpore.SuperTilemapEditor;
 using PathologicalGames;
@@ -13,18 +12,6 @@ namespace Game.Tests
     /// <summary>The jobs of the files that rest on the package stand-ins.</summary>
     public class PackageJobTests : EngineTest
     {
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
-        static GameObject Prefab(string name)
-        {
-            var prefab = new GameObject(name);
-            prefab.SetActive(false);
-            return prefab;
-        }
-
         [Fact]
         public void ChangeColorTurnsItsOwnMaterialRedOneFrameAfterStart()
         {
@@ -71,7 +58,7 @@ namespace Game.Tests
         [Fact]
         public void UpdateBoundsSizeSetsTheRightEdgeFromTheGroundTilemap()
         {
-            var zone = Prefab("zone");
+            var zone = CombatScene.Prefab("zone");
             var ground = new GameObject("Ground");
             ground.transform.SetParent(zone.transform);
             var map = ground.AddComponent<STETilemap>();
@@ -88,10 +75,10 @@ namespace Game.Tests
         public void AutoDestroyObjDespawnsOnceItsLiveTimeHasPassedSinceEnabled()
         {
             var pool = new GameObject("pool").AddComponent<SpawnPool>();
-            var prefab = Prefab("effect");
+            var prefab = CombatScene.Prefab("effect");
             var auto = prefab.AddComponent<AutoDestroyObj>();
             auto.Spawner = pool;
-            Set(auto, "LiveTime", 0.5f);
+            CombatScene.Set(auto, "LiveTime", 0.5f);
 
             var effect = pool.Spawn(prefab);
             Engine.Run(0.45f);
@@ -111,16 +98,16 @@ namespace Game.Tests
         [Fact]
         public void EnemyManagerSpawnsFromItsTwoPoolsAndDespawnsEachPool()
         {
-            var enemy = Prefab("enemy").transform;
-            var boss = Prefab("boss").transform;
-            var bullet = Prefab("bullet").transform;
-            var go = Prefab("EnemyManager");
+            var enemy = CombatScene.Prefab("enemy").transform;
+            var boss = CombatScene.Prefab("boss").transform;
+            var bullet = CombatScene.Prefab("bullet").transform;
+            var go = CombatScene.Prefab("EnemyManager");
             go.AddComponent<SpawnPool>();
             go.AddComponent<SpawnPool>();
             var manager = go.AddComponent<EnemyManager>();
             manager.Enemies = new List<Transform> { enemy };
             manager.Boss = new List<Transform> { boss };
-            Set(manager, "_enemy3Bullet", bullet);
+            CombatScene.Set(manager, "_enemy3Bullet", bullet);
             go.SetActive(true);
             Engine.Step(1 / 60f);
 

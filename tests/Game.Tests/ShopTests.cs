@@ -38,10 +38,7 @@ namespace Game.Tests
 
         static T Set<T>(object target, string field, T value)
         {
-            var t = target.GetType();
-            FieldInfo f = null;
-            for (; f == null; t = t.BaseType) f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            f.SetValue(target, value);
+            CombatScene.Set(target, field, value);
             return value;
         }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Xunit;
-using static Game.Tests.WidgetTests;
 
 namespace Game.Tests
 {
@@ -31,7 +30,7 @@ namespace Game.Tests
         {
             var portal = Zone<Teleporter>();
             var anim = portal.gameObject.AddComponent<Animator>();
-            Wire(portal, "anim", anim);
+            CombatScene.Set(portal, "anim", anim);
             portal.gameObject.SetActive(true);
             Collider2D fired = null;
             portal.onTriggerEnter += c => fired = c;

@@ -16,13 +16,6 @@ namespace Game.Tests
             return go.AddComponent<T>();
         }
 
-        /// <summary>Sets a serialized field as the scene or prefab would.</summary>
-        internal static void Wire(object target, string field, object value)
-        {
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic
-                | System.Reflection.BindingFlags.Public).SetValue(target, value);
-        }
-
         internal static string Logged(Action action)
         {
             var old = Console.Out;
