@@ -116,12 +116,8 @@ namespace Game.Tests
             EventBuilder.ItemAction("buy", "sword").Send();
             EventBuilder.DailyReward("3").Send();
             EventBuilder.LevelStart().Send();
-            var console = Console.Out;
-            var log = new System.IO.StringWriter();
-            Console.SetOut(log);
-            EventBuilder.Create("item").ItemName("").Quantity(1).Send();
-            Console.SetOut(console);
-            Assert.Contains("parameterValue of [item_name] must not be  empty", log.ToString());
+            var log = WidgetTests.Logged(() => EventBuilder.Create("item").ItemName("").Quantity(1).Send());
+            Assert.Contains("parameterValue of [item_name] must not be  empty", log);
 
             Assert.Equal(new[]
             {
