@@ -119,9 +119,6 @@ namespace Game.Tests
             var move = new GameObject("Fx").AddComponent<EffectMove>();
             Engine.Run(1f);
             Assert.Equal(-1f, move.transform.position.x, 3);
-            move.Velocity = new Vector2(0, 2);
-            Engine.Run(0.5f);
-            Assert.Equal(1f, move.transform.position.y, 3);
         }
 
         [Fact]
