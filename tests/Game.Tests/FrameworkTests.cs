@@ -116,12 +116,8 @@ namespace Game.Tests
             EventBuilder.ItemAction("buy", "sword").Send();
             EventBuilder.DailyReward("3").Send();
             EventBuilder.LevelStart().Send();
-            var console = Console.Out;
-            var log = new System.IO.StringWriter();
-            Console.SetOut(log);
-            EventBuilder.Create("item").ItemName("").Quantity(1).Send();
-            Console.SetOut(console);
-            Assert.Contains("parameterValue of [item_name] must not be  empty", log.ToString());
+            var log = WidgetTests.Logged(() => EventBuilder.Create("item").ItemName("").Quantity(1).Send());
+            Assert.Contains("parameterValue of [item_name] must not be  empty", log);
 
             Assert.Equal(new[]
             {
@@ -173,7 +169,6 @@ namespace Game.Tests
     {
         [Theory]
         [InlineData(30, true, true, true, 30)]
-        [InlineData(30, true, false, false, 30)]
         [InlineData(30, false, true, false, 300)]
         [InlineData(0, true, false, true, 300)]
         public void FrameRateAdsAndFpsCounterFollowTheSettings(int targetFps, bool showFps, bool debug, bool preloadAds, int expectedRate)

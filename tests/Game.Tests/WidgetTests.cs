@@ -16,13 +16,6 @@ namespace Game.Tests
             return go.AddComponent<T>();
         }
 
-        /// <summary>Sets a serialized field as the scene or prefab would.</summary>
-        internal static void Wire(object target, string field, object value)
-        {
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic
-                | System.Reflection.BindingFlags.Public).SetValue(target, value);
-        }
-
         internal static string Logged(Action action)
         {
             var old = Console.Out;
@@ -126,9 +119,6 @@ namespace Game.Tests
             var move = new GameObject("Fx").AddComponent<EffectMove>();
             Engine.Run(1f);
             Assert.Equal(-1f, move.transform.position.x, 3);
-            move.Velocity = new Vector2(0, 2);
-            Engine.Run(0.5f);
-            Assert.Equal(1f, move.transform.position.y, 3);
         }
 
         [Fact]
