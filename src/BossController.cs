@@ -135,10 +135,5 @@ public class BossController : Enemy
 
     public virtual void DelayRemoveBoss()
     {
-        GameController.NumberOfEnermyOfWave--;
-        GameController.NumEnemiesKilled++;
-        GamePage.IsBossUpdate = false;
-        PageManager.Instance.GamePage.BossHp.SetActive(false);
-        gameObject.SetActive(false);
     }
 }

@@ -8,11 +8,8 @@ public class ShopGroup : MonoBehaviour
 {
     public List<GameObject> SelectObjs = new List<GameObject>();
 
-    public int SelectIndex;
-
     public void SelectItem(int index)
     {
-        SelectIndex = index;
         for (int i = 0; i < SelectObjs.Count; i++)
         {
             SelectObjs[i].SetActive(i == index);

@@ -161,12 +161,13 @@ namespace Game.Tests
             notify.TxtMessage = Obj(true).AddComponent<Text>();
             notify.gameObject.SetActive(false);
 
-            CloudData.Instance.SaveUserGameData();
+            CloudData cloud = Obj(true).AddComponent<CloudData>();
+            cloud.SaveUserGameData();
             Assert.True(notify.gameObject.activeSelf);
             Assert.Equal("Processing...", notify.TxtMessage.text);
             // The backup has ended, so the next request runs too.
             notify.gameObject.SetActive(false);
-            CloudData.Instance.LoadUserGameData();
+            cloud.LoadUserGameData();
             Assert.True(notify.gameObject.activeSelf);
         }
 
@@ -183,7 +184,6 @@ namespace Game.Tests
             button.onClick.AddListener(item.OnClick);
 
             button.onClick.Invoke();
-            Assert.Equal(2, group.SelectIndex);
             Assert.Equal(new[] { false, false, true }, selects.ConvertAll(o => o.activeSelf).ToArray());
         }
     }
