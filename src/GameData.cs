@@ -98,15 +98,12 @@ public class GameData : SingletonBind<GameData>
         return new PlayerData(index);
     }
 
-    private PlayerData currentPlayer;
-
     /// <summary>
-    /// The hero in play: the first hero, owned from the start, until another is chosen.
+    /// The hero in play: the first hero, owned from the start.
     /// </summary>
     public PlayerData CurrentPlayer
     {
-        get { return currentPlayer ?? (currentPlayer = GetOwnedPlayer(0)); }
-        set { currentPlayer = value; }
+        get { return GetOwnedPlayer(0); }
     }
 
     /// <summary>
