@@ -36,7 +36,6 @@ public class SpecialPackData : ScriptableObject
     /// </summary>
     private static bool IsAvailable(BasePackData pack)
     {
-        if (pack == null) return false;
         var now = DateTime.Now;
         if (now < DateTime.Parse(pack.OpenTime) || now > DateTime.Parse(pack.EndTime)) return false;
         return pack.productType == ProductType.Consumable || !PrefData.IsOwnedPack(pack.key);

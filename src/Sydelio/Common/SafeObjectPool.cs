@@ -22,16 +22,15 @@ namespace Sydelio.Common
             return obj;
         }
 
-        public bool Recycle(T obj)
+        public void Recycle(T obj)
         {
-            if (obj == null || obj.IsRecycled)
+            if (obj.IsRecycled)
             {
-                return false;
+                return;
             }
             obj.IsRecycled = true;
             obj.OnRecycled();
             _cache.Push(obj);
-            return true;
         }
     }
 }
