@@ -133,6 +133,9 @@ public class BossController : Enemy
         DelayRemoveBoss();
     }
 
+    /// <summary>
+    /// Removes the dead boss; each kind of boss does it its own way.
+    /// </summary>
     public virtual void DelayRemoveBoss()
     {
     }
