@@ -133,12 +133,10 @@ public class BossController : Enemy
         DelayRemoveBoss();
     }
 
+    /// <summary>
+    /// Removes the dead boss; each kind of boss does it its own way.
+    /// </summary>
     public virtual void DelayRemoveBoss()
     {
-        GameController.NumberOfEnermyOfWave--;
-        GameController.NumEnemiesKilled++;
-        GamePage.IsBossUpdate = false;
-        PageManager.Instance.GamePage.BossHp.SetActive(false);
-        gameObject.SetActive(false);
     }
 }
