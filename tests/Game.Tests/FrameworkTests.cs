@@ -187,7 +187,10 @@ namespace Game.Tests
             var counter = setting.GetComponent<FpsCounter>();
             Assert.Equal(showFps && debug, counter != null);
             if (counter != null)
+            {
                 Assert.Equal(TextAnchor.LowerRight, counter.anchor);
+                Assert.InRange(counter.Fps, 59f, 61f);
+            }
         }
     }
 }

@@ -1,10 +1,11 @@
+using System;
 using UnityEngine;
 
 namespace Sydelio.Common
 {
     /// <summary>
-    /// Scene singleton: Instance is the scene's T, or a new object named after T holding one.
-    /// OnServiceInit runs once per instance, when it is taken up.
+    /// Scene singleton: Instance is the scene's T, or a new object holding one, placed at the path a
+    /// MonoServicePath attribute on T names. OnServiceInit runs once per instance, when it is taken up.
     /// </summary>
     public class MonoService<T> : MonoBehaviour where T : Component
     {
@@ -21,7 +22,7 @@ namespace Sydelio.Common
                     _instance = FindObjectOfType<T>();
                     if (_instance == null)
                     {
-                        _instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                        _instance = CreateServiceObject().AddComponent<T>();
                     }
                 }
                 var service = _instance as MonoService<T>;
@@ -32,6 +33,35 @@ namespace Sydelio.Common
                 }
                 return _instance;
             }
+        }
+
+        private static GameObject CreateServiceObject()
+        {
+            var path = (MonoServicePath)Attribute.GetCustomAttribute(typeof(T), typeof(MonoServicePath));
+            if (path == null)
+            {
+                return new GameObject(typeof(T).Name);
+            }
+            Transform node = null;
+            foreach (var name in path.PathInHierarchy.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                GameObject child = null;
+                if (node == null)
+                {
+                    child = GameObject.Find("/" + name);
+                }
+                else if (node.Find(name) != null)
+                {
+                    child = node.Find(name).gameObject;
+                }
+                if (child == null)
+                {
+                    child = new GameObject(name);
+                    child.transform.SetParent(node);
+                }
+                node = child.transform;
+            }
+            return node.gameObject;
         }
 
         protected virtual void Awake()
@@ -49,6 +79,10 @@ namespace Sydelio.Common
 
         protected virtual void OnDestroy()
         {
+            if (ReferenceEquals(_instance, this))
+            {
+                _instance = null;
+            }
         }
     }
 }
