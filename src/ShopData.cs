@@ -6,6 +6,7 @@ using UnityEngine;
 
 using UnityEngine.UI;
 
+using UnityEngine.Purchasing;
 /// <summary>
 /// Shop catalog asset; each list is one shop tab, and list order is the display and index order.
 /// </summary>
