@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using PathologicalGames;
 using Spine;
 using Spine.Unity;
@@ -110,13 +109,17 @@ namespace Game.Tests
 
         public CombatScene()
         {
-            new GameObject("GameController").AddComponent<GameController>();
+            AdventureScene.BuildManagers();
             GameController.Score = 0;
             GameController.NumberOfEnermyOfWave = 0;
             GameController.NumEnemiesKilled = 0;
             GameController.PlayMode = PlayMode.Adventure;
             GamePage.IsBossUpdate = false;
             PlayerController.Knowndown = false;
+            Sounds = SoundController.Instance;
+            Audio = Sounds.GetComponent<AudioSource>();
+            Effects = EffectManager.Instance;
+            Enemies = EnemyManager.Instance;
 
             var map = new GameObject("Map").AddComponent<MapManager>();
             map.LimitLeft = new GameObject("LimitLeft").transform;
@@ -127,35 +130,8 @@ namespace Game.Tests
             Camera = map.ProCam.transform;
             Camera.position = new Vector3(0, 0, -10);
 
-            var pages = new GameObject("Pages").AddComponent<PageManager>();
-            GamePage = pages.GamePage = Child(pages.transform, "GamePage").AddComponent<GamePage>();
-            GamePage.BossHp = Child(GamePage.transform, "BossHp");
+            GamePage = AdventureScene.BuildPages().GamePage;
             GamePage.BossHp.SetActive(false);
-            Set(GamePage, "hpProgress", Child(GamePage.transform, "Hp").transform);
-            Set(GamePage, "bossHpProgress", Child(GamePage.BossHp.transform, "Progress").transform);
-
-            new GameObject("GameData").AddComponent<GameData>();
-
-            var sound = new GameObject("Sound");
-            Audio = sound.AddComponent<AudioSource>();
-            Sounds = sound.AddComponent<SoundController>();
-            Set(Sounds, "effectSource", Audio);
-            foreach (var field in typeof(SoundController).GetFields())
-                if (field.FieldType == typeof(SoundInfor))
-                    field.SetValue(Sounds, new SoundInfor { Clip = AudioClip.Create(field.Name, 100, 1, 100, false) });
-
-            var effects = new GameObject("Effects");
-            var effectPool = effects.AddComponent<SpawnPool>();
-            Effects = effects.AddComponent<EffectManager>();
-            Effects.Spawner = effectPool;
-            foreach (var field in typeof(EffectManager).GetFields())
-                if (field.FieldType == typeof(GameObject))
-                    field.SetValue(Effects, Prefab(field.Name));
-
-            var enemies = new GameObject("Enemies");
-            enemies.AddComponent<SpawnPool>();
-            enemies.AddComponent<SpawnPool>();
-            Enemies = enemies.AddComponent<EnemyManager>();
 
             var player = new GameObject("Player") { tag = GameTag.PlayerTag, layer = PlayerLayer };
             player.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
@@ -207,8 +183,8 @@ namespace Game.Tests
             box.isTrigger = true;
             box.size = size;
             var forward = trigger.AddComponent<BossCollisionTrigger>();
-            Set(forward, "_triggerIndex", triggerIndex);
-            Set(forward, "Controller", boss);
+            AdventureScene.Set(forward, "_triggerIndex", triggerIndex);
+            AdventureScene.Set(forward, "Controller", boss);
             trigger.SetActive(false);
             return trigger;
         }
@@ -246,21 +222,6 @@ namespace Game.Tests
             var go = new GameObject(name);
             go.transform.SetParent(parent, false);
             return go;
-        }
-
-        /// <summary>Sets a field by name, private or inherited (the inspector's part).</summary>
-        public static void Set(object target, string field, object value)
-        {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
-            {
-                var f = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null)
-                {
-                    f.SetValue(target, value);
-                    return;
-                }
-            }
-            throw new ArgumentException(field);
         }
     }
 }

@@ -95,8 +95,8 @@ namespace Game.Tests
             // A rocket homes on its target and is collected on touching the ground, with one blast.
             Box("Ground", new Vector3(0, -11), new Vector2(40, 2), CombatScene.GroundLayer);
             var rocketPrefab = CombatScene.Projectile<EnemyRocket>(0);
-            CombatScene.Set(rocketPrefab, "groundLayer", (LayerMask)(1 << CombatScene.GroundLayer));
-            CombatScene.Set(rocketPrefab, "effectPrefab", CombatScene.Prefab("Blast"));
+            AdventureScene.Set(rocketPrefab, "groundLayer", (LayerMask)(1 << CombatScene.GroundLayer));
+            AdventureScene.Set(rocketPrefab, "effectPrefab", CombatScene.Prefab("Blast"));
             var rocket = SpawnBullet(rocketPrefab, new Vector3(-8, -5), Vector3.zero).GetComponent<EnemyRocket>();
             rocket.Speed = 6;
             var target = new GameObject("Target").transform;
@@ -114,7 +114,7 @@ namespace Game.Tests
             Box("WallRight", new Vector3(3, 10), new Vector2(1, 4), CombatScene.GroundLayer);
             Box("WallLeft", new Vector3(-3, 10), new Vector2(1, 4), CombatScene.GroundLayer);
             var reflexPrefab = CombatScene.Projectile<EnemyBulletReflex>(0);
-            CombatScene.Set(reflexPrefab, "layerMask", (LayerMask)(1 << CombatScene.GroundLayer));
+            AdventureScene.Set(reflexPrefab, "layerMask", (LayerMask)(1 << CombatScene.GroundLayer));
             var reflex = SpawnBullet(reflexPrefab, new Vector3(0, 10), new Vector3(10, 0)).GetComponent<EnemyBulletReflex>();
             Engine.Run(0.3f);
             Assert.True(reflex.Velocity.x < 0);
@@ -125,7 +125,7 @@ namespace Game.Tests
 
             // An effect dealing damage over time hurts by its rate while it overlaps the player.
             var fire = CombatScene.Projectile<EffectAsBullet>(10);
-            CombatScene.Set(fire, "damageOverTime", true);
+            AdventureScene.Set(fire, "damageOverTime", true);
             fire.onceTrigger = false;
             fire.disableOnTrigger = false;
             var effect = scene.Effects.Spawner.Spawn(fire.gameObject);
@@ -180,11 +180,11 @@ namespace Game.Tests
             var bullets = new GameObject("PlayerBullets").AddComponent<PlayerBulletManager>();
             bullets.Spawner = bullets.gameObject.AddComponent<PathologicalGames.SpawnPool>();
             var effect = CombatScene.Prefab("Effect", typeof(EffectPool)).GetComponent<EffectPool>();
-            CombatScene.Set(effect, "LiveTime", 0.5f);
-            CombatScene.Set(effect, "IsSetParent", true);
+            AdventureScene.Set(effect, "LiveTime", 0.5f);
+            AdventureScene.Set(effect, "IsSetParent", true);
             var bullet = CombatScene.Prefab("Bullet", typeof(EffectPool)).GetComponent<EffectPool>();
             bullet.PoolType = PoolType.PlayerBullet;
-            CombatScene.Set(bullet, "LiveTime", 0.5f);
+            AdventureScene.Set(bullet, "LiveTime", 0.5f);
             var e = scene.Effects.Spawner.Spawn(effect.gameObject);
             var b = bullets.Spawner.Spawn(bullet.gameObject);
             Engine.Run(0.4f);

@@ -12,8 +12,8 @@ namespace Game.Tests
             var bar = go.AddComponent<T>();
             progress = new GameObject("Progress").transform;
             delay = new GameObject("Delay").transform;
-            CombatScene.Set(bar, "_progressTrans", progress);
-            CombatScene.Set(bar, "_progressTransDelay", delay);
+            AdventureScene.Set(bar, "_progressTrans", progress);
+            AdventureScene.Set(bar, "_progressTransDelay", delay);
             return bar;
         }
 

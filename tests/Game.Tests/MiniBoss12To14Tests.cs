@@ -15,7 +15,7 @@ namespace Game.Tests
             int i = Array.IndexOf(items, value);
             items[i] = items[0];
             items[0] = value;
-            CombatScene.Set(b, "next", 0);
+            AdventureScene.Set(b, "next", 0);
         }
 
         /// <summary>Replaces the placeholder clip with a 1 s one raising the named event at time at.</summary>
@@ -36,8 +36,8 @@ namespace Game.Tests
             boss.HeadGun = CombatScene.Child(boss.transform, "HeadGun").transform;
             boss.HeadGun.localPosition = new Vector3(0.5f, 1);
             Clip(boss, "Attack_01", 0.3f, "fire");
-            CombatScene.Set(scene.Enemies, "_miniBoss12BigRocket", CombatScene.Projectile<EnemyRocket>(0).transform);
-            CombatScene.Set(scene.Enemies, "_miniBoss12MiniRocket", CombatScene.Projectile<EnemyRocket>(0).transform);
+            AdventureScene.Set(scene.Enemies, "_miniBoss12BigRocket", CombatScene.Projectile<EnemyRocket>(0).transform);
+            AdventureScene.Set(scene.Enemies, "_miniBoss12MiniRocket", CombatScene.Projectile<EnemyRocket>(0).transform);
             GameController.NumberOfEnermyOfWave = 1;
             return scene.Spawn<MiniBoss12Controller>(boss, new Vector3(4, 0));
         }
@@ -96,16 +96,16 @@ namespace Game.Tests
         {
             var boss = CombatScene.BuildBoss<MiniBoss13Controller>(MiniBossType.MiniBoss13);
             boss.GetComponent<MiniBossFly>().MoveSpeed = 4;
-            CombatScene.Set(boss, "atk1Event", "dash");
-            CombatScene.Set(boss, "atk2Event", "laser");
-            CombatScene.Set(boss, "atk3Event", "spears");
+            AdventureScene.Set(boss, "atk1Event", "dash");
+            AdventureScene.Set(boss, "atk2Event", "laser");
+            AdventureScene.Set(boss, "atk3Event", "spears");
             Clip(boss, "Attack_01", 0.5f, "dash");
             Clip(boss, "Attack_02", 0.3f, "laser");
             Clip(boss, "Attack_03", 0.3f, "spears");
-            CombatScene.Set(boss, "weaponSpawnPos", CombatScene.Child(boss.transform, "WeaponPos").transform);
+            AdventureScene.Set(boss, "weaponSpawnPos", CombatScene.Child(boss.transform, "WeaponPos").transform);
             var spear = CombatScene.Projectile<EnemySpear>(0);
             spear.Speed = 20;
-            CombatScene.Set(scene.Enemies, "_miniBoss13Weapond", spear.transform);
+            AdventureScene.Set(scene.Enemies, "_miniBoss13Weapond", spear.transform);
             GameController.NumberOfEnermyOfWave = 1;
             return scene.Spawn<MiniBoss13Controller>(boss, new Vector3(4, 3));
         }
@@ -156,11 +156,11 @@ namespace Game.Tests
         public void MiniBoss14SlamsUnhurtThenDashesBehindThePlayerAndKnocksItDownThenDies()
         {
             var boss = CombatScene.BuildBoss<MiniBoss14Controller>(MiniBossType.MiniBoss14);
-            CombatScene.Set(boss, "attack2Range", 2f);
-            CombatScene.Set(boss, "attack3Range", 3f);
-            CombatScene.Set(boss, "snakeEvent", "slam");
+            AdventureScene.Set(boss, "attack2Range", 2f);
+            AdventureScene.Set(boss, "attack3Range", 3f);
+            AdventureScene.Set(boss, "snakeEvent", "slam");
             Clip(boss, "Attack_02", 0.5f, "slam");
-            CombatScene.Set(boss, "attack3Trigger", CombatScene.AttackTrigger(boss, 2, -1.5f, new Vector2(4, 2)));
+            AdventureScene.Set(boss, "attack3Trigger", CombatScene.AttackTrigger(boss, 2, -1.5f, new Vector2(4, 2)));
             GameController.NumberOfEnermyOfWave = 1;
             boss = scene.Spawn<MiniBoss14Controller>(boss, new Vector3(3, 0));
             Pin("attack12", 2);

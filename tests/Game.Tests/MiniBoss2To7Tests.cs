@@ -14,8 +14,8 @@ namespace Game.Tests
         MiniBoss2Controller Boss2()
         {
             var boss = CombatScene.BuildBoss<MiniBoss2Controller>(MiniBossType.MiniBoss2);
-            CombatScene.Set(boss, "skeletonGhost", boss.gameObject.AddComponent<SkeletonGhost>());
-            CombatScene.Set(boss, "attack3EffectPos", CombatScene.Child(boss.transform, "EffectPos").transform);
+            AdventureScene.Set(boss, "skeletonGhost", boss.gameObject.AddComponent<SkeletonGhost>());
+            AdventureScene.Set(boss, "attack3EffectPos", CombatScene.Child(boss.transform, "EffectPos").transform);
             boss.attackEvent = CombatScene.AttackEvent;
             boss.TriggerAttack1 = CombatScene.AttackTrigger(boss, 0, 1, new Vector2(2, 2));
             boss.TriggerAttack2 = CombatScene.AttackTrigger(boss, 1, 0, new Vector2(4, 2));
@@ -31,10 +31,10 @@ namespace Game.Tests
             data.Bones.Add(new BoneData("head"));
             data.TransformConstraints.Add(new TransformConstraintData("adsd", data.Bones[0]));
             boss.HeadGun = CombatScene.Child(boss.transform, "HeadGun").transform;
-            CombatScene.Set(boss, "laser2", CombatScene.Child(boss.transform, "Laser2").AddComponent<LineRenderer>());
-            CombatScene.Set(boss, "laser3", CombatScene.Child(boss.transform, "Laser3").AddComponent<LineRenderer>());
+            AdventureScene.Set(boss, "laser2", CombatScene.Child(boss.transform, "Laser2").AddComponent<LineRenderer>());
+            AdventureScene.Set(boss, "laser3", CombatScene.Child(boss.transform, "Laser3").AddComponent<LineRenderer>());
             for (int i = 1; i <= 3; i++)
-                CombatScene.Set(scene.Enemies, "_miniBoss3Bullet" + i, Bullet(10).transform);
+                AdventureScene.Set(scene.Enemies, "_miniBoss3Bullet" + i, Bullet(10).transform);
             return boss;
         }
 
@@ -47,7 +47,7 @@ namespace Game.Tests
             boss.HeadGun = CombatScene.Child(boss.transform, "HeadGun").transform;
             boss.HeadGun.localEulerAngles = new Vector3(0, 0, 180);
             for (int i = 1; i <= 3; i++)
-                CombatScene.Set(boss, "laser" + i, CombatScene.Child(boss.transform, "Laser" + i).AddComponent<LineRenderer>());
+                AdventureScene.Set(boss, "laser" + i, CombatScene.Child(boss.transform, "Laser" + i).AddComponent<LineRenderer>());
             return boss;
         }
 
@@ -55,17 +55,17 @@ namespace Game.Tests
         {
             var boss = CombatScene.BuildBoss<MiniBoss5Controller>(MiniBossType.MiniBoss5);
             EventPerClip(boss);
-            CombatScene.Set(boss, "atk1Event", "Attack_01");
-            CombatScene.Set(boss, "atk3Event", "Attack_03");
-            CombatScene.Set(boss, "atk1Trigger", CombatScene.AttackTrigger(boss, 0, 2.5f, new Vector2(4, 2)));
-            CombatScene.Set(boss, "atk3Trigger", CombatScene.AttackTrigger(boss, 2, 2.5f, new Vector2(4, 2)));
+            AdventureScene.Set(boss, "atk1Event", "Attack_01");
+            AdventureScene.Set(boss, "atk3Event", "Attack_03");
+            AdventureScene.Set(boss, "atk1Trigger", CombatScene.AttackTrigger(boss, 0, 2.5f, new Vector2(4, 2)));
+            AdventureScene.Set(boss, "atk3Trigger", CombatScene.AttackTrigger(boss, 2, 2.5f, new Vector2(4, 2)));
             boss.attack2SpawnPos = boss.attack3SpawnPos = CombatScene.Child(boss.transform, "SpawnPos").transform;
             boss.attack3SpawnPos.localPosition = new Vector3(1, 0);
             scene.Effects.miniBoss5Tornado = Bullet(6).gameObject;
             var line = Bullet(0);
             line.GetComponent<CircleCollider2D>().radius = 0.75f;
-            CombatScene.Set(line, "liveTime", 0.4f);
-            CombatScene.Set(scene.Enemies, "_miniBoss5BumpLine", line.transform);
+            AdventureScene.Set(line, "liveTime", 0.4f);
+            AdventureScene.Set(scene.Enemies, "_miniBoss5BumpLine", line.transform);
             return boss;
         }
 
@@ -73,12 +73,12 @@ namespace Game.Tests
         {
             var boss = CombatScene.BuildBoss<MiniBoss6Controller>(MiniBossType.MiniBoss6, 1f, "JumpIn", "JumpOut");
             EventPerClip(boss);
-            CombatScene.Set(boss, "skeletonGhost", boss.gameObject.AddComponent<SkeletonGhost>());
-            CombatScene.Set(boss, "jumpIn", "JumpIn");
-            CombatScene.Set(boss, "jumpOut", "JumpOut");
+            AdventureScene.Set(boss, "skeletonGhost", boss.gameObject.AddComponent<SkeletonGhost>());
+            AdventureScene.Set(boss, "jumpIn", "JumpIn");
+            AdventureScene.Set(boss, "jumpOut", "JumpOut");
             for (int i = 1; i <= 3; i++)
-                CombatScene.Set(boss, "atk" + i + "Event", "Attack_0" + i);
-            CombatScene.Set(boss, "shield", CombatScene.Child(boss.transform, "Shield"));
+                AdventureScene.Set(boss, "atk" + i + "Event", "Attack_0" + i);
+            AdventureScene.Set(boss, "shield", CombatScene.Child(boss.transform, "Shield"));
             boss.TriggerAttack1 = CombatScene.AttackTrigger(boss, 0, 1, new Vector2(2, 2));
             boss.TriggerAttack3 = CombatScene.AttackTrigger(boss, 2, 0, new Vector2(2, 2));
             // The summoned enemy (spawnEnemyType Enemy1, index 0 of the enemy prefabs).
@@ -91,7 +91,7 @@ namespace Game.Tests
             var boss = CombatScene.BuildBoss<MiniBoss7Controller>(MiniBossType.MiniBoss7);
             EventPerClip(boss);
             for (int i = 1; i <= 3; i++)
-                CombatScene.Set(boss, "atk" + i + "Event", "Attack_0" + i);
+                AdventureScene.Set(boss, "atk" + i + "Event", "Attack_0" + i);
             boss.TriggerAttack1 = CombatScene.AttackTrigger(boss, 0, 1, new Vector2(2, 2));
             boss.TriggerAttack2 = CombatScene.AttackTrigger(boss, 1, 1, new Vector2(2, 2));
             boss.attack2SpawnPos = boss.attack3SpawnPos = CombatScene.Child(boss.transform, "SpawnPos").transform;

@@ -21,7 +21,7 @@ namespace Game.Tests
         static void Fields(object target, params object[] values)
         {
             for (int i = 0; i < values.Length; i += 2)
-                CombatScene.Set(target, (string)values[i], values[i + 1]);
+                AdventureScene.Set(target, (string)values[i], values[i + 1]);
         }
 
         static Transform Point(Transform parent, string name, float x)
@@ -43,7 +43,7 @@ namespace Game.Tests
             Fields(boss, "myCopy", copy, "atkPosCopy", Point(copy.transform, "AtkPos", 1));
             var boomerang = CombatScene.Projectile<EnemyBullet>(0);
             boomerang.disableOnTrigger = false;
-            CombatScene.Set(scene.Enemies, "_miniBoss8Bullet", boomerang.transform);
+            AdventureScene.Set(scene.Enemies, "_miniBoss8Bullet", boomerang.transform);
             return boss;
         }
 
@@ -53,7 +53,7 @@ namespace Game.Tests
             Fields(boss, "attack", "Attack_01", "jump", "Jump", "explodeStart", "ExplodeStart", "explodeEnd", "ExplodeEnd");
             var blast = CombatScene.Projectile<EnemyBullet>(0);
             blast.GetComponent<CircleCollider2D>().radius = 1.5f;
-            CombatScene.Set(boss, "dieEffect", blast.gameObject);
+            AdventureScene.Set(boss, "dieEffect", blast.gameObject);
             boss.boomSpawnPos = Point(boss.transform, "BoomPos", 0);
             Fields(scene.Enemies, "_miniBoss9MiniBoom", CombatScene.Projectile<EnemyBoom>(0).transform,
                 "_miniBoss9BigBoom", CombatScene.Projectile<EnemyBoom>(0).transform);
@@ -110,7 +110,7 @@ namespace Game.Tests
             child.HpbarPosition = Vector3.up;
             child.GetComponent<MiniBossFly>().MoveSpeed = 6;
             Fields(child, "miniBossAnimation", anim, "attackLoop", "AttackLoop", "moveFly", "Fly", "attackLoopTrigger", LoopHitBox(child));
-            CombatScene.Set(scene.Enemies, "_miniBoss11Children", go.transform);
+            AdventureScene.Set(scene.Enemies, "_miniBoss11Children", go.transform);
             return boss;
         }
 

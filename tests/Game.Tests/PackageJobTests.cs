@@ -78,7 +78,7 @@ namespace Game.Tests
             var prefab = CombatScene.Prefab("effect");
             var auto = prefab.AddComponent<AutoDestroyObj>();
             auto.Spawner = pool;
-            CombatScene.Set(auto, "LiveTime", 0.5f);
+            AdventureScene.Set(auto, "LiveTime", 0.5f);
 
             var effect = pool.Spawn(prefab);
             Engine.Run(0.45f);
@@ -107,7 +107,7 @@ namespace Game.Tests
             var manager = go.AddComponent<EnemyManager>();
             manager.Enemies = new List<Transform> { enemy };
             manager.Boss = new List<Transform> { boss };
-            CombatScene.Set(manager, "_enemy3Bullet", bullet);
+            AdventureScene.Set(manager, "_enemy3Bullet", bullet);
             go.SetActive(true);
             Engine.Step(1 / 60f);
 

@@ -38,7 +38,7 @@ namespace Game.Tests
 
         static T Set<T>(object target, string field, T value)
         {
-            CombatScene.Set(target, field, value);
+            AdventureScene.Set(target, field, value);
             return value;
         }
 

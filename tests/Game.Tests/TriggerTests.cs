@@ -30,7 +30,7 @@ namespace Game.Tests
         {
             var portal = Zone<Teleporter>();
             var anim = portal.gameObject.AddComponent<Animator>();
-            CombatScene.Set(portal, "anim", anim);
+            AdventureScene.Set(portal, "anim", anim);
             portal.gameObject.SetActive(true);
             Collider2D fired = null;
             portal.onTriggerEnter += c => fired = c;
