@@ -56,6 +56,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TwoHandlersOfOneObjectBothReceiveAndUnRegisterLeavesTheOther()
+        {
+            var a = new List<object>();
+            var b = new List<object>();
+            Action<Ping> first = p => a.Add(p), second = p => b.Add(p);
+            Action<object> third = o => a.Add(o), fourth = o => b.Add(o);
+            EventBus.Register(first);
+            EventBus.Register(second);
+            EventBus.Register("fw.two", third);
+            EventBus.Register("fw.two", fourth);
+            EventBus.Register(2, third);
+            EventBus.Register(2, fourth);
+            EventBus.Dispatch(new Ping());
+            EventBus.Dispatch("fw.two", "s");
+            EventBus.Dispatch(2, 2);
+            Assert.Equal(3, a.Count);
+            Assert.Equal(3, b.Count);
+
+            EventBus.UnRegister(first);
+            EventBus.UnRegister("fw.two", third);
+            EventBus.UnRegister(2, third);
+            EventBus.Dispatch(new Ping());
+            EventBus.Dispatch("fw.two", "s");
+            EventBus.Dispatch(2, 2);
+            Assert.Equal(3, a.Count);
+            Assert.Equal(6, b.Count);
+        }
+
+        [Fact]
         public void ParameterlessKeySubscribersRunOnEachDispatch()
         {
             int byString = 0, byInt = 0;

@@ -5,12 +5,12 @@ using UnityEngine;
 namespace Sydelio.Common
 {
     /// <summary>
-    /// Keyed by typeof(T), then by the callback's hash code, so registering the same callback twice
+    /// Keyed by typeof(T), then by the callback (its target and method), so registering the same callback twice
     /// for one type keeps a single entry.
     /// </summary>
     internal sealed class GenericEventBusObject : Service<GenericEventBusObject>
     {
-        private readonly Dictionary<Type, Dictionary<int, Action<object>>> observerDictionary = new Dictionary<Type, Dictionary<int, Action<object>>>();
+        private readonly Dictionary<Type, Dictionary<Delegate, Action<object>>> observerDictionary = new Dictionary<Type, Dictionary<Delegate, Action<object>>>();
 
         private GenericEventBusObject()
         {
@@ -18,69 +18,68 @@ namespace Sydelio.Common
 
         public void Register<T>(Action<T> eventCallback)
         {
-            // Identity is the hash of the caller's delegate, not of the wrapper below; UnRegister
-            // must pass an equal delegate. Two different callbacks with an equal hash overwrite
-            // each other.
-            var hashCode = eventCallback.GetHashCode();
+            // Identity is the caller's delegate, not the wrapper below; UnRegister must pass an
+            // equal delegate.
+            Delegate callbackKey = eventCallback;
            Action<object> action = (_object) =>
             {
                 // The cast throws InvalidCastException if a dispatched object is not a T.
                 eventCallback((T) _object);
             };
-            Register<T>(hashCode, action);
+            Register<T>(callbackKey, action);
         }
 
         public void Register<T>(Action eventCallback)
         {
-            var hashCode = eventCallback.GetHashCode();
+            Delegate callbackKey = eventCallback;
             Action<object> action = (_object) =>
             {
                 eventCallback();
             };
-            Register<T>(hashCode, action);
+            Register<T>(callbackKey, action);
         }
 
         public void UnRegister<T>(Action<T> eventCallback)
         {
-            RemoveByHashCode<T>(eventCallback.GetHashCode());
+            RemoveByHashCode<T>(eventCallback);
         }
 
         public void UnRegister<T>(Action eventCallback)
         {
-            RemoveByHashCode<T>(eventCallback.GetHashCode());
+            RemoveByHashCode<T>(eventCallback);
         }
 
-        private void Register<T>(int hashCode, Action<object> action)
+        private void Register<T>(Delegate callbackKey, Action<object> action)
         {
             var type = typeof(T);
-            Dictionary<int, Action<object>> tableObject;
+            Dictionary<Delegate, Action<object>> tableObject;
             if (!observerDictionary.TryGetValue(type, out tableObject))
             {
-                tableObject = new Dictionary<int, Action<object>>();
+                tableObject = new Dictionary<Delegate, Action<object>>();
                 observerDictionary[type] = tableObject;
             }
 
             // Indexer assignment replaces an existing entry instead of throwing on a duplicate
-            // hash.
-            tableObject[hashCode] = action;
+            // callback.
+            tableObject[callbackKey] = action;
         }
 
-        private void RemoveByHashCode<T>(int hashCode)
+        private void RemoveByHashCode<T>(Delegate callbackKey)
         {
             var type = typeof(T);
-            Dictionary<int, Action<object>> tableObject;
+            Dictionary<Delegate, Action<object>> tableObject;
             if (observerDictionary.TryGetValue(type, out tableObject))
             {
                 // A type or callback never registered is ignored. The empty inner table stays, so
                 // later dispatches no longer warn.
-                tableObject.Remove(hashCode);
+                tableObject.Remove(callbackKey);
             }
         }
 
         public void Dispatch<T>(T obj = default(T))
         {
             var type = typeof(T);
-            Dictionary<int, Action<object>> tableObject;
+            Dictionary<Delegate, Action<object>> tableObject;
             if (observerDictionary.TryGetValue(type, out tableObject))
             {
                 // Callbacks run synchronously in dictionary order, which is not guaranteed to

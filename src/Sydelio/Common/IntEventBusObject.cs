@@ -10,8 +10,8 @@ namespace Sydelio.Common
     /// </summary>
     internal sealed class IntEventBusObject : Service<IntEventBusObject>
     { 
-        private readonly Dictionary<int, Dictionary<int, Action<object>>> observerDictionary =
-            new Dictionary<int, Dictionary<int, Action<object>>>();
+        private readonly Dictionary<int, Dictionary<Delegate, Action<object>>> observerDictionary =
+            new Dictionary<int, Dictionary<Delegate, Action<object>>>();
         
         private IntEventBusObject()
         {
@@ -19,63 +19,63 @@ namespace Sydelio.Common
 
         public void Register(int key, Action<object> eventCallback)
         {
-            // Entries are matched by the delegate's hash, so UnRegister needs an equal delegate. A
+            // Entries are matched by delegate equality, so UnRegister needs an equal delegate. A
             // method group converted again is equal; a new lambda is not.
-            var hashCode = eventCallback.GetHashCode();
+            Delegate callbackKey = eventCallback;
             Action<object> action = (_object) =>
             {
                 eventCallback(_object);
             };
-            Register(key, hashCode, action);
+            Register(key, callbackKey, action);
         }
 
         public void Register(int key, Action eventCallback)
         {
-            var hashCode = eventCallback.GetHashCode();
+            Delegate callbackKey = eventCallback;
             Action<object> action = (_object) =>
             {
                 eventCallback();
             };
-            Register(key, hashCode, action);
+            Register(key, callbackKey, action);
         }
 
         public void UnRegister(int key, Action<object> eventCallback)
         {
-            RemoveByHashCode(key, eventCallback.GetHashCode());
+            RemoveByHashCode(key, eventCallback);
         }
 
         public void UnRegister(int key, Action eventCallback)
         {
-            RemoveByHashCode(key, eventCallback.GetHashCode());
+            RemoveByHashCode(key, eventCallback);
         }
 
-        private void Register(int key, int hashCode, Action<object> action)
+        private void Register(int key, Delegate callbackKey, Action<object> action)
         {
-            Dictionary<int, Action<object>> tableObject;
+            Dictionary<Delegate, Action<object>> tableObject;
             if (!observerDictionary.TryGetValue(key, out tableObject))
             {
-                tableObject = new Dictionary<int, Action<object>>();
+                tableObject = new Dictionary<Delegate, Action<object>>();
                 observerDictionary[key] = tableObject;
             }
 
             // Registering the same callback under the same key again replaces the entry, so it is
             // never called twice.
-            tableObject[hashCode] = action;
+            tableObject[callbackKey] = action;
         }
 
-        private void RemoveByHashCode(int key, int hashCode)
+        private void RemoveByHashCode(int key, Delegate callbackKey)
         {
-            Dictionary<int, Action<object>> tableObject;
+            Dictionary<Delegate, Action<object>> tableObject;
             if (observerDictionary.TryGetValue(key, out tableObject))
             {
                 // Unknown keys and unknown callbacks are ignored silently.
-                tableObject.Remove(hashCode);
+                tableObject.Remove(callbackKey);
             }
         }
 
         public void Dispatch(int key, object obj = null)
         {
-            Dictionary<int, Action<object>> tableObject;
+            Dictionary<Delegate, Action<object>> tableObject;
             if (observerDictionary.TryGetValue(key, out tableObject))
             {
                 // Runs every callback on the caller's thread before Dispatch returns.

@@ -10,8 +10,8 @@ namespace Sydelio.Common
     /// </summary>
     internal sealed class StringEventBusObject : Service<StringEventBusObject>
     { 
-        private readonly Dictionary<string, Dictionary<int, Action<object>>> observerDictionary =
-            new Dictionary<string, Dictionary<int, Action<object>>>();
+        private readonly Dictionary<string, Dictionary<Delegate, Action<object>>> observerDictionary =
+            new Dictionary<string, Dictionary<Delegate, Action<object>>>();
 
         
         private StringEventBusObject()
@@ -20,66 +20,66 @@ namespace Sydelio.Common
 
         public void Register(string key, Action<object> eventCallback)
         {
-            // Identity is the callback's hash. Two distinct callbacks hashing equal under one key
-            // would replace each other.
-            var hashCode = eventCallback.GetHashCode();
+            // Identity is the callback (its target and method); only an equal callback under one
+            // key replaces it.
+            Delegate callbackKey = eventCallback;
             Action<object> action = (_object) =>
             {
                 eventCallback(_object);
             };
-            Register(key, hashCode, action);
+            Register(key, callbackKey, action);
         }
 
         public void Register(string key, Action eventCallback)
         {
-            var hashCode = eventCallback.GetHashCode();
+            Delegate callbackKey = eventCallback;
             Action<object> action = (_object) =>
             {
                 eventCallback();
             };
-            Register(key, hashCode, action);
+            Register(key, callbackKey, action);
         }
 
         public void UnRegister(string key, Action<object> eventCallback)
         {
-            RemoveByHashCode(key, eventCallback.GetHashCode());
+            RemoveByHashCode(key, eventCallback);
         }
 
         public void UnRegister(string key, Action eventCallback)
         {
-            RemoveByHashCode(key, eventCallback.GetHashCode());
+            RemoveByHashCode(key, eventCallback);
         }
 
         /// <summary>
         /// A null key throws ArgumentNullException from the dictionary.
         /// </summary>
-        private void Register(string key, int hashCode, Action<object> action)
+        private void Register(string key, Delegate callbackKey, Action<object> action)
         {
-            Dictionary<int, Action<object>> tableObject;
+            Dictionary<Delegate, Action<object>> tableObject;
             if (!observerDictionary.TryGetValue(key, out tableObject))
             {
-                tableObject = new Dictionary<int, Action<object>>();
+                tableObject = new Dictionary<Delegate, Action<object>>();
                 observerDictionary[key] = tableObject;
             }
 
             // A duplicate registration overwrites rather than adding a second call.
-            tableObject[hashCode] = action;
+            tableObject[callbackKey] = action;
         }
 
-        private void RemoveByHashCode(string key, int hashCode)
+        private void RemoveByHashCode(string key, Delegate callbackKey)
         {
-            Dictionary<int, Action<object>> tableObject;
+            Dictionary<Delegate, Action<object>> tableObject;
             if (observerDictionary.TryGetValue(key, out tableObject))
             {
                 // The emptied table is kept, so dispatching this key afterwards neither warns nor
                 // calls anything.
-                tableObject.Remove(hashCode);
+                tableObject.Remove(callbackKey);
             }
         }
 
         public void Dispatch(string key, object obj = null)
         {
-            Dictionary<int, Action<object>> tableObject;
+            Dictionary<Delegate, Action<object>> tableObject;
             if (observerDictionary.TryGetValue(key, out tableObject))
             {
                 // Callbacks are invoked in dictionary enumeration order, synchronously.
