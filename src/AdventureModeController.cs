@@ -191,6 +191,8 @@ public class AdventureModeController : Sydelio.Common.Singleton<AdventureModeCon
 
         levelStarted = false;
         IsPlaying = true;
+        GameController.NumberOfEnermyOfWave = 0;
+        GameController.Score = 0;
 
         // Player info is reset before the saved HP is applied; the other order would overwrite the
         // restored HP.
@@ -236,6 +238,8 @@ public class AdventureModeController : Sydelio.Common.Singleton<AdventureModeCon
         ClearMap();
         ClearObjects();
         ClearLimit();
+        EnemyManager.Instance.DespawnAllEnemies();
+        EnemyManager.Instance.DespawnAllBullets();
     }
 
     public void ContinueAdvetureMode()

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Base of bosses: appears, then runs its attack loop until it dies; after the knockdown it is
 /// removed by DelayRemoveBoss.
 /// </summary>
-public class BossController : Enemy
+public class BossController : Enemy, IDamageable
 {
     public BossType BossType;
     public EnemyAnimation AniControl;
@@ -81,13 +81,20 @@ public class BossController : Enemy
     }
 
     /// <summary>
-    /// Damage lands only while the boss can be hit; the boss bar follows its health.
+    /// Damage lands only while the boss can be hit.
     /// </summary>
     public override void HitDam(float dam, bool backDam)
     {
         if (!CanHitDam)
             return;
         base.HitDam(dam, backDam);
+    }
+
+    /// <summary>
+    /// A boss shows its health on the page's boss bar, not on a bar of its own.
+    /// </summary>
+    protected override void ShowHp()
+    {
         if (GamePage.IsBossUpdate)
             PageManager.Instance.GamePage.UpdateBossHp(CurrentHp / MaxHP);
     }

@@ -18,6 +18,8 @@ public class Enemy : MonoBehaviour
     public float Damage1 { get; set; }
     public float Damage2 { get; set; }
 
+    private EnemyHpBar hpBar;
+
     public virtual void Awake()
     {
     }
@@ -57,6 +59,21 @@ public class Enemy : MonoBehaviour
         CurrentHp -= dam;
         if (CurrentHp <= 0)
             KillEnemy();
+        ShowHp();
+    }
+
+    /// <summary>
+    /// Shows the health left of a live enemy on its own bar, made from EnemyManager's prefab, at
+    /// HpbarPosition.
+    /// </summary>
+    protected virtual void ShowHp()
+    {
+        if (!IsLive)
+            return;
+        if (hpBar == null)
+            hpBar = Instantiate(EnemyManager.Instance.EnemyHpBar, transform).GetComponent<EnemyHpBar>();
+        hpBar.transform.position = transform.position + HpbarPosition;
+        hpBar.UpdateProgress(CurrentHp / MaxHP);
     }
 
     /// <summary>
@@ -72,12 +89,14 @@ public class Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// The enemy leaves the wave and counts as a kill.
+    /// The enemy leaves the wave, counts as a kill and goes back to the pool it came from.
     /// </summary>
     public virtual void EnemyDie()
     {
         GameController.NumberOfEnermyOfWave--;
         GameController.NumEnemiesKilled++;
+        if (EnemyManager.Instance.EnemySpawner.IsSpawned(transform))
+            EnemyManager.Instance.EnemySpawner.Despawn(transform);
     }
 
     /// <summary>

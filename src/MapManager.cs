@@ -16,7 +16,7 @@ public class MapManager : MonoBehaviour
     public Gate Gate1;
     public Gate Gate2;
     /// <summary>
-    /// One background prefab per chapter, its children the variants.
+    /// One background prefab per chapter; its MoveFollowXCam holds the variants.
     /// </summary>
     [SerializeField] private List<GameObject> backgrounds;
     [SerializeField] private Transform backgroundParent;
@@ -29,17 +29,14 @@ public class MapManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the background of chapter (from 1) with only its child variant on.
+    /// Shows the background of chapter (from 1) with only its variant on.
     /// </summary>
     public void LoadNewBackground(int chapter, int variant)
     {
         ClearMap();
         currentBackground = Instantiate(backgrounds[chapter - 1], backgroundParent);
         currentBackground.SetActive(true);
-        for (int i = 0; i < currentBackground.transform.childCount; i++)
-        {
-            currentBackground.transform.GetChild(i).gameObject.SetActive(i == variant);
-        }
+        currentBackground.GetComponent<MoveFollowXCam>().UpdateBackgroundFollow(variant);
     }
 
     public void ClearMap()

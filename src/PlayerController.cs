@@ -52,8 +52,8 @@ public class PlayerController : RaycastBase
     }
 
     /// <summary>
-    /// Lowers health (never below 0) and kills the player at 0. With takeHit the hit also
-    /// interrupts the player, and a pending knockdown (Knowndown) is taken.
+    /// Lowers health (never below 0) and kills the player at 0, which shows the lose choice. With
+    /// takeHit the hit also interrupts the player, and a pending knockdown (Knowndown) is taken.
     /// </summary>
     public void TakeDam(float dam, bool isCrit, bool takeHit = true)
     {
@@ -69,7 +69,10 @@ public class PlayerController : RaycastBase
             Knowndown = false;
         }
         if (PlayerHp <= 0)
+        {
             IsLive = false;
+            PageManager.Instance.GamePopup.SetLose();
+        }
     }
 
     public void TakeDamFromEnemy(float dam, bool isCrit = false)

@@ -144,21 +144,58 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ReplayRestartsAtLevel1WithFullHpAndContinueSpendsARevive()
+        public void TheDeadPlayerRevivesForTheNextRevivesGemsAndTheRunGoesOn()
+        {
+            Start();
+            var popup = PageManager.Instance.GamePopup;
+            var loseChoice = popup.transform.Find("LoseChoice").gameObject;
+            PlayUntil(() => GameController.NumberOfEnermyOfWave > 0, false);
+            scene.Player.transform.position = new Vector3(5, 1);
+            scene.Player.TakeDam(500, false);
+            Assert.True(loseChoice.activeInHierarchy);
+
+            // One revive used: the next costs 20 gems, and 15 are refused as the game's other buys.
+            PrefData.NumberReviveLeftInAdventureMode = 2;
+            PrefData.UpdateGem(15);
+            popup.OnReviveClick();
+            Assert.False(scene.Player.IsLive);
+            Assert.Equal("Not enough gems!", NotifyPage.Instance.TxtMessage.text);
+            PrefData.UpdateGem(10);
+            popup.OnReviveClick();
+            Assert.False(popup.gameObject.activeSelf || loseChoice.activeSelf);
+            Assert.True(scene.Player.IsLive);
+            Assert.Equal(100, scene.Player.PlayerHp);
+            Assert.Equal(5, PrefData.GetGem());
+            Assert.Equal(1, PrefData.NumberReviveLeftInAdventureMode);
+            Assert.Equal(new Vector3(-6, 1), scene.Player.transform.position);
+            PlayUntil(() => Adventure.CurrentWave == 1);
+
+            PrefData.NumberReviveLeftInAdventureMode = 0;
+            scene.Player.TakeDam(500, false);
+            popup.OnReviveClick();
+            Assert.False(scene.Player.IsLive);
+            Assert.Equal("No revive left!", NotifyPage.Instance.TxtMessage.text);
+        }
+
+        [Fact]
+        public void ReplayAfterDeathClearsTheOldRunAndTheReplayedFirstWaveEnds()
         {
             SaveAtLevel2(40);
             Start();
-            scene.Play(1);
-            Adventure.ReplayAdvetureMode();
+            PlayUntil(() => GameController.NumberOfEnermyOfWave > 0, false);
+            scene.Play(3, false);
+            var bullet = EnemyManager.Instance.BulletSpawner.Spawn(CombatScene.Projectile<EnemyBullet>(1).transform);
+            GameController.Score = 100;
+            scene.Player.TakeDam(500, false);
+            PageManager.Instance.GamePopup.OnReplayClick();
+            Assert.False(scene.CompletePopup.activeSelf || bullet.gameObject.activeSelf);
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Enemy>(), e => e.gameObject.activeInHierarchy);
+            Assert.Equal(0, GameController.NumberOfEnermyOfWave);
+            Assert.Equal(0, GameController.Score);
             Assert.Equal(0, Adventure.CurrentLevel);
             Assert.Equal(100, scene.Player.PlayerHp);
             Assert.Equal(new Vector3(-6, 1), scene.Player.transform.position);
-            PlayUntil(() => scene.Content.text == "Level 1", false, 2);
-
-            scene.Player.transform.position = new Vector3(5, 1);
-            Adventure.ContinueAdvetureMode();
-            Assert.Equal(2, PrefData.NumberReviveLeftInAdventureMode);
-            Assert.Equal(new Vector3(-6, 1), scene.Player.transform.position);
+            PlayUntil(() => Adventure.CurrentWave == 1);
         }
 
         [Fact]

@@ -292,6 +292,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHitEnemyShowsItsHpBarAtItsHpbarPosition()
+        {
+            var prefab = CombatScene.Prefab("Enemy1", typeof(Enemy)).GetComponent<Enemy>();
+            prefab.HpbarPosition = Vector3.up;
+            var enemy = scene.Spawn<Enemy>(prefab, new Vector3(2, 0));
+            enemy.HitDam(20, false);
+            var bar = enemy.GetComponentInChildren<EnemyHpBar>();
+            Assert.True(bar.gameObject.activeInHierarchy);
+            Assert.Equal(new Vector3(2, 1), bar.transform.position);
+            Assert.Equal(40f / 60, bar.transform.Find("Progress").localScale.x, 3);
+        }
+
+        [Fact]
+        public void AKilledEnemyGoesBackToItsPoolAndIsReusedAlive()
+        {
+            var prefab = CombatScene.Prefab("Enemy1", typeof(BoxCollider2D), typeof(Enemy));
+            var enemy = scene.Spawn<Enemy>(prefab.transform, Vector3.zero);
+            GameController.NumberOfEnermyOfWave = 1;
+            enemy.HitDam(100, false);
+            Assert.False(enemy.gameObject.activeSelf || scene.Enemies.EnemySpawner.IsSpawned(enemy.transform));
+            Assert.Equal(0, GameController.NumberOfEnermyOfWave);
+            Assert.Same(enemy, scene.Spawn<Enemy>(prefab.transform, Vector3.zero));
+            Assert.True(enemy.IsLive);
+            Assert.Equal(60, enemy.CurrentHp);
+        }
+
+        [Fact]
         public void StatsComeFromTheDataEnemiesDieOnceAndThePlayerDiesAtZero()
         {
             var prefab = CombatScene.Prefab("Enemy3", typeof(Enemy10Controller)).GetComponent<Enemy10Controller>();

@@ -5,16 +5,13 @@ namespace Game.Tests
 {
     public class DataRuleTests : EngineTest
     {
-        class Target : IDamageable
-        {
-            public float Armor { get { return 5; } }
-            public float CurrentHp { get { return 50; } }
-            public float MaxHP { get { return 200; } }
-        }
-
         static float Damage(DamageType type, float damage)
         {
-            return new DamageInfo(type, damage, false, false, null).CalulatorDamage(new Target());
+            var boss = new GameObject("Boss").AddComponent<BossController>();
+            boss.Armor = 5;
+            boss.CurrentHp = 50;
+            boss.MaxHP = 200;
+            return new DamageInfo(type, damage, false, false, null).CalulatorDamage(boss);
         }
 
         [Fact]

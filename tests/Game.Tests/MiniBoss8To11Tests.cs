@@ -91,7 +91,7 @@ namespace Game.Tests
             var box = CombatScene.Child(owner.transform, "LoopHitBox");
             box.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
             box.GetComponent<BoxCollider2D>().isTrigger = true;
-            box.AddComponent<LoopHitBoxRelay>().Owner = owner;
+            AdventureScene.Set(box.AddComponent<EnemyLoopCollisionTrigger>(), "Controller", owner);
             return box;
         }
 
@@ -233,20 +233,6 @@ namespace Game.Tests
             Assert.Equal(0, GameController.NumberOfEnermyOfWave);
             Assert.Equal(1, GameController.NumEnemiesKilled);
             Assert.Equal(0, GameController.Score);
-        }
-    }
-
-    /// <summary>The prefab's loop hit box: passes each frame the player is inside to its enemy as trigger -1.</summary>
-    public class LoopHitBoxRelay : MonoBehaviour
-    {
-        public Enemy Owner;
-
-        void OnTriggerEnter2D(Collider2D other) { OnTriggerStay2D(other); }
-
-        void OnTriggerStay2D(Collider2D other)
-        {
-            if (other.CompareTag(GameTag.PlayerTag))
-                Owner.TriggerEnter(-1, transform);
         }
     }
 }
