@@ -6,4 +6,13 @@ using UnityEngine;
 public class ZonePage : MonoBehaviour
 {
     public SpecialPackManager SpecialPackManager;
+
+    /// <summary>
+    /// Each time the page opens it sets up the pack entry buttons and shows the available packs.
+    /// </summary>
+    private void OnEnable()
+    {
+        SpecialPackManager.UpdateAvaiablePacksButton();
+        SpecialPackManager.StartShowPack();
+    }
 }

@@ -26,7 +26,9 @@ namespace Game.Tests
             pm.GamePopup = Make<GamePopup>("Popup");
             pm.UpGradePage = Make<UpgradePage>("Upgrade");
             pm.NumberCoinObj = new GameObject("Coins");
-            pm.ZonePage = Make<ZonePage>("Zone");
+            var zone = new GameObject("Zone");
+            zone.SetActive(false);
+            pm.ZonePage = zone.AddComponent<ZonePage>();
         }
 
         static T Make<T>(string name, Transform parent = null) where T : Component
@@ -245,6 +247,18 @@ namespace Game.Tests
             Assert.True(m.IsStarterPackAvailable);
             Engine.Run(2f);
             Assert.False(m.IsStarterPackAvailable);
+        }
+
+        [Fact]
+        public void OpeningTheZonePageSetsUpItsPackButtonsAndShowsThePacks()
+        {
+            var m = BuildPacks(out var panel);
+            PrefData.SetOwnedPack("com.overdrive.shadowladypack");
+            PageManager.Instance.ZonePage.gameObject.SetActive(true);
+            Assert.True(Shown(panel, "starterPack"));
+            Assert.False(Get<Button>(m, "shadowLadyPackBtn").gameObject.activeSelf);
+            Click(Get<Button>(m, "premiumPackBtn"));
+            Assert.True(Shown(panel, "premiumPack"));
         }
 
         [Fact]
