@@ -23,7 +23,7 @@ public class SpecialPackPanel : MonoBehaviour
         closeCallback = callback;
         var data = GameData.Instance.SpecialPackData;
         starterPack.Init(data.StarterPack, () => ClosePack(starterPack.gameObject));
-        InitHeroPack(premiumPack, data.GetPack("com.overdrive.premiumpack"));
+        InitHeroPack(premiumPack, data.GetPack("PremiumPack"));
         InitHeroPack(shadowLadyPack, data.GetPack("com.overdrive.shadowladypack"));
         InitHeroPack(shadowReaperPack, data.GetPack("com.overdrive.shadowreaperpack"));
         InitHeroPack(lightBringerPack, data.GetPack("com.overdrive.lightbringerpack"));

@@ -262,6 +262,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BoughtPremiumPackIsOwnedUnderPremiumPackAndItsButtonHides()
+        {
+            var m = BuildPacks(out var panel);
+            PageManager.Instance.ZonePage.gameObject.SetActive(true);
+            Click(Get<Button>(m, "premiumPackBtn"));
+            Store.BillingService.ApproveNextPurchase();
+            Click(Get<Button>(Get<HeroPackItem>(panel, "premiumPack"), "buyButton"));
+            Assert.False(m.IsPremiumPackAvailble);
+            Assert.False(Get<Button>(m, "premiumPackBtn").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void MoreGamesRewardsOnceAndOpensTheStore()
         {
             var page = Make<MoreGamePage>("MoreGames");
