@@ -69,6 +69,25 @@ namespace Game.Tests
             Assert.False(dead3.BoxSelect.activeSelf);
         }
 
+        [Fact]
+        public void DailyLoginClaimIsSavedAndTheNextDayOpensWhenThePageReopens()
+        {
+            DailyLoginPage.SaveDayDaily = null;
+            DailyLoginPage page = Add<DailyLoginPage>(p => p.BtnClamp = Obj(true).AddComponent<Button>());
+            page.BtnClamp.onClick.Invoke();
+            page.gameObject.SetActive(false);
+            DailyLoginPage.SaveDayDaily = null; // a restart reads the save back
+            page.gameObject.SetActive(true);
+            Assert.True(DailyLoginPage.SaveDayDaily.ReceivedDate[0]);
+            Assert.False(page.BtnClamp.interactable);
+
+            page.gameObject.SetActive(false);
+            page.TimeCountDown = 0f; // the countdown has passed
+            page.gameObject.SetActive(true);
+            Assert.Equal(2, DailyLoginPage.SaveDayDaily.DayReward);
+            Assert.True(page.BtnClamp.interactable);
+        }
+
         static ButtonNotify Badge()
         {
             return Add<ButtonNotify>(b => { b.NotifyObj = Obj(false); b.TxtNumber = Obj(true).AddComponent<Text>(); });
