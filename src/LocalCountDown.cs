@@ -13,7 +13,7 @@ public class LocalCountDown : MonoBehaviour
     public event Action OnStateChanged;
 
     public bool Done { get; private set; } = true;
-    private float remaining;
+    private double remaining;
 
     public void StartCountDown()
     {
@@ -24,16 +24,16 @@ public class LocalCountDown : MonoBehaviour
 
     public string GetTime()
     {
-        var time = TimeSpan.FromSeconds(Mathf.Ceil(remaining));
+        var time = TimeSpan.FromSeconds(Math.Ceiling(remaining));
         return string.Format("{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);
     }
 
     void Update()
     {
         if (Done) return;
-        float before = Mathf.Ceil(remaining);
-        remaining = Mathf.Max(0, remaining - Time.deltaTime);
-        if (Mathf.Ceil(remaining) < before && OnTick != null) OnTick();
+        double before = Math.Ceiling(remaining);
+        remaining = Math.Max(0, remaining - Time.deltaTime);
+        if (Math.Ceiling(remaining) < before && OnTick != null) OnTick();
         if (remaining > 0) return;
         Done = true;
         if (OnStateChanged != null) OnStateChanged();
