@@ -52,9 +52,10 @@ public class SpecialPackItem<T> : MonoBehaviour where T : BasePackData
         }
 
         // Consumables can always be bought. One-time packs get a buy listener only while not
-        // owned.
+        // owned; remove then add keeps one buy listener however often Init runs.
         if (data.productType == ProductType.Consumable || !PrefData.IsOwnedPack(data.key))
         {
+            buyButton.onClick.RemoveListener(OnClickBuyButton);
             buyButton.onClick.AddListener(OnClickBuyButton);
         }
         else

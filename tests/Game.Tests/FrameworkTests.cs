@@ -68,20 +68,17 @@ namespace Game.Tests
             EventBus.Register("fw.two", fourth);
             EventBus.Register(2, third);
             EventBus.Register(2, fourth);
-            EventBus.Dispatch(new Ping());
-            EventBus.Dispatch("fw.two", "s");
-            EventBus.Dispatch(2, 2);
-            Assert.Equal(3, a.Count);
-            Assert.Equal(3, b.Count);
-
-            EventBus.UnRegister(first);
-            EventBus.UnRegister("fw.two", third);
-            EventBus.UnRegister(2, third);
-            EventBus.Dispatch(new Ping());
-            EventBus.Dispatch("fw.two", "s");
-            EventBus.Dispatch(2, 2);
-            Assert.Equal(3, a.Count);
-            Assert.Equal(6, b.Count);
+            for (int round = 1; round <= 2; round++)
+            {
+                EventBus.Dispatch(new Ping());
+                EventBus.Dispatch("fw.two", "s");
+                EventBus.Dispatch(2, 2);
+                Assert.Equal(3, a.Count);
+                Assert.Equal(3 * round, b.Count);
+                EventBus.UnRegister(first);
+                EventBus.UnRegister("fw.two", third);
+                EventBus.UnRegister(2, third);
+            }
         }
 
         [Fact]
