@@ -99,6 +99,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACallbackThatLeavesAndBringsAnotherDuringDispatchLetsTheOthersRun()
+        {
+            var got = new List<string>();
+            Action<Ping> onPing = null;
+            Action<object> onString = null, onInt = null;
+            onPing = p => { got.Add("ping"); EventBus.UnRegister(onPing); EventBus.Register<Ping>(q => got.Add("ping joined")); };
+            onString = o => { got.Add("string"); EventBus.UnRegister("fw.join", onString); EventBus.Register("fw.join", q => got.Add("string joined")); };
+            onInt = o => { got.Add("int"); EventBus.UnRegister(3, onInt); EventBus.Register(3, q => got.Add("int joined")); };
+            EventBus.Register(onPing);
+            EventBus.Register<Ping>(p => got.Add("ping stays"));
+            EventBus.Register("fw.join", onString);
+            EventBus.Register("fw.join", o => got.Add("string stays"));
+            EventBus.Register(3, onInt);
+            EventBus.Register(3, o => got.Add("int stays"));
+            for (int round = 0; round < 2; round++)
+            {
+                EventBus.Dispatch(new Ping());
+                EventBus.Dispatch("fw.join", null);
+                EventBus.Dispatch(3, null);
+            }
+            got.Sort(StringComparer.Ordinal);
+            Assert.Equal(new[] { "int", "int joined", "int stays", "int stays", "ping", "ping joined", "ping stays", "ping stays",
+                "string", "string joined", "string stays", "string stays" }, got);
+        }
+
+        [Fact]
         public void SubscriberComponentsReceiveWhileEnabledAndUntilDestroyed()
         {
             var whileEnabled = new List<Pong>();
@@ -138,6 +164,7 @@ namespace Game.Tests
             Assert.Same(first, next);
             Assert.False(next.IsRecycled);
             next.Price(5, EventBuilder.Currency.Gem).Quantity(2).ItemCategory(EventBuilder.Category.Skin).Send();
+            EventBuilder.Create("skin").ItemClass("gold").ItemClass(9).Send();
             EventBuilder.Earn(30).Send();
             EventBuilder.ItemAction("buy", "sword").Send();
             EventBuilder.DailyReward("3").Send();
@@ -148,7 +175,8 @@ namespace Game.Tests
             Assert.Equal(new[]
             {
                 "level_start: level_name=1-2",
-                "shop: virtual_currency_name=Gem, currency=5, quantity=2, item_category=Skin",
+                "shop: virtual_currency_name=Gem, value=5, quantity=2, item_category=Skin",
+                "skin: item_variant=gold, value=9",
                 "earn_virtual_currency: value=30, virtual_currency_name=Coin",
                 "item_buy: item_name=sword",
                 "reward_daily: day=3",
@@ -184,10 +212,12 @@ namespace Game.Tests
             firebase.Log("f", new Parameter("p", "q"), new Parameter("r", 4L));
             firebase.LogCount("g", "n");
             firebase.LogCount("h", null);
-            firebase.SetUserProperty("level", "5");
+            firebase.SetUserProperty("current_level", "5");
+            firebase.SetUserProperty("hero", "2");
 
             Assert.Equal(new[] { "app_open: ", "a: ", "b: s=v", "c: l=2", "d: d=4", "e: i=3", "f: p=q, r=4", "g: n=1", "h: " }, Logged());
             Assert.Equal("5", FirebaseAnalytics.UserProperties["current_level"]);
+            Assert.Equal("2", FirebaseAnalytics.UserProperties["hero"]);
         }
     }
 

@@ -16,5 +16,8 @@ namespace Sydelio.Common
         {
             subscribeCaller?.Invoke(false);
         }   
+
+        // A disabled subscriber waits for its next enable.
+        protected override bool SubscribesAtOnce { get { return enabled && gameObject.activeInHierarchy; } }
     }
 }

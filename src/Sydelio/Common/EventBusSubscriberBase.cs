@@ -26,8 +26,8 @@ namespace Sydelio.Common
                 }
             });
             
-            // Subscribes at once rather than waiting for the next enable.
-            subscribeCaller.Invoke(true);
+            // Subscribes at once rather than waiting for the next enable, unless the subclass waits.
+            if (SubscribesAtOnce) subscribeCaller.Invoke(true);
         }
         
         public void SetSubscribeCaller<T>(Action Action)
@@ -44,7 +44,9 @@ namespace Sydelio.Common
                 }
             });
             
-            subscribeCaller.Invoke(true);
+            if (SubscribesAtOnce) subscribeCaller.Invoke(true);
         }
+
+        protected virtual bool SubscribesAtOnce { get { return true; } }
     }
 }

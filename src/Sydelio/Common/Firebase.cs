@@ -136,12 +136,12 @@ namespace Sydelio.Common
         }
         
          /// <summary>
-         /// Despite the name, this records the value under the currency parameter name, not under
-         /// the item variant.
+         /// Despite the name, this records the price under the value parameter, not under the item
+         /// variant.
          /// </summary>
          public EventBuilder ItemClass(double price)
         {
-            return AddParameter(FirebaseAnalytics.ParameterCurrency, price);
+            return AddParameter(FirebaseAnalytics.ParameterValue, price);
         }
          
          public EventBuilder Score(string score)
@@ -161,9 +161,9 @@ namespace Sydelio.Common
          public EventBuilder Price(double price, string currencyName)
          {
              AddParameter(FirebaseAnalytics.ParameterVirtualCurrencyName, currencyName);
-             // The numeric price goes under the currency parameter; the currency name goes under
-             // the virtual currency name parameter.
-             AddParameter(FirebaseAnalytics.ParameterCurrency, price);
+             // The numeric price goes under the value parameter; the currency name goes under the
+             // virtual currency name parameter.
+             AddParameter(FirebaseAnalytics.ParameterValue, price);
              return this;
          }
 
@@ -352,8 +352,7 @@ namespace Sydelio.Common
 
         public void SetUserProperty(string key, string value)
         {
-            // The value always goes to the "current_level" property, whatever the key argument is.
-            FirebaseAnalytics.SetUserProperty("current_level", value);
+            FirebaseAnalytics.SetUserProperty(key, value);
         }
 
         void InitializeFirebase()

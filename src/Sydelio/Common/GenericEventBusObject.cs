@@ -84,7 +84,7 @@ namespace Sydelio.Common
             {
                 // Callbacks run synchronously in dictionary order, which is not guaranteed to
                 // match registration order.
-                foreach (var action in tableObject.Values)
+                foreach (var action in new List<Action<object>>(tableObject.Values))
                 {
                     action(obj);
                 }

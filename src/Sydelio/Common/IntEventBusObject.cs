@@ -79,7 +79,7 @@ namespace Sydelio.Common
             if (observerDictionary.TryGetValue(key, out tableObject))
             {
                 // Runs every callback on the caller's thread before Dispatch returns.
-                foreach (var action in tableObject.Values)
+                foreach (var action in new List<Action<object>>(tableObject.Values))
                 {
                     action(obj);
                 }

@@ -83,7 +83,7 @@ namespace Sydelio.Common
             if (observerDictionary.TryGetValue(key, out tableObject))
             {
                 // Callbacks are invoked in dictionary enumeration order, synchronously.
-                foreach (var action in tableObject.Values)
+                foreach (var action in new List<Action<object>>(tableObject.Values))
                 {
                     action(obj);
                 }
