@@ -490,9 +490,9 @@ public class AdventureChapterData : ScriptableObject
                     else
                         eCountInTier = Mathf.CeilToInt(lr.chance * enemyCount);
 
-                    // Every rule gets at least one enemy and never more than is still unassigned
-                    // at that point.
-                    eCountInTier = Mathf.Clamp(eCountInTier, 1, sum);
+                    // Every rule gets at least one enemy while any is unassigned, and never more
+                    // than is still unassigned at that point.
+                    eCountInTier = Mathf.Clamp(eCountInTier, Mathf.Min(1, sum), sum);
 
                     sum -= eCountInTier;
 

@@ -184,7 +184,6 @@ public class AdventureModeController : Sydelio.Common.Singleton<AdventureModeCon
 
     public void StartAdventureMode()
     {
-        LoadBackground();
         LoadMap();
         LoadObjects();
         LoadLimit();
@@ -214,6 +213,8 @@ public class AdventureModeController : Sydelio.Common.Singleton<AdventureModeCon
             SetChapter(CurrentChapter, 0);
         }
 
+        // The background variant follows the level the run starts at, the saved one on a resume.
+        LoadBackground();
         // PlayerHp over PlayerMaxHp gives the bar fraction, e.g. 30 of 120 gives 0.25.
         PageManager.Instance.GamePage.UpdateHpWithoutDelay(PlayerController.Instance.PlayerHp / PlayerController.Instance.PlayerMaxHp);
         // SetLimit runs after SetChapter so the camera bounds and gates use the restored level,
@@ -284,8 +285,8 @@ public class AdventureModeController : Sydelio.Common.Singleton<AdventureModeCon
         if (CurrentLevel >= CurrentMaxLevel - 1)
         {
             // Clamped to the chapter count, so finishing the last chapter gives a value one past
-            // the last chapter index and never more.
-            PrefData.ChapterUnlockedInAdventureMode = Mathf.Clamp(CurrentChapter + 1, 0, data.GetChapterCount());
+            // the last chapter index and never more; replaying an earlier chapter keeps the progress.
+            PrefData.ChapterUnlockedInAdventureMode = Mathf.Max(PrefData.ChapterUnlockedInAdventureMode, Mathf.Clamp(CurrentChapter + 1, 0, data.GetChapterCount()));
             PageManager.Instance.GamePopup.SetComplete();
         }
         else

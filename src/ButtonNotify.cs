@@ -46,6 +46,10 @@ public class ButtonNotify : MonoBehaviour {
         // updating the text.
         ItemAchievement.OnCheckNumberAchievement += UpdateState;
     }
+    void OnDestroy()
+    {
+        ItemAchievement.OnCheckNumberAchievement -= UpdateState;
+    }
     public void UpdateState(int NumberAchievement)
     {
         if (NumberAchievement > 0)

@@ -8,8 +8,8 @@ public class EffectMove : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {
-        // Velocity is in units per second; for example, (-1, 0) moves the object one unit left
-        // each second.
-        this.transform.Translate(this.Velocity * Time.deltaTime);
+        // Velocity is in units per second, scaled by Speed; for example, (-1, 0) at Speed 1 moves
+        // the object one unit left each second.
+        this.transform.Translate(this.Velocity * this.Speed * Time.deltaTime);
 	}
 }

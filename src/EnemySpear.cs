@@ -48,7 +48,11 @@ public class EnemySpear : EnemyBullet
         playerController.StopSkill();
         playerController.StopXXHXSkill();
 
-        var components = playerController.GetComponents<MonoBehaviour>();
+        // Only the scripts that are on now; one already off, before or by a stun still running,
+        // is not turned back on by this one.
+        var components = System.Array.FindAll(playerController.GetComponents<MonoBehaviour>(), m => m.enabled);
+        // Overlapping stuns hold the player until the one that ends last.
+        playerController.StunEndTime = Mathf.Max(playerController.StunEndTime, Time.time + time);
 
         // Turns off every script on the player, including the one running this coroutine's host,
         // so input and movement stop for the stun.
@@ -60,8 +64,10 @@ public class EnemySpear : EnemyBullet
             passedTime += Time.deltaTime;
             yield return null;
         }
+        while (Time.time < playerController.StunEndTime)
+            yield return null;
 
-        // Re-enables every script, including any that was disabled before the stun.
+        // Re-enables the scripts this stun turned off.
         SetEnable(components, true);
     }
 

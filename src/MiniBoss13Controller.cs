@@ -461,7 +461,7 @@ public class MiniBoss13Controller : MiniBossController
             var enemy = EnemyManager.Instance.SpawnMiniBoss13Weapond().GetComponent<EnemySpear>();;
             enemy.enabled = false;
             enemy.stun = false;
-            enemy.damage = Damage2;
+            enemy.damage = Damage3;
             enemy.transform.SetParent(weaponSpawnPos);
             // Held spears are stacked 0.2 apart above the spawn point until Attack3 lines them up.
             enemy.transform.localPosition = Vector3.up * i * 0.2f;

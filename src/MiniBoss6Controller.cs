@@ -179,15 +179,15 @@ public class MiniBoss6Controller : MiniBossController
     {
         yield return GameConfig.WaitForSeconds1;
         
-        // The boss is hidden and cannot be hit while it jumps out, so the player cannot damage it
-        // during the teleport.
+        // The boss cannot be hit while it jumps out, and is hidden once it is out, so the player
+        // cannot damage it during the teleport.
         miniBossAnimation.Ani.loop = false;
         miniBossAnimation.Ani.AnimationName = jumpOut;
         
         CanHitDam = false;
-        render.enabled = false;
         shield.SetActive(false);
         yield return waitJumpOut;
+        render.enabled = false;
         
         yield return GameConfig.WaitForSeconds1;
         
@@ -200,13 +200,13 @@ public class MiniBoss6Controller : MiniBossController
         spawnPos.x = Mathf.Clamp(spawnPos.x, MapManager.Instance.LimitLeft.position.x + 0.5f, MapManager.Instance.LimitRight.position.x - 0.5f);
         transform.position = spawnPos;
 
+        render.enabled = true;
         miniBossAnimation.Ani.loop = false;
         miniBossAnimation.Ani.AnimationName = jumpIn;
         yield return waitJumpIn;
         
-        // Visibility, shield and hittability come back only after the jump-in animation, mirroring
-        // the order of the jump out.
-        render.enabled = true;
+        // Shield and hittability come back only after the jump-in animation, mirroring the order
+        // of the jump out.
         shield.SetActive(true);
         CanHitDam = true;
         motor.UpdateFacing();
@@ -283,6 +283,7 @@ public class MiniBoss6Controller : MiniBossController
         currentAttack = AttackAction.None;
         miniBossAnimation.SetIdleState();
         CanHitDam = true;
+        motor.enabled = false;
     }
     
     private IEnumerator SpawnEnemy()

@@ -293,10 +293,11 @@ public class MiniBoss9Controller : MiniBossController
         if (Mathf.Abs(transform.position.x - TargetTrans.position.x) > 1)
         {
             yield return StartCoroutine(MoveToTarget());
-            yield return waitJumpDelay;
 
             miniBossAnimation.Ani.loop = false;
             miniBossAnimation.Ani.AnimationName = jump;
+            // The clip's lead-in plays before take-off; the jump takes the rest of the clip.
+            yield return waitJumpDelay;
             // The target is taken at take-off, so the boss lands where the player was.
             Vector3 target = TargetTrans.position;
 

@@ -22,6 +22,10 @@ public class PlayerController : RaycastBase
     /// Where the player comes back to: the level start or the last check point.
     /// </summary>
     public Vector3 DefaultPos;
+    /// <summary>
+    /// Game time at which the stun running now ends; a stunning spear sets it.
+    /// </summary>
+    public float StunEndTime;
 
     public Rigidbody2D Rigid { get; private set; }
 

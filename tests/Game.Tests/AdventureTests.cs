@@ -115,6 +115,14 @@ namespace Game.Tests
             PlayUntil(() => scene.CompletePopup.activeSelf);
             Assert.Equal(1, PrefData.ChapterUnlockedInAdventureMode);
             Assert.False(scene.Teleporter.gameObject.activeSelf);
+
+            // Completing it again once a later chapter is unlocked keeps that progress.
+            PrefData.ChapterUnlockedInAdventureMode = 2;
+            SaveAtLevel2(100);
+            Adventure.FinishAdventureMode();
+            Start();
+            PlayUntil(() => scene.CompletePopup.activeSelf, true, 60);
+            Assert.Equal(2, PrefData.ChapterUnlockedInAdventureMode);
         }
 
         [Fact]
@@ -124,6 +132,8 @@ namespace Game.Tests
             Start();
             Assert.Equal(1, Adventure.CurrentLevel);
             Assert.Equal(70, scene.Player.PlayerHp);
+            // The background shows the saved level's variant.
+            Assert.True(UnityEngine.Object.FindObjectOfType<MoveFollowXCam>().Follows[1].activeSelf);
             Assert.False(PrefData.GetQuitAdventureWhenPlaying(0));
             scene.Player.TakeDam(25, false);
             UnityEngine.Object.Destroy(Adventure.gameObject);

@@ -39,9 +39,9 @@ namespace Game.Tests
             Assert.Equal(6, spawns.Count(e => e != EnemyType.Enemy3));
             Assert.Equal(4, spawns.Count(e => e == EnemyType.Enemy3));
 
-            // 1 enemy: the first rule asks for none and still gets one; the last rule gets one
-            // though nothing is left. A tier of one is this chapter's own enemy of the tier.
-            Assert.Equal(new[] { EnemyType.Enemy2, EnemyType.Enemy3 }, Data(Wave(1), Rule(0f, 1), Rule(0f, 2)).GetEnemiesToSpawn(1, 0, 0));
+            // 1 enemy: the first rule asks for none and still gets one; the last rule gets none,
+            // as nothing is left. A tier of one is this chapter's own enemy of the tier.
+            Assert.Equal(new[] { EnemyType.Enemy2 }, Data(Wave(1), Rule(0f, 1), Rule(0f, 2)).GetEnemiesToSpawn(1, 0, 0));
         }
 
         [Fact]

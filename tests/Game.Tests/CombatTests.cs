@@ -152,13 +152,21 @@ namespace Game.Tests
             Assert.True(scene.Enemies.BulletSpawner.IsSpawned(first));
 
             player.State.IsDashing = false;
+            var off = player.gameObject.AddComponent<MoveFollowXCam>();
+            off.enabled = false;
             var second = SpawnBullet(spear, new Vector3(-3, 0), new Vector3(10, 0));
             Engine.Run(0.3f);
             Assert.Equal(980, player.PlayerHp);
             Assert.False(scene.Enemies.BulletSpawner.IsSpawned(second));
             Assert.False(player.enabled);
-            Engine.Run(0.5f);
+            // A second stun while the first runs holds the player to its own end; a script off before stays off.
+            SpawnBullet(spear, new Vector3(-3, 0), new Vector3(10, 0));
+            Engine.Run(0.6f);
+            Assert.Equal(960, player.PlayerHp);
+            Assert.False(player.enabled);
+            Engine.Run(0.3f);
             Assert.True(player.enabled);
+            Assert.False(off.enabled);
 
             var tower = new GameObject("Tower") { tag = GameTag.TowerTag };
             tower.transform.position = new Vector3(0, 10);

@@ -144,6 +144,13 @@ namespace Game.Tests
             ready.Level = 1;
             ItemAchievement.CheckNumberAchievement();
             Assert.Equal("1", badge.TxtNumber.text);
+
+            // A destroyed badge no longer hears the count.
+            UnityEngine.Object.Destroy(badge.gameObject);
+            Engine.Step(1 / 60f);
+            ready.Level = 0;
+            ItemAchievement.CheckNumberAchievement();
+            Assert.Equal("1", badge.TxtNumber.text);
         }
 
         [Fact]

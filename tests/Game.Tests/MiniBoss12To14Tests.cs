@@ -149,7 +149,7 @@ namespace Game.Tests
             Assert.Single(Array.FindAll(held, s => s.enabled));
             Engine.Run(2.5f);
             Assert.Empty(Bullets<EnemySpear>());
-            Assert.Equal(1000 - 3 * 36, scene.Player.PlayerHp);
+            Assert.Equal(1000 - 3 * 39, scene.Player.PlayerHp);
         }
 
         [Fact]

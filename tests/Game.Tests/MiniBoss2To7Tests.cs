@@ -160,9 +160,19 @@ namespace Game.Tests
         {
             var boss = Begin(Boss6(), 6, 0, 900);
             // Attack 1 (teleport and strike) and attack 2 (two helpers join the wave) both come
-            // within three draws of the bag.
-            RunUntil(() => losses.Count > 0 && GameController.NumberOfEnermyOfWave == 3, 30);
+            // within three draws of the bag. The jump out and in are seen; the boss is hidden between.
+            var render = boss.AniControl.Ani.GetComponent<MeshRenderer>();
+            string clip = null;
+            bool jumpsShown = true, hidden = false;
+            RunUntil(() =>
+            {
+                if (clip != boss.AniControl.Ani.AnimationName && (clip = boss.AniControl.Ani.AnimationName).StartsWith("Jump"))
+                    jumpsShown &= render.enabled;
+                hidden |= !render.enabled;
+                return losses.Count > 0 && GameController.NumberOfEnermyOfWave == 3;
+            }, 30);
             Assert.Equal(20, losses[0]);
+            Assert.True(jumpsShown && hidden);
             Assert.Equal(3, GameController.NumberOfEnermyOfWave);
             DiesFromHits(boss);
             // The helpers are Enemy1s from the enemy pool; the wave ends when they die too.
