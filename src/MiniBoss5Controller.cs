@@ -250,7 +250,7 @@ public class MiniBoss5Controller : MiniBossController
             // Damage3.
             bullet.damage = (i + 1) * Damage3;
 
-            bullet.transform.position = attack3SpawnPos.position + offset * (float) i;
+            bullet.transform.position = attack3SpawnPos.position + offset * i;
             yield return waitAtk3Delay;
         }
     }
