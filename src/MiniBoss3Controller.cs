@@ -293,10 +293,9 @@ public class MiniBoss3Controller : MiniBossController
 
         // Limits the head to between 15 degrees down and 30 degrees up.
         angle.z = Mathf.Clamp(angle.z, -15, 30);
-        var an = angle.z * Mathf.Deg2Rad;
         // The constraint's rotate mix is driven with the angle in radians, e.g. 30 degrees gives
         // about 0.52.
-        MyConstraint.RotateMix = an;
+        MyConstraint.RotateMix = angle.z * Mathf.Deg2Rad;
     } 
     private IEnumerator WaitLookForward(float time)
     {
