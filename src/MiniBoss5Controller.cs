@@ -258,7 +258,7 @@ public class MiniBoss5Controller : MiniBossController
     private IEnumerator MoveToTarget()
     {
         float distance = Mathf.Abs(transform.position.x - TargetTrans.position.x);
-        float bumpDelay = UnityEngine.Random.Range(-1f, 0f);
+        float random = UnityEngine.Random.Range(-1f, 0f);
 
         motor.moveType = MiniBossMove.MoveType.FollowTarget;
         motor.enabled = true;
@@ -277,7 +277,7 @@ public class MiniBoss5Controller : MiniBossController
     private IEnumerator MoveToTarget(float dis)
     {
         float distance = Mathf.Abs(transform.position.x - TargetTrans.position.x);
-        float bumpDelay = UnityEngine.Random.Range(-1f, 0f);
+        float random = UnityEngine.Random.Range(-1f, 0f);
 
         motor.moveType = MiniBossMove.MoveType.FollowTarget;
         motor.enabled = true;

@@ -226,7 +226,7 @@ public class MiniBoss7Controller : MiniBossController
     private IEnumerator MoveToTarget()
     {
         float distance = Mathf.Abs(transform.position.x - TargetTrans.position.x);
-        float bumpDelay = UnityEngine.Random.Range(-1f, 0f);
+        float random = UnityEngine.Random.Range(-1f, 0f);
 
         motor.moveType = MiniBossMove.MoveType.FollowTarget;
         motor.enabled = true;
