@@ -385,7 +385,7 @@ public class MiniBoss4Controller : MiniBossController
             yield return null;
         }
     }
-    private IEnumerator FadeLine(LineRenderer laser, float endAlpha, float time)
+    private IEnumerator FadeLine(LineRenderer laser, float endWidth, float time)
     {
         
         float passedTime = 0;
@@ -393,11 +393,11 @@ public class MiniBoss4Controller : MiniBossController
         {
             // Lerping from the current width makes the change ease out rather than move at a
             // constant rate.
-            SetLineWidthMul(laser,Mathf.Lerp(laser.widthMultiplier, endAlpha, passedTime / time));
+            SetLineWidthMul(laser,Mathf.Lerp(laser.widthMultiplier, endWidth, passedTime / time));
             passedTime += Time.deltaTime;
             yield return null;
         }
-        SetLineWidthMul(laser, endAlpha);
+        SetLineWidthMul(laser, endWidth);
     }
     void LookTarget()
     {
