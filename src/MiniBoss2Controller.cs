@@ -307,7 +307,7 @@ public class MiniBoss2Controller : MiniBossController {
 
     private IEnumerator DashToTarget() {
         CanHitDam = false;
-        Vector3 startPos = transform.position;
+        Vector3 pos = transform.position;
         TriggerAttack2.gameObject.SetActive(true);
 
         float passedDistance = 0;
@@ -325,9 +325,9 @@ public class MiniBoss2Controller : MiniBossController {
                 || (!motor.IsFacingLeft && motor.CanMoveRight))) {
             float distance = dashSpeed * Time.deltaTime;
             passedDistance += distance;
-            startPos = transform.position;
-            startPos.x += motor.IsFacingLeft ? -distance : distance;
-            transform.position = startPos;
+            pos = transform.position;
+            pos.x += motor.IsFacingLeft ? -distance : distance;
+            transform.position = pos;
             yield return null;
         }
 
