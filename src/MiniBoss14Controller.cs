@@ -62,12 +62,12 @@ public class MiniBoss14Controller : MiniBossController {
     /// </summary>
     public override IEnumerator Attack() {
         while (IsLive) {
-            if (((float)CurrentHp / MaxHP) >= 0.5f) {
+            if ((CurrentHp / MaxHP) >= 0.5f) {
                 yield return StartCoroutine(WaitIdle());
                 yield return StartCoroutine(RandomAttack12());
-                if (!(((float)CurrentHp / MaxHP) < 0.5f)) {
+                if (!((CurrentHp / MaxHP) < 0.5f)) {
                     yield return StartCoroutine(RandomIdleMove());
-                    if (!(((float)CurrentHp / MaxHP) < 0.5f)) {
+                    if (!((CurrentHp / MaxHP) < 0.5f)) {
                         yield return StartCoroutine(RandomAttack12());
                     }
                 }
