@@ -90,9 +90,9 @@ public class MiniBoss11Controller : MiniBossController
         base.Start();
         // Attack_01 length drives all slam timing: with a 1.2 s clip, the boss holds 0.6 s, drops
         // over 0.18 s, and waits 0.6 s more before the loop.
-        var a = attack1Length = GameHelper.GetAnimationLeng(miniBossAnimation.Ani, "Attack_01");
-        waitAttackDelay = new WaitForSeconds(a * 0.5f);
-        waitAttackEnd = new WaitForSeconds(a * 0.5f);
+        var len1 = attack1Length = GameHelper.GetAnimationLeng(miniBossAnimation.Ani, "Attack_01");
+        waitAttackDelay = new WaitForSeconds(len1 * 0.5f);
+        waitAttackEnd = new WaitForSeconds(len1 * 0.5f);
         waitAttackLoop = new WaitForSeconds(attackLoopDuration);
         waitSpawnDelay = new WaitForSeconds(childSpawnDelay);
         // Subscribed in Start and never removed, so every Spine event on this skeleton shakes the
