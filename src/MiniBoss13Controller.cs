@@ -310,33 +310,33 @@ public class MiniBoss13Controller : MiniBossController
         //Phóng weapond về hướng player
         for (int i = 0; i < atk3WeaponAmount; i++)
         {
-            var enemy = currentWeapond[i];
-            if (enemy!= null)
+            var spear = currentWeapond[i];
+            if (spear!= null)
             {
-                enemy.transform.position = spawnPos;
+                spear.transform.position = spawnPos;
                 spawnPos.y += 0.4f;
-                enemy.transform.SetParent(EnemyManager.Instance.transform);
+                spear.transform.SetParent(EnemyManager.Instance.transform);
                 // A spear mirrored by the parent's scale is unflipped and turned 180° so that
                 // transform.right points the way it is facing before the turn.
-                if (enemy.transform.localScale.x < 0)
+                if (spear.transform.localScale.x < 0)
                 {
-                    var s = enemy.transform.localScale;
+                    var s = spear.transform.localScale;
                     s.x *= -1;
-                    enemy.transform.localScale = s;
-                    enemy.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
+                    spear.transform.localScale = s;
+                    spear.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
                 }
                 // Turns toward lockDir each frame until within 5°, then snaps to it; launches are
                 // spaced by atk3WeaponDelay.
-                while (Vector3.Angle(enemy.transform.right, lockDir) > 5)
+                while (Vector3.Angle(spear.transform.right, lockDir) > 5)
                 {
-                    enemy.transform.right = Vector3.Lerp(enemy.transform.right, lockDir, Time.deltaTime * 10);
+                    spear.transform.right = Vector3.Lerp(spear.transform.right, lockDir, Time.deltaTime * 10);
                     yield return null;
                 }
 
-                enemy.transform.right = lockDir;
-                enemy.Velocity = lockDir * atk3WeaponSpeed;
+                spear.transform.right = lockDir;
+                spear.Velocity = lockDir * atk3WeaponSpeed;
                 //Phóng enemy spawner đi
-                enemy.enabled = true;
+                spear.enabled = true;
                 yield return waitAtk3WepondDelay;
             }
         }
@@ -442,12 +442,12 @@ public class MiniBoss13Controller : MiniBossController
         laser.gameObject.SetActive(false);
         EffectManager.Instance.Spawner.Despawn(laser);
         //phóng đạn
-        var enemy = EnemyManager.Instance.SpawnMiniBoss13Weapond().GetComponent<EnemySpear>();
-        enemy.transform.position = p;
-        enemy.transform.right = Vector3.down;
-        enemy.Velocity = Vector3.down * enemy.Speed;
-        enemy.damage = damage;
-        enemy.stun = true;
+        var spear = EnemyManager.Instance.SpawnMiniBoss13Weapond().GetComponent<EnemySpear>();
+        spear.transform.position = p;
+        spear.transform.right = Vector3.down;
+        spear.Velocity = Vector3.down * spear.Speed;
+        spear.damage = damage;
+        spear.stun = true;
     }
 
     /// <summary>
@@ -458,22 +458,22 @@ public class MiniBoss13Controller : MiniBossController
     {
         for (int i = 0; i < amount; i++)
         {
-            var enemy = EnemyManager.Instance.SpawnMiniBoss13Weapond().GetComponent<EnemySpear>();;
-            enemy.enabled = false;
-            enemy.stun = false;
-            enemy.damage = Damage3;
-            enemy.transform.SetParent(weaponSpawnPos);
+            var spear = EnemyManager.Instance.SpawnMiniBoss13Weapond().GetComponent<EnemySpear>();;
+            spear.enabled = false;
+            spear.stun = false;
+            spear.damage = Damage3;
+            spear.transform.SetParent(weaponSpawnPos);
             // Held spears are stacked 0.2 apart above the spawn point until Attack3 lines them up.
-            enemy.transform.localPosition = Vector3.up * i * 0.2f;
-            enemy.transform.localRotation = Quaternion.Euler(Vector3.zero);
-            if (enemy.transform.localScale.x < 0)
+            spear.transform.localPosition = Vector3.up * i * 0.2f;
+            spear.transform.localRotation = Quaternion.Euler(Vector3.zero);
+            if (spear.transform.localScale.x < 0)
             {
-                var s = enemy.transform.localScale;
+                var s = spear.transform.localScale;
                 s.x *= -1;
-                enemy.transform.localScale = s;
+                spear.transform.localScale = s;
             }
 
-            currentWeapond[i] = enemy;
+            currentWeapond[i] = spear;
         }
     }
 
