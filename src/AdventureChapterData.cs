@@ -191,10 +191,10 @@ public class AdventureChapterData : ScriptableObject
     public Enemy GetEnemy(EnemyType enemyType)
     {
 
-        foreach (var i in enemies)
+        foreach (var enemy in enemies)
         {
-            if (i.EType == enemyType)
-                return i;
+            if (enemy.EType == enemyType)
+                return enemy;
         }
 
         return null;
@@ -203,10 +203,10 @@ public class AdventureChapterData : ScriptableObject
     public MiniBossController GetMiniBoss(MiniBossType miniBossType)
     {
 
-        foreach (var i in miniBosses)
+        foreach (var miniBoss in miniBosses)
         {
-            if (i.MiniBossType == miniBossType)
-                return i;
+            if (miniBoss.MiniBossType == miniBossType)
+                return miniBoss;
         }
 
         return null;
@@ -215,10 +215,10 @@ public class AdventureChapterData : ScriptableObject
     public BossController GetBoss(BossType bossType)
     {
 
-        foreach (var i in bosses)
+        foreach (var boss in bosses)
         {
-            if (i.BossType == bossType)
-                return i;
+            if (boss.BossType == bossType)
+                return boss;
         }
 
         return null;
@@ -418,10 +418,10 @@ public class AdventureChapterData : ScriptableObject
     /// </summary>
     public Vector2 GetHeightLimit(EnemyType enemyType)
     {
-        foreach (var i in settings)
+        foreach (var setting in settings)
         {
-            if (i.enemyType == enemyType)
-                return i.heightLimit;
+            if (setting.enemyType == enemyType)
+                return setting.heightLimit;
         }
 
         return Vector2.zero;
@@ -437,10 +437,10 @@ public class AdventureChapterData : ScriptableObject
 
     public bool IsMelee(EnemyType enemyType)
     {
-        foreach (var i in settings)
+        foreach (var setting in settings)
         {
-            if (i.enemyType == enemyType)
-                return i.isMelee;
+            if (setting.enemyType == enemyType)
+                return setting.isMelee;
         }
 
         return false;
