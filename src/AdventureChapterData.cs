@@ -474,7 +474,7 @@ public class AdventureChapterData : ScriptableObject
                 // a possible result. For example, (3, 5) yields 3, 4 or 5.
                 var enemyCount = UnityEngine.Random.Range(w.enemyCount.x, w.enemyCount.y + 1);
 
-                var sum = enemyCount;
+                var remaining = enemyCount;
                 // Splits the rolled count across the level's rules in array order. Each rule
                 // except the last takes ceil(chance * count), and the last rule takes whatever
                 // remains. For example, with 10 enemies and chances 0.5 and 0.2 followed by a last
@@ -486,15 +486,15 @@ public class AdventureChapterData : ScriptableObject
                     var eCountInTier = 0;
 
                     if (i == l.rules.Length - 1)
-                        eCountInTier = sum;
+                        eCountInTier = remaining;
                     else
                         eCountInTier = Mathf.CeilToInt(lr.chance * enemyCount);
 
                     // Every rule gets at least one enemy while any is unassigned, and never more
                     // than is still unassigned at that point.
-                    eCountInTier = Mathf.Clamp(eCountInTier, Mathf.Min(1, sum), sum);
+                    eCountInTier = Mathf.Clamp(eCountInTier, Mathf.Min(1, remaining), remaining);
 
-                    sum -= eCountInTier;
+                    remaining -= eCountInTier;
 
                     // The dictionary is keyed by tier and kept between calls. Two rules with the
                     // same tier share one entry, and the later rule's count wins.
