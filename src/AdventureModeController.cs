@@ -450,13 +450,13 @@ public class AdventureModeController : Sydelio.Common.Singleton<AdventureModeCon
         // Ordinary enemies alternate sides starting from a random side, e.g. right, left, right
         // for three enemies.
         bool startRight = UnityEngine.Random.Range(0f, 1f) >= 0.5f;
-        int randomIndex = 0;
+        int enemyIndex = 0;
         //Spawn enemy thường
         IEnumerable<EnemyType> enemyTypes = data.GetEnemiesToSpawn(CurrentChapter, CurrentLevel, CurrentWave);
         foreach (EnemyType enemyType in enemyTypes)
         {
-            yield return StartCoroutine(Spawn(enemyType, (randomIndex % 2 == 0) ? startRight : !startRight));
-            randomIndex++;
+            yield return StartCoroutine(Spawn(enemyType, (enemyIndex % 2 == 0) ? startRight : !startRight));
+            enemyIndex++;
         }
     }
 
