@@ -37,7 +37,7 @@ public class EnemyBulletReflex : EnemyBullet
             if (hit.collider != null)
             {
                 passedTime++;
-                this.Velocity = Vector3.Reflect(this.Velocity, (Vector3)hit.normal);
+                this.Velocity = Vector3.Reflect(this.Velocity, hit.normal);
             }
         }
         else if (passedTime >= jumpCount)
