@@ -9,7 +9,7 @@ public class Enemy10AttackTrigger : MonoBehaviour
 	public void OnTriggerEnter2D(Collider2D collider2)
 	{
 		// Only colliders tagged "P" reach the controller; all other trigger entries are ignored.
-		if (collider2.tag == "P")
+		if (collider2.tag == GameTag.PlayerTag)
 		{
 			Controller.TriggerEnter(TriggerIndex, collider2);
 		}

@@ -14,7 +14,7 @@ public class EnemySpear : EnemyBullet
         {
             return;
         }
-        if (collider2D.tag.Equals("P"))
+        if (collider2D.tag.Equals(GameTag.PlayerTag))
         {
             // A dashing player is not hit and the spear is not consumed.
             if (PlayerController.Instance.State.IsDashing) return;
@@ -27,7 +27,7 @@ public class EnemySpear : EnemyBullet
 
             if (disableOnTrigger) Collect();
         }
-        else if (collider2D.tag.Equals("T"))
+        else if (collider2D.tag.Equals(GameTag.TowerTag))
         {
             DefenseModeController.Instance.CurTower.TakeDam(damage);
             if (disableOnTrigger) Collect();
