@@ -7,7 +7,7 @@ public class EnemyBulletReflex : EnemyBullet
 
     [SerializeField] private LayerMask layerMask;
 
-    private int passedTime;
+    private int currentJump;
 
     private CircleCollider2D col;
 
@@ -21,14 +21,14 @@ public class EnemyBulletReflex : EnemyBullet
         base.OnEnable();
         // Counting starts at 1, so with jumpCount 3 the bullet bounces twice and is collected on
         // the third contact.
-        this.passedTime = 1;
+        this.currentJump = 1;
     }
 
     protected override void OnTriggerEnter2D(Collider2D collider2D)
     {
         base.OnTriggerEnter2D(collider2D);
 
-        if (passedTime < jumpCount)
+        if (currentJump < jumpCount)
         {
             // Probes just past the collider edge along the flight direction to find the surface
             // normal to bounce off.
@@ -36,11 +36,11 @@ public class EnemyBulletReflex : EnemyBullet
             // Contacts with nothing in layerMask ahead do not count as a bounce.
             if (hit.collider != null)
             {
-                passedTime++;
+                currentJump++;
                 this.Velocity = Vector3.Reflect(this.Velocity, hit.normal);
             }
         }
-        else if (passedTime >= jumpCount)
+        else if (currentJump >= jumpCount)
         {
             Collect();
         }
