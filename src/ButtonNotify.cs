@@ -27,10 +27,10 @@ public class ButtonNotify : MonoBehaviour {
             return;
         }
         // A count of zero or less hides the badge, but the number text is still updated.
-        int num = DailyQuestStatitic.Instance.CheckClamp();
+        int claimableCount = DailyQuestStatitic.Instance.CheckClamp();
 
-        TxtNumber.text = num.ToString();
-        if (num > 0)
+        TxtNumber.text = claimableCount.ToString();
+        if (claimableCount > 0)
         { 
             NotifyObj.SetActive(true);
         }
