@@ -22,9 +22,9 @@ namespace Sydelio.Common
         /// Delivers to callbacks registered under exactly T; a subscriber of a base type or
         /// interface is not called.
         /// </summary>
-        public static void Dispatch<T>(T action)
+        public static void Dispatch<T>(T value)
         {
-            Service<GenericEventBusObject>.Instance.Dispatch(action);
+            Service<GenericEventBusObject>.Instance.Dispatch(value);
         }
 
         /// <summary>
