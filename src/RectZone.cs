@@ -16,10 +16,10 @@ public class ZoneProgressDot{
   public Image PointImg;
   public Image LineImg;
   public Image Lock;
-  public ZoneProgressDot(Image p,Image l,Image loc){
-	PointImg = p;
-	LineImg = l;
-	Lock = loc;
+  public ZoneProgressDot(Image pointImg,Image lineImg,Image lockImg){
+	PointImg = pointImg;
+	LineImg = lineImg;
+	Lock = lockImg;
   }
 }
 public class UpdateBoundsSize : MonoBehaviour {
