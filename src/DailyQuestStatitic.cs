@@ -38,11 +38,11 @@ public class DailyQuestStatitic : MonoBehaviour
     /// </summary>
     public int CheckClamp()
     {
-        int num = 0;
+        int unclaimedCount = 0;
         for (int i = 0; i < Completed.Count; i++)
         {
-            if (Completed[i] && !Received[i]) num++;
+            if (Completed[i] && !Received[i]) unclaimedCount++;
         }
-        return num;
+        return unclaimedCount;
     }
 }

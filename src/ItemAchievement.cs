@@ -38,12 +38,12 @@ public class ItemAchievement : MonoBehaviour
     /// </summary>
     public static void CheckNumberAchievement()
     {
-        int num = 0;
+        int readyCount = 0;
         foreach (ItemAchievement item in Items)
         {
-            if (item.IsReady) num++;
+            if (item.IsReady) readyCount++;
         }
-        if (OnCheckNumberAchievement != null) OnCheckNumberAchievement(num);
+        if (OnCheckNumberAchievement != null) OnCheckNumberAchievement(readyCount);
     }
 
     private void OnDestroy()
