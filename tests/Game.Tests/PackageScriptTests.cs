@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The jobs of the files that rest on the package stand-ins.</summary>
-    public class PackageJobTests : EngineTest
+    /// <summary>The scripts that rest on the package stand-ins.</summary>
+    public class PackageScriptTests : EngineTest
     {
         [Fact]
         public void ChangeColorTurnsItsOwnMaterialRedOneFrameAfterStart()
