@@ -38,11 +38,11 @@ public class DailyQuestStatitic : MonoBehaviour
     /// </summary>
     public int CheckClamp()
     {
-        int unclaimedCount = 0;
+        int claimableCount = 0;
         for (int i = 0; i < Completed.Count; i++)
         {
-            if (Completed[i] && !Received[i]) unclaimedCount++;
+            if (Completed[i] && !Received[i]) claimableCount++;
         }
-        return unclaimedCount;
+        return claimableCount;
     }
 }
