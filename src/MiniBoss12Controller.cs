@@ -89,8 +89,8 @@ public class MiniBoss12Controller : MiniBossController
 
                 rocket.transform.position = HeadGun.transform.position;
                 rocket.Follow(TargetTrans, motor.IsFacingLeft ? Vector3.left : Vector3.right);
-                // Integer Damage2 divided by an int count truncates if it is an integer type; with
-                // both rockets hitting, the total is about Damage2.
+                // Damage2 is shared between the rockets, so with all of them hitting the total is
+                // Damage2.
                 rocket.damage = Damage2 / attack2RocketCount;
                 rocket.Speed = attack2RocketSpeed;
                 break;
