@@ -20,33 +20,31 @@ namespace Sydelio.Common
         {
             // Identity is the caller's delegate, not the wrapper below; UnRegister must pass an
             // equal delegate.
-            Delegate callbackKey = eventCallback;
            Action<object> action = (_object) =>
             {
                 // The cast throws InvalidCastException if a dispatched object is not a T.
                 eventCallback((T) _object);
             };
-            Register<T>(callbackKey, action);
+            Register<T>(eventCallback, action);
         }
 
         public void Register<T>(Action eventCallback)
         {
-            Delegate callbackKey = eventCallback;
             Action<object> action = (_object) =>
             {
                 eventCallback();
             };
-            Register<T>(callbackKey, action);
+            Register<T>(eventCallback, action);
         }
 
         public void UnRegister<T>(Action<T> eventCallback)
         {
-            RemoveByHashCode<T>(eventCallback);
+            RemoveByCallback<T>(eventCallback);
         }
 
         public void UnRegister<T>(Action eventCallback)
         {
-            RemoveByHashCode<T>(eventCallback);
+            RemoveByCallback<T>(eventCallback);
         }
 
         private void Register<T>(Delegate callbackKey, Action<object> action)
@@ -64,7 +62,7 @@ namespace Sydelio.Common
             tableObject[callbackKey] = action;
         }
 
-        private void RemoveByHashCode<T>(Delegate callbackKey)
+        private void RemoveByCallback<T>(Delegate callbackKey)
         {
             var type = typeof(T);
             Dictionary<Delegate, Action<object>> tableObject;

@@ -21,32 +21,30 @@ namespace Sydelio.Common
         {
             // Entries are matched by delegate equality, so UnRegister needs an equal delegate. A
             // method group converted again is equal; a new lambda is not.
-            Delegate callbackKey = eventCallback;
             Action<object> action = (_object) =>
             {
                 eventCallback(_object);
             };
-            Register(key, callbackKey, action);
+            Register(key, eventCallback, action);
         }
 
         public void Register(int key, Action eventCallback)
         {
-            Delegate callbackKey = eventCallback;
             Action<object> action = (_object) =>
             {
                 eventCallback();
             };
-            Register(key, callbackKey, action);
+            Register(key, eventCallback, action);
         }
 
         public void UnRegister(int key, Action<object> eventCallback)
         {
-            RemoveByHashCode(key, eventCallback);
+            RemoveByCallback(key, eventCallback);
         }
 
         public void UnRegister(int key, Action eventCallback)
         {
-            RemoveByHashCode(key, eventCallback);
+            RemoveByCallback(key, eventCallback);
         }
 
         private void Register(int key, Delegate callbackKey, Action<object> action)
@@ -63,7 +61,7 @@ namespace Sydelio.Common
             tableObject[callbackKey] = action;
         }
 
-        private void RemoveByHashCode(int key, Delegate callbackKey)
+        private void RemoveByCallback(int key, Delegate callbackKey)
         {
             Dictionary<Delegate, Action<object>> tableObject;
             if (observerDictionary.TryGetValue(key, out tableObject))

@@ -22,32 +22,30 @@ namespace Sydelio.Common
         {
             // Identity is the callback (its target and method); only an equal callback under one
             // key replaces it.
-            Delegate callbackKey = eventCallback;
             Action<object> action = (_object) =>
             {
                 eventCallback(_object);
             };
-            Register(key, callbackKey, action);
+            Register(key, eventCallback, action);
         }
 
         public void Register(string key, Action eventCallback)
         {
-            Delegate callbackKey = eventCallback;
             Action<object> action = (_object) =>
             {
                 eventCallback();
             };
-            Register(key, callbackKey, action);
+            Register(key, eventCallback, action);
         }
 
         public void UnRegister(string key, Action<object> eventCallback)
         {
-            RemoveByHashCode(key, eventCallback);
+            RemoveByCallback(key, eventCallback);
         }
 
         public void UnRegister(string key, Action eventCallback)
         {
-            RemoveByHashCode(key, eventCallback);
+            RemoveByCallback(key, eventCallback);
         }
 
         /// <summary>
@@ -66,7 +64,7 @@ namespace Sydelio.Common
             tableObject[callbackKey] = action;
         }
 
-        private void RemoveByHashCode(string key, Delegate callbackKey)
+        private void RemoveByCallback(string key, Delegate callbackKey)
         {
             Dictionary<Delegate, Action<object>> tableObject;
             if (observerDictionary.TryGetValue(key, out tableObject))
