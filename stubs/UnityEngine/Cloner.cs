@@ -104,16 +104,14 @@ namespace UnityEngine
             if (elem != null && typeof(Delegate).IsAssignableFrom(elem)) { ok = false; return null; }
             if (v is Array a)
             {
-                var et = elem;
-                var na = Array.CreateInstance(et, a.Length);
-                for (int i = 0; i < a.Length && ok; i++) na.SetValue(CopyValue(a.GetValue(i), et, map, depth + 1, out ok), i);
+                var na = Array.CreateInstance(elem, a.Length);
+                for (int i = 0; i < a.Length && ok; i++) na.SetValue(CopyValue(a.GetValue(i), elem, map, depth + 1, out ok), i);
                 return na;
             }
             if (elem != null)
             {
-                var et = elem;
                 var nl = (IList)Activator.CreateInstance(t);
-                foreach (var e in (IList)v) if (ok) nl.Add(CopyValue(e, et, map, depth + 1, out ok));
+                foreach (var e in (IList)v) if (ok) nl.Add(CopyValue(e, elem, map, depth + 1, out ok));
                 return nl;
             }
             bool framework = t.Assembly == typeof(object).Assembly || t.Assembly.GetName().Name.StartsWith("System");

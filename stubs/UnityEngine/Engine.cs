@@ -222,7 +222,7 @@ namespace UnityEngine
                 if (y is Coroutine k && k.done) continue;
                 c.wait = y;
                 c.yieldFrame = Time.frameCount;
-                if (y is WaitForSeconds w4) c.resumeAt = Time.timeD + w4.seconds;
+                if (y is WaitForSeconds delay) c.resumeAt = Time.timeD + delay.seconds;
                 return;
             }
         }
