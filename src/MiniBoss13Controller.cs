@@ -458,7 +458,7 @@ public class MiniBoss13Controller : MiniBossController
     {
         for (int i = 0; i < amount; i++)
         {
-            var spear = EnemyManager.Instance.SpawnMiniBoss13Weapond().GetComponent<EnemySpear>();;
+            var spear = EnemyManager.Instance.SpawnMiniBoss13Weapond().GetComponent<EnemySpear>();
             spear.enabled = false;
             spear.stun = false;
             spear.damage = Damage3;

@@ -309,9 +309,8 @@ public class MiniBoss9Controller : MiniBossController
         miniBossAnimation.Ani.AnimationName = explodeStart;
         yield return waitExplodeStart;
 
-        // Assigning a Transform to the loop flag gives true while the object exists, so the
-        // explode clip loops.
-        miniBossAnimation.Ani.loop = transform;
+        // The explode clip loops.
+        miniBossAnimation.Ani.loop = true;
         miniBossAnimation.Ani.AnimationName = explodeEnd;
         yield return waitExplodeEnd;
         SoundController.PlaySoundEffect(SoundController.Instance.Enemy5Attack);
